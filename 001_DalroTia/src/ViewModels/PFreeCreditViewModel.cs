@@ -1,0 +1,9 @@
+namespace DalroTia.ViewModels
+{
+    public class PFreeCreditViewModel : BaseViewModel
+    {
+        public PFreeCreditViewModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using DalroTia.Models;
+using DalroTia.Utils;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace DalroTia.ViewModels
+{
+    /// <summary>
+    /// Steps for the usage-data permission: entries with IdPermission 4, sorted by Photo.
+    /// </summary>
+    public class UsageDataPermissionViewModel : BaseViewModel
+    {
+        private ObservableCollection<AndroidPermission> androidPermissions = new ObservableCollection<AndroidPermission>();
+        public ObservableCollection<AndroidPermission> AndroidPermissions
+        {
+            get { return androidPermissions; }
+            set { androidPermissions = value; OnPropertyChanged(nameof(AndroidPermissions)); }
+        }
+
+        private bool isVisibleStandard;
+        public bool IsVisibleStandard
+        {
+            get { return isVisibleStandard; }
+            set { isVisibleStandard = value; OnPropertyChanged(nameof(IsVisibleStandard)); }
+        }
+
+        public UsageDataPermissionViewModel()
+        {
+            // With a null or empty shared list the steps stay empty and the standard view is
+            // shown.
+            if (StaticList.AndroidPermissions != null && StaticList.AndroidPermissions.Count > 0)
+            {
+                var Permissions = StaticList.AndroidPermissions.Where(x => x.IdPermission == 4).OrderBy(x => x.Photo);
+                AndroidPermissions = new ObservableCollection<AndroidPermission>(Permissions);
+                IsVisibleStandard = false;
+            }
+            else
+            {
+                IsVisibleStandard = true;
+            }
+        }
+    }
+}

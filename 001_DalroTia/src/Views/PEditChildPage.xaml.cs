@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace DalroTia.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PEditChildPage : ContentPage
+    {
+        public PEditChildPage()
+        {
+            // Named elements from the markup stay null until this runs.
+            InitializeComponent();
+        }
+    }
+}
