@@ -9,12 +9,10 @@ using Android.OS;
 using Android.Provider;
 using Android.Runtime;
 using Android.Telecom;
-using Android.Telephony;
 using Android.Views;
 using Android.Widget;
 using CommonServiceLocator;
 using DalroTia.Droid.BroadcastReceivers;
-using DalroTia.Droid.Utils;
 using DalroTia.Models;
 using DalroTia.Services;
 using DalroTia.Utils;
@@ -23,6 +21,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Button = Android.Widget.Button;
+using Settings = DalroTia.Utils.Settings;
+using View = Android.Views.View;
 
 namespace DalroTia.Droid
 {
@@ -243,7 +244,7 @@ namespace DalroTia.Droid
             }
             catch (Exception ex)
             {
-                ExceptionsMsgs.DisplayMsg(this, ex.Message);
+                ExceptionsMsgs.DisplayMsg(ex.Message, this.GetType().Name);
             }
         }
 

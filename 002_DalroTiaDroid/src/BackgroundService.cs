@@ -7,6 +7,8 @@ using Android.Views;
 using DalroTia.Droid.BroadcastReceivers;
 using DalroTia.Utils;
 using Xamarin.Forms;
+using Application = Android.App.Application;
+using View = Android.Views.View;
 
 namespace DalroTia.Droid
 {

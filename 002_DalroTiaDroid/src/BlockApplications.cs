@@ -9,6 +9,8 @@ using Android.Widget;
 using System.Collections.Generic;
 using Xamarin.Forms.Internals;
 
+[assembly: Xamarin.Forms.Dependency(typeof(DalroTia.Droid.BlockApplications))]
+
 namespace DalroTia.Droid
 {
     public class BlockApplications : IBlockApplications

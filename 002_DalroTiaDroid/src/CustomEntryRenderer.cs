@@ -1,13 +1,14 @@
 using System;
 using System.ComponentModel;
 using Android.Content;
-using DalroTia.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Color = Android.Graphics.Color;
 using Bitmap = Android.Graphics.Bitmap;
 using BitmapDrawable = Android.Graphics.Drawables.BitmapDrawable;
 using GradientDrawable = Android.Graphics.Drawables.GradientDrawable;
+
+[assembly: ExportRenderer(typeof(DalroTia.CustomEntry), typeof(DalroTia.Droid.CustomEntryRenderer))]
 
 namespace DalroTia.Droid
 {

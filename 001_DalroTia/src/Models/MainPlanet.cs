@@ -4,11 +4,36 @@ using System.Collections.Generic;
 namespace DalroTia.Models
 {
     /// <summary>
-    /// A child's education and career profile, mapped field by field from camelCase JSON names;
-    /// values stay as free text strings.
+    /// A main planet of the child's galaxy (name, picture, level, cost, place in the order, and
+    /// IsLocked once the child has reached it), mapped field by field from camelCase JSON names.
+    /// The profile fields below are free text strings.
     /// </summary>
     public class MainPlanet
     {
+        [JsonProperty("name")]
+        public string Name { get; set; }
+
+        [JsonProperty("photo")]
+        public string Photo { get; set; }
+
+        [JsonProperty("levelName")]
+        public string LevelName { get; set; }
+
+        /// <summary>
+        /// Progress in the current level, 0 to 1.
+        /// </summary>
+        [JsonProperty("percentageLevel")]
+        public double PercentageLevel { get; set; }
+
+        [JsonProperty("isLocked")]
+        public bool IsLocked { get; set; }
+
+        [JsonProperty("order")]
+        public int Order { get; set; }
+
+        [JsonProperty("cost")]
+        public int Cost { get; set; }
+
         [JsonProperty("firstName")]
         public string FirstName { get; set; }
 
@@ -73,7 +98,7 @@ namespace DalroTia.Models
     }
 
     /// <summary>
-    /// Groups one child's profile with a list of profiles; either may be null if not assigned.
+    /// Groups one child's main planet with a list of planets; either may be null if not assigned.
     /// </summary>
     public class ChildMainPlanetModel
     {

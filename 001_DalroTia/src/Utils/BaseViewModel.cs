@@ -328,13 +328,14 @@ namespace DalroTia.Utils
 
         /// <summary>
         /// Skips the push when a popup of the same type is already on top, so a double tap cannot
-        /// stack two copies. A popup of a different type is stacked above.
+        /// stack two copies. A popup of a different type is stacked above. Callers on a worker
+        /// thread are marshalled to the UI thread.
         /// </summary>
         public async System.Threading.Tasks.Task NavigateToPopupPage(PopupPage page)
         {
             if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count == 0 ||
                 Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Last().GetType() != page.GetType())
-                await Application.Current.MainPage.Navigation.PushPopupAsync(page, true);
+                await Device.InvokeOnMainThreadAsync(() => Application.Current.MainPage.Navigation.PushPopupAsync(page, true));
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using DalroTia.Helpers;
 using DalroTia.Models;
 using DalroTia.Services;
 using System;

@@ -1,6 +1,7 @@
 using DalroTia.Models;
 using SQLite;
 using System;
+using System.IO;
 using System.Threading.Tasks;
 
 namespace DalroTia.Utils
@@ -8,14 +9,29 @@ namespace DalroTia.Utils
     public class GalleTecLiteDB
     {
         private readonly SQLiteAsyncConnection _database;
+        private static readonly Lazy<GalleTecLiteDB> current = new Lazy<GalleTecLiteDB>(() => new GalleTecLiteDB(
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "DalroTia.db3")));
+
+        /// <summary>
+        /// The app's database, opened on first use in the local application data folder.
+        /// </summary>
+        public static GalleTecLiteDB Current => current.Value;
+
+        public SQLiteAsyncConnection Database => _database;
+
+        /// <summary>
+        /// Completes once every table exists; queries await it so they never run before.
+        /// </summary>
+        public Task TablesCreated { get; }
+
         /// <summary>
         /// Table creation runs on a background task, so the constructor returns before the tables
-        /// exist and early queries can race it.
+        /// exist; TablesCreated tells when they do.
         /// </summary>
         public GalleTecLiteDB(string dbPath)
         {
             _database = new SQLiteAsyncConnection(dbPath);
-            Task.Run(async () => { await CreateTables(_database); });
+            TablesCreated = Task.Run(async () => { await CreateTables(_database); });
         }
 
         /// <summary>
@@ -24,6 +40,7 @@ namespace DalroTia.Utils
         /// </summary>
         public async Task CreateTables(SQLiteAsyncConnection _database)
         {
+            _database.CreateTableAsync<ChildHome>().Wait();
             _database.CreateTableAsync<ChildParent>().Wait();
             _database.CreateTableAsync<ReportChild>().Wait();
             _database.CreateTableAsync<AveragePrograms>().Wait();

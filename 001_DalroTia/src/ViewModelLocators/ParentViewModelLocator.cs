@@ -37,7 +37,6 @@ namespace DalroTia.ViewModelLocators
         public PGiftGotViewModel PGiftGotViewModel => _container.Resolve<PGiftGotViewModel>();
         public PChallangeViewModel PChallangeViewModel => _container.Resolve<PChallangeViewModel>();
         public PChallengeToDoViewModel PChallengeToDoViewModel => _container.Resolve<PChallengeToDoViewModel>();
-        public PChallengeToValidateViewModel PChallengeToValidateViewModel => _container.Resolve<PChallengeToValidateViewModel>();
         public PLoginViewModel PLoginViewModel => _container.Resolve<PLoginViewModel>();
         public PAddCreditViewModel PAddCreditViewModel => _container.Resolve<PAddCreditViewModel>();
         public PHomeViewModel PHomeViewModel => _container.Resolve<PHomeViewModel>();
@@ -71,6 +70,9 @@ namespace DalroTia.ViewModelLocators
         public DeleteChildViewModel DeleteChildViewModel => _container.Resolve<DeleteChildViewModel>();
         public PAccountViewModel PAccountViewModel => _container.Resolve<PAccountViewModel>();
         public PSendLoveMessageViewModel PSendLoveMessageViewModel => _container.Resolve<PSendLoveMessageViewModel>();
+        public ReportComportementViewModel ReportComportementViewModel => _container.Resolve<ReportComportementViewModel>();
+        public PEducationATViewModel PEducationATViewModel => _container.Resolve<PEducationATViewModel>();
+        public PEducationWeeklyViewModel PEducationWeeklyViewModel => _container.Resolve<PEducationWeeklyViewModel>();
 
 
 
@@ -93,7 +95,8 @@ namespace DalroTia.ViewModelLocators
                 _container.RegisterType<ITimeConfigServices, TimeConfigServices>();
                 _container.RegisterType<IModeServices, ModeServices>();
                 _container.RegisterType<IStaticDataServices, StaticDataServices>();
-                _container.RegisterType<IWatchDogServices, WatchDogServices>();
+                _container.RegisterType<Services.IWatchDogServices, Services.WatchDogServices>();
+                _container.RegisterType<IReportServices, ReportServices>();
 
 
 
@@ -113,7 +116,8 @@ namespace DalroTia.ViewModelLocators
                 _container.RegisterType<PHomeViewModel>();
                 _container.RegisterType<BarCodeViewModel>();
                 _container.RegisterType<ReportComportementViewModel>();
-                _container.RegisterType<PCreditViewModel>();
+                _container.RegisterType<PEducationATViewModel>();
+                _container.RegisterType<PEducationWeeklyViewModel>();
                 _container.RegisterType<PTimeConfigViewModel>();
                 _container.RegisterType<WorkTimeViewModel>();
                 _container.RegisterType<FunTimeViewModel>();
@@ -139,7 +143,6 @@ namespace DalroTia.ViewModelLocators
                 _container.RegisterType<PAccountViewModel>();
                 _container.RegisterType<PSendLoveMessageViewModel>();
                 _container.RegisterType<PChallengeToDoViewModel>();
-                _container.RegisterType<PChallengeToValidateViewModel>();
 
 
                 // Whichever locator is constructed last sets the global provider. From then on,

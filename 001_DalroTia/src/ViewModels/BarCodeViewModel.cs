@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using Xamarin.Forms;
-using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Essentials;
 using DalroTia.Utils;
 using DalroTia.Views;

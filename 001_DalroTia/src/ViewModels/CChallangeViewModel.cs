@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
 using DalroTia.RestClients;
-using DalroTia.Helpers;
 
 namespace DalroTia.ViewModels
 {

@@ -73,9 +73,8 @@ namespace DalroTia.ViewModels
         {
             this.childChallange = childChallange;
 
-            // The message key is the page's class name, so senders must use the same nameof for
-            // the reload to fire.
-            MessagingCenter.Subscribe<string>(this, nameof(CChallengeArchivedPage), (sender) =>
+            // The message key is the name CMainChallengeViewModel sends for the archive tab.
+            MessagingCenter.Subscribe<string>(this, "CChallengeArchivedPage", (sender) =>
             {
                 _ = Task.Run(() => GetInfo());
             });

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using DalroTia.Interfaces;
 using DalroTia.Models;
+using DalroTia.RestClients;
 using DalroTia.Services;
 using DalroTia.Utils;
 using Xamarin.Forms;

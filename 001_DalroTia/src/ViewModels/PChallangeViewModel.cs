@@ -4,7 +4,6 @@ using DalroTia.Models;
 using DalroTia.RestClients;
 using DalroTia.Utils;
 using DalroTia.Views;
-using DalroTia.Controls;
 using System.Collections.ObjectModel;
 using System.Net;
 using System.Threading.Tasks;
@@ -17,7 +16,7 @@ namespace DalroTia.ViewModels
 {
     /// <summary>
     /// Shows the clicked child's challenges waiting for validation and still to do. Both lists
-    /// reload on the "PChallenge" message.
+    /// reload on the "PChallenge" message and when the to-validate tab opens.
     /// </summary>
     public class PChallangeViewModel : BaseViewModel
     {
@@ -121,6 +120,22 @@ namespace DalroTia.ViewModels
                 OnPropertyChanged("HasChallengeToDo");
             }
         }
+        private Challenge challengeClicked;
+
+        /// <summary>
+        /// Selecting a challenge in the list opens the same validation popup as its button.
+        /// </summary>
+        public Challenge ChallengeClicked
+        {
+            get => challengeClicked;
+            set
+            {
+                challengeClicked = value;
+                OnPropertyChanged("ChallengeClicked");
+                if (value != null)
+                    PopUpValidateChallengeAsync(value);
+            }
+        }
         public ICommand PopUpValidateChallenge => new Command<Challenge>((q) =>
         {
             PopUpValidateChallengeAsync(q);
@@ -194,6 +209,13 @@ namespace DalroTia.ViewModels
                    
                 });
             });
+            MessagingCenter.Subscribe<string>(this, "PChallengeToValidatePage", (sender) =>
+            {
+                Task.Run(() =>
+                {
+                    GetInfo();
+                });
+            });
         }
 
 
@@ -219,9 +241,8 @@ namespace DalroTia.ViewModels
                     // into the catch below.
                     var list1 = listResult.MyObject as System.Collections.Generic.List<Challenge>;
 
-                    // Sent before the flag is updated, so the third argument carries the previous
-                    // HasChallengeToValidate.
-                    MessagingCenter.Send(list1.Count.ToString(), nameof(PMsgType.PMainChallengeViewModel_ToValidate), HasChallengeToValidate);
+                    // The third argument tells whether this response has challenges.
+                    MessagingCenter.Send(list1.Count.ToString(), nameof(PMsgType.PMainChallengeViewModel_ToValidate), list1.Count > 0);
 
                     if (list1.Count > 0)
                     {
@@ -244,7 +265,7 @@ namespace DalroTia.ViewModels
                 {
                     var list2 = listResultTwo.MyObject as System.Collections.Generic.List<Challenge>;
 
-                    MessagingCenter.Send(list2.Count.ToString(), nameof(PMsgType.PMainChallengeViewModel_ToDo), HasChallengeToDo);
+                    MessagingCenter.Send(list2.Count.ToString(), nameof(PMsgType.PMainChallengeViewModel_ToDo), list2.Count > 0);
 
                     if (list2.Count > 0)
                     {

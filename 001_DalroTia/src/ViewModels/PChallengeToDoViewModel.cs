@@ -127,9 +127,9 @@ namespace DalroTia.ViewModels
                 if (response.StatusCode == System.Net.HttpStatusCode.OK)
                 {
                     List<Challenge> listRes = response.MyObject as List<Challenge>;
-                    // The count goes out as the message sender, with HasChallengeToDo as it stood
-                    // before this response is applied.
-                    MessagingCenter.Send<string, bool>(listRes.Count.ToString(), "PMainChallengeViewModel_ToDo", HasChallengeToDo);
+                    // The count goes out as the message sender, with whether this response has
+                    // challenges.
+                    MessagingCenter.Send<string, bool>(listRes.Count.ToString(), "PMainChallengeViewModel_ToDo", listRes.Count > 0);
                     // An empty result leaves ListChallengeToDo unchanged and relies on
                     // HasChallengeToDo being false to signal there is nothing to show.
                     if (listRes.Count > 0)

@@ -1,4 +1,3 @@
-using DalroTia.Defines;
 using DalroTia.Interfaces;
 using DalroTia.Models;
 using DalroTia.Utils;
@@ -11,6 +10,7 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Entry = Microcharts.Entry;
 
 namespace DalroTia.ViewModels
 {

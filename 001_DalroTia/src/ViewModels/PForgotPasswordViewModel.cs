@@ -1,4 +1,3 @@
-using DalroTia.Defines;
 using DalroTia.Interfaces;
 using DalroTia.Models;
 using DalroTia.RestClients;

@@ -1,3 +1,5 @@
+using DalroTia.Utils;
+
 namespace DalroTia.ViewModels
 {
     public class PFreeCreditViewModel : BaseViewModel

@@ -119,10 +119,9 @@ namespace DalroTia.ViewModels
                     // shows the message.
                     List<Gift> ListG = R.MyObject as List<Gift>;
                     // The count is reported to the main gift screen before the empty check, so a
-                    // zero count is sent too; the bool passed is HasGiftGot as it stood before
-                    // this load updates it.
+                    // zero count is sent too; the bool passed tells whether this load has gifts.
                     MessagingCenter.Send<string, bool>(ListG.Count.ToString(),
-                        "PMainGiftViewModel_Got", HasGiftGot);
+                        "PMainGiftViewModel_Got", ListG.Count > 0);
 
                     if (ListG.Count > 0)
                     {

@@ -83,6 +83,28 @@ namespace DalroTia.ViewModels
             }
         }
 
+        private Gift gifSelected;
+
+        /// <summary>
+        /// Selecting a gift the child has not taken yet opens it for editing.
+        /// </summary>
+        public Gift GifSelected
+        {
+            get => gifSelected;
+            set
+            {
+                gifSelected = value;
+                OnPropertyChanged(nameof(GifSelected));
+                StaticList.GiftToUpdate = value;
+                if (value != null && value.Taken == false)
+                    OpenUpdateGiftAsync();
+            }
+        }
+        private async void OpenUpdateGiftAsync()
+        {
+            await NavigateToPageWithLoading(new PUpdateGiftPage());
+        }
+
         public ICommand AddNewGift
         {
             get
@@ -160,10 +182,9 @@ namespace DalroTia.ViewModels
                 {
                     List<Gift> listGift = data.MyObject as List<Gift>;
 
-                    // Passes the count as the sender. The bool is the flag from the previous load,
-                    // because HasGifSent is set only below.
+                    // Passes the count as the sender and whether this load has gifts.
                     MessagingCenter.Send<string, bool>(listGift.Count.ToString(),
-                        "PMainGiftViewModel_Sent", hasGiftSent);
+                        "PMainGiftViewModel_Sent", listGift.Count > 0);
 
                     // When the result is empty, ListSentGift keeps its earlier items and only
                     // HasGifSent becomes false.

@@ -1,12 +1,8 @@
 using DalroTia.Interfaces;
 using DalroTia.Models;
-using DalroTia.Models.KDPopup;
 using DalroTia.RestClients;
 using DalroTia.Utils;
 using DalroTia.Views;
-using DalroTia.Views.Popup;
-using DalroTia.Views.Popup.Deletion;
-using DalroTia.Views.Popup.Giftpopup;
 using Xamarin.Forms;
 using Xamarin.CommunityToolkit.UI.Views;
 using System;

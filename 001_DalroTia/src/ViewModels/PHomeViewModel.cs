@@ -365,6 +365,7 @@ namespace DalroTia.ViewModels
                         ListChildNotActive = new ObservableCollection<ChildParent>(list.Where(x => x.IsActivated == false));
                         NotActiveChild = ListChildNotActive.Count;
                         HasChildren = true;
+                        VisibilityEmptyList = false;
                     }
 
                 }

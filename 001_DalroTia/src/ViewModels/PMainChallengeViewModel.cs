@@ -101,7 +101,6 @@ namespace DalroTia.ViewModels
             IsVisibleIconMenuLeft = true;
             IconMenuLeft = "returnArrow.png";
 
-            IsVisibleIconMenuLeft = true;
             IconMenuRight = "addNew.png";
 
             MessagingCenter.Subscribe<string, bool>(this, "PMainChallengeViewModel_ToDo", (sender, arg) =>

@@ -99,7 +99,6 @@ namespace DalroTia.ViewModels
             IsVisibleIconMenuLeft = true;
             IconMenuLeft = "returnArrow.png";
 
-            IsVisibleIconMenuLeft = true;
             IconMenuRight = "addNew.png";
 
             MessagingCenter.Subscribe<string, bool>(this, "PMainGiftViewModel_Sent", (sender, arg) =>

@@ -4,6 +4,7 @@ using DalroTia.RestClients;
 using DalroTia.Utils;
 using DalroTia.Views;
 using Plugin.FirebasePushNotification;
+using Plugin.GoogleClient.Shared;
 using System;
 using System.Text.RegularExpressions;
 using System.Linq;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Xamarin.Forms;
 using DalroTia.Models;
 using DalroTia.Views;
-using DalroTia.Controls;
 using System;
 using Xamarin.CommunityToolkit.Extensions;
 using System.Collections.Generic;

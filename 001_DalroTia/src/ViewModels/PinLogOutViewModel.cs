@@ -13,7 +13,7 @@ namespace DalroTia.ViewModels
     public class PinLogOutViewModel: BaseViewModel
     {
         //Variables
-        private readonly WatchDogServices watchDog;
+        private readonly DalroTia.Services.WatchDogServices watchDog;
 
 
 
@@ -40,7 +40,7 @@ namespace DalroTia.ViewModels
             }
         }
 
-        public PinLogOutViewModel( WatchDogServices watchDog )
+        public PinLogOutViewModel( DalroTia.Services.WatchDogServices watchDog )
         {
             this.watchDog = watchDog;
         }
@@ -126,7 +126,7 @@ namespace DalroTia.ViewModels
                         await watchDog.DropDatabase();
                         if (Settings._codeIdParentKey == 0)
                         {
-                            await NavigateToPageWithLoading(new ParentChildChoicePage());
+                            await App.NavigateToRootWithLoading(new ParentChildChoicePage(), false);
                             IsBusy = false;
                             return;
                         }

@@ -213,16 +213,12 @@ namespace DalroTia.ViewModels
                 if (TaskAvarageTotal.StatusCode == HttpStatusCode.OK)
                 {
                     AverageTotal total = TaskAvarageTotal.MyObject as AverageTotal;
-                    // A null total is replaced only in a local variable, so the bound AverageTotal
-                    // keeps its previous value.
+                    // A null total is shown as zero.
                     if (total == null)
                     {
                         total = new AverageTotal { AverageValue = 0, AveragePercentage = 0 };
                     }
-                    else
-                    {
-                        AverageTotal = total;
-                    }
+                    AverageTotal = total;
                 }
 
                 // Test Achieved
@@ -256,10 +252,8 @@ namespace DalroTia.ViewModels
 
                             // Average
                             var averages = MyList.Where(x => x.Id != idChid).OrderBy(x => x.Average).ToList();
-                            // With || the test is true whenever the list is not null, so an empty
-                            // list still reaches First() and throws; this happens when every entry
-                            // belongs to the child.
-                            if (averages != null || averages.Count > 0)
+                            // The list is empty when every entry belongs to the child.
+                            if (averages != null && averages.Count > 0)
                             {
                                 // With one classmate, minimum and maximum are the same entry, so
                                 // the chart shows it twice.

@@ -1,5 +1,4 @@
 using DalroTia.ViewModels;
-using DalroTia.ViewModels.LevelManager;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

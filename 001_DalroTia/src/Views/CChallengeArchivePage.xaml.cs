@@ -1,5 +1,3 @@
-using DalroTia.Model;
-using DalroTia.ViewModel.ChildVM;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,4 @@
 using DalroTia.ViewModels;
-using DalroTia_Pages_;
 using Microcharts;
 using Rg.Plugins.Popup.Services;
 using Xamarin.CommunityToolkit.Extensions;
@@ -17,11 +16,18 @@ namespace DalroTia.Views
         {
             // Must run first so XAML elements exist before anything reacts to the message.
             InitializeComponent();
+            // Each planet card is built in code by the nested GalaxyItemTemplate.
+            Carousel.ItemTemplate = new DataTemplate(new GalaxyItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
 
             // Sender is the string itself and the message name is "CGlobalEraViewModel";
             // subscribers must use Subscribe<string> with that exact name.
             MessagingCenter.Send<string>("From CGlobalEraPage", "CGlobalEraViewModel");
         }
-     
+
+        private sealed partial class GalaxyItemTemplate
+        {
+            // Elements whose resources are searched for converters before the application's.
+            internal object[] parentValues;
+        }
     }
 }

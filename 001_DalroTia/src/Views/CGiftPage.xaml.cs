@@ -2,7 +2,6 @@ using FFImageLoading.Svg.Forms;
 using DalroTia.Models;
 using DalroTia.Services;
 using DalroTia.ViewModels;
-using DalroTia.ViewModels.ChildModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Label = Xamarin.Forms.Label;

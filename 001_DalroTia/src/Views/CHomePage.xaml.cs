@@ -9,7 +9,9 @@ namespace DalroTia.Views
 		public CHomePage()
 		{
 			InitializeComponent();
-            
+            // Each challenge card is built in code; its tap reaches SelectChallenge through the
+            // root named "CchildHometpage".
+            ChallengeList.ItemTemplate = new DataTemplate(LoadDataTemplate);
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace DalroTia.Views
         private static readonly Color LightBlue = Color.FromHex("#D6F2FF");
         private static readonly Color AccentBlue = Color.FromHex("#18B8FF");
 
-        private DataTemplate CreateChildItemTemplate()
+        private DataTemplate LoadPendingChildTemplate()
         {
             // The factory runs once for every item the list shows, so every view and gesture
             // recognizer here is new for each card and none are shared between children.

@@ -75,10 +75,7 @@ namespace DalroTia.Views
             avatarsView.SetBinding(ItemsView.ItemsSourceProperty, "AvatarsList");
             avatarsView.SetBinding(SelectableItemsView.SelectedItemProperty, "AvatarSelected");
             Grid.SetColumn(avatarsView, 0);
-            var avatarTemplate = new AvatarItemTemplate { root = this };
-            var avatarDataTemplate = new DataTemplate(avatarTemplate.LoadDataTemplate);
-            avatarTemplate.parentValues = new object[] { avatarDataTemplate, avatarsView, avatarGrid, photoGrid, rootGrid, this };
-            avatarsView.ItemTemplate = avatarDataTemplate;
+            avatarsView.ItemTemplate = PEditChildPage.CreateImageItemTemplate();
             avatarGrid.Children.Add(avatarsView);
 
             var avatarFrame = new Frame
@@ -182,10 +179,7 @@ namespace DalroTia.Views
             Grid.SetRow(cursusView, 1);
             cursusView.SetBinding(ItemsView.ItemsSourceProperty, "CursusList");
             cursusView.SetBinding(SelectableItemsView.SelectedItemProperty, "CursusSelected");
-            var cursusTemplate = new CursusItemTemplate { root = this };
-            var cursusDataTemplate = new DataTemplate(cursusTemplate.LoadDataTemplate);
-            cursusTemplate.parentValues = new object[] { cursusDataTemplate, cursusView, cursusGrid, formGrid, scrollView, rootGrid, this };
-            cursusView.ItemTemplate = cursusDataTemplate;
+            cursusView.ItemTemplate = PEditChildPage.CreateFirstTagItemTemplate();
             cursusGrid.Children.Add(cursusView);
 
             cursusGrid.Children.Add(CreateErrorLabel("Merci de sélectionner le cursus", "IsValidCursus", inverter));
@@ -217,10 +211,7 @@ namespace DalroTia.Views
             schoolYearsView.SetBinding(ItemsView.ItemsSourceProperty, "SchoolYearsList");
             schoolYearsView.SetBinding(VisualElement.IsVisibleProperty, "SchoolYearListVisisbility");
             schoolYearsView.SetBinding(SelectableItemsView.SelectedItemProperty, "SchoolYearSelected");
-            var schoolYearTemplate = new SchoolYearItemTemplate { root = this };
-            var schoolYearDataTemplate = new DataTemplate(schoolYearTemplate.LoadDataTemplate);
-            schoolYearTemplate.parentValues = new object[] { schoolYearDataTemplate, schoolYearsView, schoolYearGrid, formGrid, scrollView, rootGrid, this };
-            schoolYearsView.ItemTemplate = schoolYearDataTemplate;
+            schoolYearsView.ItemTemplate = PEditChildPage.CreateSecondTagItemTemplate();
             schoolYearGrid.Children.Add(schoolYearsView);
 
             schoolYearGrid.Children.Add(CreateErrorLabel("Merci de choisir l'année scolaire", "IsValidSchoolYear", inverter));

@@ -1,5 +1,3 @@
-using DalroTia.Model;
-using DalroTia.Popups;
 using DalroTia.ViewModels;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;

@@ -7,14 +7,8 @@ using Xamarin.Forms.Internals;
 
 namespace DalroTia.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PEditChildPage : ContentPage
     {
-        public PEditChildPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Names must stay "CommonStates" and "Selected", since the list switches to those states
         /// by name. A new group is built per item so no grid shares one.
@@ -33,7 +27,7 @@ namespace DalroTia.Views
             return group;
         }
 
-        static DataTemplate CreateImageItemTemplate()
+        internal static DataTemplate CreateImageItemTemplate()
         {
             return new DataTemplate(() =>
             {
@@ -89,7 +83,7 @@ namespace DalroTia.Views
             });
         }
 
-        static DataTemplate CreateFirstTagItemTemplate()
+        internal static DataTemplate CreateFirstTagItemTemplate()
         {
             return CreateTagItemTemplate();
         }
@@ -97,7 +91,7 @@ namespace DalroTia.Views
         /// <summary>
         /// Each tag list gets its own template instance with the same layout.
         /// </summary>
-        static DataTemplate CreateSecondTagItemTemplate()
+        internal static DataTemplate CreateSecondTagItemTemplate()
         {
             return CreateTagItemTemplate();
         }

@@ -10,6 +10,10 @@ namespace DalroTia.Views
         {
             // Named elements from the markup stay null until this runs.
             InitializeComponent();
+            // The item layouts of the three lists are built in code (PEditChildPage.3).
+            AvatarsList.ItemTemplate = CreateImageItemTemplate();
+            CursusList.ItemTemplate = CreateFirstTagItemTemplate();
+            SchoolYearsList.ItemTemplate = CreateSecondTagItemTemplate();
         }
     }
 }

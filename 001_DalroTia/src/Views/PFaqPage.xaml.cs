@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using DalroTia.Helpers;
 using DalroTia.Services;
 using DalroTia.Views;
 using Xamarin.Essentials;

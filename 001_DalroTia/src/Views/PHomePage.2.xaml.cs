@@ -9,13 +9,10 @@ using Xamarin.Forms.Xaml;
 
 namespace DalroTia.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]   
     public partial class PHomePage : ContentPage
     {
-        public PHomePage()
-        {
-            InitializeComponent();
-        }
+        // The page registers itself under this name; the item templates bind through it.
+        private PHomePage Phomepage;
 
         /// <summary>
         /// Builds the layout in code; the header, list and empty-state views switch on HasChildren,
@@ -84,7 +81,6 @@ namespace DalroTia.Views
 
             var childrenCountLabel = new Label();
             Grid.SetRow(childrenCountLabel, 2);
-            childrenCountLabel.SetBinding(Label.TextProperty, new Binding("ActiveChild", stringFormat: "{0} actifs ."));
             childrenCountLabel.HorizontalTextAlignment = TextAlignment.Center;
             childrenCountLabel.FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label));
             childrenCountLabel.FontFamily = "RobotoL";
@@ -141,7 +137,7 @@ namespace DalroTia.Views
             var activeChildrenStack = new StackLayout { Spacing = 20 };
             Grid.SetRow(activeChildrenStack, 0);
             activeChildrenStack.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("ListChildActive"));
-            BindableLayout.SetItemTemplate(activeChildrenStack, new DataTemplate(LoadActiveChildTemplate));
+            BindableLayout.SetItemTemplate(activeChildrenStack, LoadActiveChildTemplate());
             childrenGrid.Children.Add(activeChildrenStack);
 
             var pendingAlert = new Grid
@@ -238,7 +234,7 @@ namespace DalroTia.Views
             {
                 HeightRequest = 140,
                 ItemsLayout = new GridItemsLayout(ItemsLayoutOrientation.Horizontal) { HorizontalItemSpacing = 10 },
-                ItemTemplate = new DataTemplate(LoadPendingChildTemplate)
+                ItemTemplate = LoadPendingChildTemplate()
             };
             pendingChildrenView.SetBinding(ItemsView.ItemsSourceProperty, new Binding("ListChildNotActive"));
             pendingChildrenArea.Children.Add(pendingChildrenView);

@@ -10,7 +10,7 @@ namespace DalroTia.Views
 {
     public partial class PHomePage : ContentPage
     {
-        DataTemplate LoadDataTemplate()
+        DataTemplate LoadActiveChildTemplate()
         {
             return new DataTemplate(() =>
             {

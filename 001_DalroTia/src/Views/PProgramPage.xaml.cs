@@ -1,4 +1,3 @@
-using DalroTia.ViewModels.Pcloud;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,9 +1,7 @@
-using DalroTia.Resx;
 
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DalroTia.HelpersMethods;
 
 namespace DalroTia.Views
 {

@@ -1,13 +1,11 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DalroTia.Utilities;
 using Microcharts;
 using SkiaSharp;
 using Size = Xamarin.Forms.Size;
 using SkiaSharp.Views.Forms;
 using DalroTia.Models;
 using Xamarin.CommunityToolkit.Extensions;
-using DalroTia.Resx;
 
 namespace DalroTia.Views
 {

@@ -30,7 +30,7 @@ namespace DalroTia.Views
         /// </summary>
         private async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
-            await App.NavigateToPageWithLoading(new PHelpCenterPage());
+            await App.NavigateToPopupPage(new PHelpCenterPage());
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
-using DalroTia.AppShortCuts;
 using DalroTia.Interfaces;
 using DalroTia.ViewModels;
-using DalroTia.Mobile;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -26,7 +24,7 @@ namespace DalroTia.Views
         async void TapGestureRecognizer_Tapped(System.Object sender, System.EventArgs e)
         {
             // Wired to the help label's tap gesture.
-            await App.NavigateToPageWithLoading(new PHelpCenterPage());
+            await App.NavigateToPopupPage(new PHelpCenterPage());
         }
     }
 }

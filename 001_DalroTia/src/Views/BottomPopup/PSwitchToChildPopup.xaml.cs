@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DalroTia.Models;
 using Rg.Plugins.Popup.Services;
-using DalroTia.ViewModels.BottomPopup;
 using Rg.Plugins.Popup.Extensions;
 
 namespace DalroTia.Views.BottomPopup

@@ -1,6 +1,5 @@
 namespace DalroTia.Views.BottomPopup
 {
-    using DalroTia.Constants;
     using DalroTia.Interfaces;
     using Rg.Plugins.Popup.Animations;
     using Rg.Plugins.Popup.Enums;

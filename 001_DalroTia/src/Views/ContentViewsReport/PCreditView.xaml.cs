@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using Xamarin.CommunityToolkit.Effects;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;

@@ -8,8 +8,8 @@ namespace DalroTia.Views.ContentViewsTime
     {
         public BedTimeView()
         {
-            // Loads the XAML, so the ParentModelLocator and inverter resources must already be
-            // reachable.
+            // Loads the XAML, so the inverter resource must already be reachable; the view model is
+            // inherited from the hosting page.
             InitializeComponent();
         }
     }

@@ -8,7 +8,8 @@ namespace DalroTia.Views.ContentViewsTime
     {
         public FunTimeView()
         {
-            // ParentModelLocator and inverter must be application resources before this runs.
+            // inverter must be an application resource before this runs; the view model is
+            // inherited from the hosting page.
             InitializeComponent ();
         }
     }

@@ -8,8 +8,7 @@ namespace DalroTia.Views.ContentViewsTime
     {
         public WorkTimeView()
         {
-            // Also sets BindingContext from the ParentModelLocator resource, so read it only after
-            // this.
+            // The view model is inherited from the hosting page.
             InitializeComponent();
         }
     }

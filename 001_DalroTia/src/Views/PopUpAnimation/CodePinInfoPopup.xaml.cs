@@ -3,7 +3,6 @@ using FFImageLoading.Svg.Forms;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
-using Xamarin.CommunityToolkit.Animations;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -11,7 +10,6 @@ using Xamarin.Forms.Xaml;
 namespace DalroTia.Views.PopUpAnimation
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views\\PopUpAnimation\\CodePinInfoPopup.xaml")]
     public partial class CodePinInfoPopup : PopupPage
     {
        

@@ -1,0 +1,15 @@
+using DalroTia.RestClients;
+using System.Threading.Tasks;
+
+namespace DalroTia.Interfaces
+{
+    /// <summary>
+    /// Read-only challenge lists of a child.
+    /// </summary>
+    public interface IChildChallange
+    {
+        Task<ResponseMessageObject> GetListChallangeChild(int idchild);
+        Task<ResponseMessageObject> GetCReceived(int idchild);
+        Task<ResponseMessageObject> GetCArchived(int idchild);
+    }
+}

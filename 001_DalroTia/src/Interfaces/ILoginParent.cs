@@ -1,0 +1,9 @@
+namespace DalroTia.Interfaces
+{
+    /// <summary>
+    /// Registered for the parent login screens; it declares no member.
+    /// </summary>
+    public interface ILoginParent
+    {
+    }
+}

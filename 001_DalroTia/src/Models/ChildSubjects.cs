@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace DalroTia.Models
+{
+    /// <summary>
+    /// The school year of a child and its programs with their subjects.
+    /// </summary>
+    public class ChildSubjects
+    {
+        public string SchoolYearLabel { get; set; }
+        public List<Program> Subjects { get; set; }
+    }
+}

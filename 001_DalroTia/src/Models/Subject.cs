@@ -1,0 +1,9 @@
+namespace DalroTia.Models
+{
+    /// <summary>
+    /// A chapter of a subject; no member is read yet.
+    /// </summary>
+    public class Subject
+    {
+    }
+}

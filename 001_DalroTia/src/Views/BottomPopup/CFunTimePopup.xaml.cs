@@ -1,0 +1,24 @@
+using Rg.Plugins.Popup.Extensions;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace DalroTia.Views.BottomPopup
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CFunTimePopup : Rg.Plugins.Popup.Pages.PopupPage
+    {
+        public CFunTimePopup()
+        {
+            // DoneCommand of CFunTimePopupViewModel starts the fun time.
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Runs when the drag handle is tapped; background taps do not close the popup.
+        /// </summary>
+        async void TapGestureRecognizer_Tapped(System.Object sender, System.EventArgs e)
+        {
+            await Navigation.PopPopupAsync();
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using Rg.Plugins.Popup.Extensions;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace DalroTia.Views.BottomPopup
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PDeleteDrawerPopup : Rg.Plugins.Popup.Pages.PopupPage
+    {
+        public PDeleteDrawerPopup()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Runs when the drag handle is tapped.
+        /// </summary>
+        private async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
+        {
+            await Navigation.PopPopupAsync();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace DalroTia.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PMainChallengePage : ContentPage
+    {
+        public PMainChallengePage()
+        {
+            InitializeComponent();
+            // The first tab is shown without a tab change, so it is asked to load here.
+            MessagingCenter.Send("from MainChallenge", "PChallengeToDoPage");
+        }
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for FFImageLoading.Forms: the cached image view the pages place, holding its source and aspect.
+using Xamarin.Forms;
+
+namespace FFImageLoading.Forms
+{
+    public class CachedImage : View
+    {
+        public static readonly BindableProperty SourceProperty =
+            BindableProperty.Create(nameof(Source), typeof(ImageSource), typeof(CachedImage));
+
+        public static readonly BindableProperty AspectProperty =
+            BindableProperty.Create(nameof(Aspect), typeof(Aspect), typeof(CachedImage), Aspect.AspectFit);
+
+        public ImageSource Source
+        {
+            get => (ImageSource)GetValue(SourceProperty);
+            set => SetValue(SourceProperty, value);
+        }
+
+        public Aspect Aspect
+        {
+            get => (Aspect)GetValue(AspectProperty);
+            set => SetValue(AspectProperty, value);
+        }
+    }
+
+    // Turns an image file name into an image source.
+    public class ImageSourceConverter : TypeConverter
+    {
+        public override object ConvertFromInvariantString(string value)
+        {
+            return ImageSource.FromFile(value);
+        }
+    }
+}

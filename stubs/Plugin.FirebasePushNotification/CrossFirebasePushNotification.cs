@@ -1,0 +1,58 @@
+// Stand-in for Plugin.FirebasePushNotification: topic subscriptions and a device token made once per install (kept under the local application data folder).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Plugin.FirebasePushNotification
+{
+    public static class CrossFirebasePushNotification
+    {
+        public static IFirebasePushNotification Current { get; } = new LocalPushNotification();
+    }
+
+    public interface IFirebasePushNotification
+    {
+        string Token { get; }
+
+        string[] SubscribedTopics { get; }
+
+        void Subscribe(string topic);
+    }
+
+    internal class LocalPushNotification : IFirebasePushNotification
+    {
+        readonly List<string> topics = new List<string>();
+
+        public string[] SubscribedTopics
+        {
+            get { lock (topics) return topics.ToArray(); }
+        }
+
+        public void Subscribe(string topic)
+        {
+            lock (topics)
+            {
+                if (!topics.Contains(topic))
+                    topics.Add(topic);
+            }
+        }
+
+        public string Token
+        {
+            get
+            {
+                lock (topics)
+                {
+                    var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
+                        "Plugin.FirebasePushNotification", "token");
+                    if (!File.Exists(path))
+                    {
+                        Directory.CreateDirectory(Path.GetDirectoryName(path));
+                        File.WriteAllText(path, Guid.NewGuid().ToString("N"));
+                    }
+                    return File.ReadAllText(path);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,59 @@
+// Stand-in for Plugin.Media: the camera/gallery contract and the options the app passes.
+using System.IO;
+using System.Threading.Tasks;
+
+namespace Plugin.Media.Abstractions
+{
+    public interface IMedia
+    {
+        bool IsCameraAvailable { get; }
+
+        bool IsTakePhotoSupported { get; }
+
+        bool IsPickPhotoSupported { get; }
+
+        Task<bool> Initialize();
+
+        Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options);
+
+        Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null);
+    }
+
+    public enum PhotoSize
+    {
+        Full,
+        MaxWidthHeight
+    }
+
+    public class PickMediaOptions
+    {
+        public PhotoSize PhotoSize { get; set; }
+
+        public int? MaxWidthHeight { get; set; }
+
+        public int CompressionQuality { get; set; } = 100;
+    }
+
+    public class StoreCameraMediaOptions : PickMediaOptions
+    {
+        public bool? AllowCropping { get; set; }
+
+        public bool SaveToAlbum { get; set; }
+    }
+
+    public class MediaFile
+    {
+        public MediaFile(string path)
+        {
+            Path = path;
+        }
+
+        public string Path { get; }
+
+        // A new stream at position 0 on every call: the preview and the upload each read one.
+        public Stream GetStream()
+        {
+            return File.OpenRead(Path);
+        }
+    }
+}

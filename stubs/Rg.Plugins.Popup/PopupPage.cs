@@ -1,0 +1,22 @@
+// Stand-in for Rg.Plugins.Popup: the page type shown above the navigation stack through PopupNavigation.
+using Rg.Plugins.Popup.Animations.Base;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Pages
+{
+    public class PopupPage : ContentPage
+    {
+        // Kept for the XAML that sets it; nothing is drawn or animated here.
+        public BaseAnimation Animation { get; set; }
+
+        public bool CloseWhenBackgroundIsClicked { get; set; } = true;
+
+        // What a tap outside the popup's content does on a device.
+        public void SendBackgroundClick()
+        {
+            if (CloseWhenBackgroundIsClicked)
+                PopupNavigation.Instance.RemovePageAsync(this);
+        }
+    }
+}

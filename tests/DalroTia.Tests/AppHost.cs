@@ -1,0 +1,35 @@
+using System;
+using System.IO;
+using Android.App;
+using DalroTia.Droid;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Application = Xamarin.Forms.Application;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DalroTia.Tests
+{
+    /// <summary>Boots the app the way Android does, on a data folder of its own.</summary>
+    static class AppHost
+    {
+        /// <summary>A new settings file and database: the state of a fresh install.</summary>
+        public static void FreshInstall()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME",
+                Path.Combine(Path.GetTempPath(), "dalrotia-tests", Guid.NewGuid().ToString("N")));
+            AndroidSystem.Reset();
+            if (Application.Current != null)
+                PopupNavigation.Instance.PopAllAsync().Wait();
+        }
+
+        public static Page Launch()
+        {
+            new Instrumentation().CallActivityOnCreate(new MainActivity(), null);
+            return Shown;
+        }
+
+        /// <summary>The page on top of the app's navigation stack.</summary>
+        public static Page Shown => ((NavigationPage)Application.Current.MainPage).CurrentPage;
+    }
+}
