@@ -1,4 +1,6 @@
-// Stand-in for Xamarin.Forms (Android platform): the activity that hosts a Forms application.
+// Stand-in for Xamarin.Forms (Android platform): the activity that hosts a Forms application, and the part of the
+// page renderers that tells a page it is shown or hidden.
+using System.Linq;
 using Android.App;
 using Android.OS;
 
@@ -15,7 +17,37 @@ namespace Xamarin.Forms.Platform.Android
         protected void LoadApplication(Application application)
         {
             Application.SetCurrentApplication(application);
+            application.PropertyChanging += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage))
+                    application.MainPage?.SendDisappearing();
+            };
+            application.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage))
+                    Show(application.MainPage);
+            };
             application.SendStart();
+            Show(application.MainPage);
+        }
+
+        /// <summary>A page put on screen gets Appearing, the page it covers or replaces Disappearing.</summary>
+        static void Show(Page page)
+        {
+            if (page is NavigationPage navigation)
+            {
+                navigation.Pushed += (sender, e) =>
+                {
+                    navigation.Navigation.NavigationStack.Reverse().Skip(1).FirstOrDefault()?.SendDisappearing();
+                    e.Page.SendAppearing();
+                };
+                navigation.Popped += (sender, e) =>
+                {
+                    e.Page.SendDisappearing();
+                    navigation.CurrentPage.SendAppearing();
+                };
+            }
+            page?.SendAppearing();
         }
     }
 }

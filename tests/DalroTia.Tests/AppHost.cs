@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Android.App;
+using Android.Content;
 using DalroTia.Droid;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -21,6 +22,18 @@ namespace DalroTia.Tests
             AndroidSystem.Reset();
             if (Application.Current != null)
                 PopupNavigation.Instance.PopAllAsync().Wait();
+        }
+
+        /// <summary>The four permissions the child side needs, as the system reports them once granted.</summary>
+        public static void GrantAllPermissions()
+        {
+            var context = Android.App.Application.Context;
+            AndroidSystem.CanDrawOverlays = true;
+            AndroidSystem.AppOps["android:get_usage_stats"] = AppOpsManagerMode.Allowed;
+            AndroidSystem.UsageStats.Add(new Android.App.Usage.UsageStats { PackageName = "com.galletec" });
+            AndroidSystem.SecureSettings[Android.Provider.Settings.Secure.EnabledAccessibilityServices] =
+                new ComponentName(context, Java.Lang.Class.FromType(typeof(AccessibilityUninstallService))).FlattenToString();
+            AndroidSystem.ActiveAdmins.Add(new ComponentName(context, Java.Lang.Class.FromType(typeof(DeviceAdmin))));
         }
 
         public static Page Launch()

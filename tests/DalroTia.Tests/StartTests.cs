@@ -29,5 +29,15 @@ namespace DalroTia.Tests
             Settings._childIdKey = 3;
             Assert.IsType<PermissionStartPage>(AppHost.Launch());
         }
+    
+        [Fact]
+        public void N1_LinkedChildWithAllPermissionsOpensTheChildHomeInAChildSession()
+        {
+            AppHost.FreshInstall();
+            Settings._childIdKey = 3;
+            AppHost.GrantAllPermissions();
+            Assert.IsType<CHomeMainPage>(AppHost.Launch());
+            Assert.True(Settings._IsChildSession);
+        }
     }
 }

@@ -35,11 +35,11 @@ namespace DalroTia.ViewModels
             this.convertTimeServices = convertTimeServices;
 
             // Any "CHomePage" message reloads everything and then may stack up to three popups in
-            // order: fun time spent, screen time won offline, new free credit. The work runs on the
-            // UI thread, where popups must be pushed.
+            // order: fun time spent, screen time won offline, new free credit. The work runs on a
+            // pool thread through Task.Run.
             MessagingCenter.Subscribe<string>(this, "CHomePage", sender =>
             {
-                Device.BeginInvokeOnMainThread(async () =>
+                Task.Run(async () =>
                 {
                     await GetInfo();
 
