@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using DalroTia.Droid;
@@ -14,6 +15,17 @@ namespace DalroTia.Tests
     /// <summary>Boots the app the way Android does, on a data folder of its own.</summary>
     static class AppHost
     {
+        /// <summary>The API stand-in, started once on a free loopback port; the app reaches it through DALROTIA_API_URL.</summary>
+        public static readonly string ApiUrl;
+
+        static AppHost()
+        {
+            var api = ApiServer.ApiHost.Create(new[] { "--urls", "http://127.0.0.1:0" });
+            api.StartAsync().Wait();
+            ApiUrl = api.Urls.First();
+            Environment.SetEnvironmentVariable("DALROTIA_API_URL", ApiUrl);
+        }
+
         /// <summary>A new settings file and database: the state of a fresh install.</summary>
         public static void FreshInstall()
         {
