@@ -1,5 +1,6 @@
 using DalroTia.Interfaces;
 using DalroTia.Utils;
+using DalroTia.ViewModels;
 using DalroTia.Views;
 using Rg.Plugins.Popup.Pages;
 using System.Threading.Tasks;
@@ -27,12 +28,19 @@ namespace DalroTia
         public App()
         {
             InitializeComponent();
+            // Each time the parent home shows (at start, after login or sign-up), the server gets
+            // this device's push token for the parent.
+            PageAppearing += (sender, page) =>
+            {
+                if (page is PHomePage)
+                    (page.BindingContext as PHomeViewModel)?.SubscribeFirebase();
+            };
             MainPage = new NavigationPage(StartPage());
         }
 
         /// <summary>
         /// A device linked to a child stays on the child side, a logged parent gets the parent
-        /// home, anyone else chooses a role.
+        /// home, a first launch shows the onboarding slides, anyone else chooses a role.
         /// </summary>
         static Page StartPage()
         {
@@ -44,6 +52,8 @@ namespace DalroTia
             }
             if (Settings._codeIdParentKey != 0)
                 return new PHomePage();
+            if (Settings._IsFirstLaunch)
+                return new InstallationPage();
             return new ParentChildChoicePage();
         }
 

@@ -300,12 +300,37 @@ namespace DalroTia.Droid
             return Utils.Settings._PermessionOverlayKey && Utils.Settings._PermessionUsageData && Utils.Settings._PermessionAccessibilityKey && Utils.Settings._PermessionDeviceAdmin;
         }
 
+        /// <summary>
+        /// Starts the foreground BackgroundService (from API 26 on a background start must be a
+        /// foreground one) and asks the accessibility service to apply its event settings.
+        /// </summary>
         public void ActionServiceStart()
         {
+            try
+            {
+                Intent intent = new Intent(context, typeof(BackgroundService));
+                if (((int)Android.OS.Build.VERSION.SdkInt) >= 26)
+                    context.StartForegroundService(intent);
+                else
+                    context.StartService(intent);
+                Xamarin.Forms.MessagingCenter.Send<string>("BlockApplications", "Accessibility");
+            }
+            catch (Exception e)
+            {
+                System.Console.WriteLine("Exception BlockApplication : " + e.Message);
+            }
         }
 
         public void StopServiceRunning()
         {
+            try
+            {
+                context.StopService(new Intent(context, typeof(BackgroundService)));
+            }
+            catch (Exception e)
+            {
+                System.Console.WriteLine("Exception BlockApplication : " + e.Message);
+            }
         }
 
         /// <summary>

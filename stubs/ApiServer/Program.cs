@@ -41,12 +41,15 @@ namespace ApiServer
     {
         static IResult Fail(int status, string message) => Results.Text(message, statusCode: status);
 
+        /// <summary>The store of the server built last; a test reads there what the app stored.</summary>
+        public static Store Store { get; private set; }
+
         public static WebApplication Create(string[] args)
         {
             var builder = WebApplication.CreateBuilder(args);
             builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
             var app = builder.Build();
-            var store = new Store(Path.Combine(AppContext.BaseDirectory, "ReferenceData.json"));
+            var store = Store = new Store(Path.Combine(AppContext.BaseDirectory, "ReferenceData.json"));
             var gate = new SemaphoreSlim(1, 1);
             var open = app.MapGroup("").AddEndpointFilter(async (context, next) =>
             {
@@ -232,6 +235,7 @@ namespace ApiServer
                 return Results.Ok(new
                 {
                     SchoolYearLabel = store.Ref.Cursus.SelectMany(c => c.SchoolYears).FirstOrDefault(y => y.Id == kid.SchoolYear)?.Label ?? "",
+                    IdSchoolYear = kid.SchoolYear,
                     Subjects = store.Ref.Programs.Select(p => store.Node(p, kid.SubjectIds)).ToList()
                 });
             });
@@ -272,6 +276,8 @@ namespace ApiServer
                 var gift = store.Gifts.Find(g => g.Id == e.Id);
                 if (gift == null)
                     return Fail(404, "Cadeau introuvable");
+                if (gift.Taken)
+                    return Fail(400, "Cadeau déjà obtenu");
                 (gift.Name, gift.Cost, gift.Photo, gift.StartDate, gift.EndDate) = (e.Name, e.Cost, e.Photo, e.StartDate, e.EndDate);
                 return Results.Ok(true);
             });

@@ -162,6 +162,9 @@ namespace Android.App
 
         public static List<Intent> StartedServices { get; private set; }
 
+        /// <summary>The services the system has created and not yet destroyed, by class.</summary>
+        public static Dictionary<Type, Service> RunningServices { get; private set; }
+
         public static List<Intent> SentBroadcasts { get; private set; }
 
         public static Dictionary<BroadcastReceiver, IntentFilter> Receivers { get; private set; }
@@ -174,6 +177,14 @@ namespace Android.App
         public static Dictionary<string, NotificationChannel> NotificationChannels { get; private set; }
 
         public static Dictionary<int, Notification> ForegroundNotifications { get; private set; }
+
+        /// <summary>A broadcast the system sends (screen on or off, ...): every receiver registered for its action gets it.</summary>
+        public static void Broadcast(Intent intent)
+        {
+            foreach (var receiver in new List<KeyValuePair<BroadcastReceiver, IntentFilter>>(Receivers))
+                if (receiver.Value.HasAction(intent.Action))
+                    receiver.Key.OnReceive(Application.Context, intent);
+        }
 
         /// <summary>Back to a fresh device: nothing granted, nothing installed, nothing recorded.</summary>
         public static void Reset()
@@ -188,6 +199,7 @@ namespace Android.App
             SystemDialerPackage = DefaultDialerPackage = DefaultSmsPackage = null;
             StartedActivities = new List<ActivityStart>();
             StartedServices = new List<Intent>();
+            RunningServices = new Dictionary<Type, Service>();
             SentBroadcasts = new List<Intent>();
             Receivers = new Dictionary<BroadcastReceiver, IntentFilter>();
             WindowViews = new List<View>();

@@ -1,5 +1,6 @@
 // Stand-in for Mono.Android: contexts, intents, components and the package manager the head uses; what the system
-// answers comes from AndroidSystem, and what the app asks of it is recorded there.
+// answers comes from AndroidSystem, and what the app asks of it is recorded there. Started services and explicit
+// broadcasts reach the app's own classes, as the system delivers them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,15 +56,44 @@ namespace Android.Content
         public virtual void StartActivity(Intent intent) =>
             AndroidSystem.StartedActivities.Add(new ActivityStart(this, intent, -1));
 
+        /// <summary>The system creates the service on its first start, then delivers every start command to it.</summary>
         public virtual ComponentName StartService(Intent service)
         {
             AndroidSystem.StartedServices.Add(service);
+            var type = service.Component == null ? null : Java.Lang.Class.TypeOf(service.Component.ClassName);
+            if (type != null && typeof(Service).IsAssignableFrom(type))
+            {
+                if (!AndroidSystem.RunningServices.TryGetValue(type, out var running))
+                {
+                    AndroidSystem.RunningServices[type] = running = (Service)Activator.CreateInstance(type);
+                    running.OnCreate();
+                }
+                running.OnStartCommand(service, 0, AndroidSystem.StartedServices.Count);
+            }
             return service.Component;
         }
 
         public virtual ComponentName StartForegroundService(Intent service) => StartService(service);
 
-        public virtual void SendBroadcast(Intent intent) => AndroidSystem.SentBroadcasts.Add(intent);
+        /// <summary>Stops a running service: the system destroys it.</summary>
+        public virtual bool StopService(Intent name)
+        {
+            var type = name.Component == null ? null : Java.Lang.Class.TypeOf(name.Component.ClassName);
+            if (type == null || !AndroidSystem.RunningServices.TryGetValue(type, out var running))
+                return false;
+            AndroidSystem.RunningServices.Remove(type);
+            running.OnDestroy();
+            return true;
+        }
+
+        /// <summary>An explicit broadcast reaches a new instance of the receiver the manifest declares.</summary>
+        public virtual void SendBroadcast(Intent intent)
+        {
+            AndroidSystem.SentBroadcasts.Add(intent);
+            var type = intent.Component == null ? null : Java.Lang.Class.TypeOf(intent.Component.ClassName);
+            if (type != null && typeof(BroadcastReceiver).IsAssignableFrom(type))
+                ((BroadcastReceiver)Activator.CreateInstance(type)).OnReceive(Android.App.Application.Context, intent);
+        }
 
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
         {

@@ -31,8 +31,11 @@ namespace Xamarin.Forms.Platform.Android
         }
     }
 
-    /// <summary>Shows an Entry as a native edit text; the platform attaches the element with SetElement.</summary>
-    public class EntryRenderer : ViewGroup
+    /// <summary>
+    /// Shows an Entry as a native edit text; the platform finds it through the registrar (ExportRenderer) and attaches
+    /// the element with SetElement.
+    /// </summary>
+    public class EntryRenderer : ViewGroup, IRegisterable
     {
         public EntryRenderer(Context context) : base(context)
         {

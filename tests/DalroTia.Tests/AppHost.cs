@@ -31,6 +31,8 @@ namespace DalroTia.Tests
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME",
                 Path.Combine(Path.GetTempPath(), "dalrotia-tests", Guid.NewGuid().ToString("N")));
+            // Past the onboarding slides of the first launch (K1), whose test sets the flag back.
+            DalroTia.Utils.Settings._IsFirstLaunch = false;
             AndroidSystem.Reset();
             if (Application.Current != null)
                 PopupNavigation.Instance.PopAllAsync().Wait();

@@ -5,22 +5,11 @@ using Xamarin.Forms;
 namespace DalroTia.ViewModels
 {
     /// <summary>
-    /// Report tab host: tab 0 is education, tab 1 behaviour. Opening a tab asks its view to load.
+    /// Report page of one child: the education, behaviour and credit tabs and the period menu of
+    /// PReportViewModel, under the parent header.
     /// </summary>
-    public class MainReportViewModel : BaseViewModel
+    public class MainReportViewModel : PReportViewModel
     {
-        int _SelectedViewModelIndex;
-        public int SelectedViewModelIndex
-        {
-            get { return _SelectedViewModelIndex; }
-            set
-            {
-                _SelectedViewModelIndex = value;
-                MessagingCenter.Send("From MainReport", value == 0 ? "ReportEducationView" : "ReportComportementView");
-                OnPropertyChanged(nameof(SelectedViewModelIndex));
-            }
-        }
-
         public ICommand LeftMenuCommand => new Command(async () => await Application.Current.MainPage.Navigation.PopAsync());
 
         public MainReportViewModel()
@@ -28,6 +17,8 @@ namespace DalroTia.ViewModels
             HeaderTitle = "Rapport";
             IsVisibleIconMenuLeft = true;
             IconMenuLeft = "returnArrow.png";
+            // The page opens on the weekly education view, which loads the period chosen here.
+            StaticList.LabelChoice = "W";
         }
     }
 }

@@ -62,6 +62,28 @@ namespace DalroTia.ViewModels
             }
         }
 
+        Challenge challengeClicked;
+
+        /// <summary>
+        /// Selecting a challenge opens it for editing, as a selected gift opens the gift editor.
+        /// </summary>
+        public Challenge ChallengeClicked
+        {
+            get => challengeClicked;
+            set
+            {
+                challengeClicked = value;
+                OnPropertyChanged(nameof(ChallengeClicked));
+                StaticList.ChallengeClickedUpdate = value;
+                if (value != null)
+                    OpenEditChallengeAsync();
+            }
+        }
+        async void OpenEditChallengeAsync()
+        {
+            await NavigateToPageWithLoading(new PEditChallengePage());
+        }
+
         public ICommand AddChallenge => new Command(AddChallengeasync);
         async void AddChallengeasync()
         {

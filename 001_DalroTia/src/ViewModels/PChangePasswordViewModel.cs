@@ -92,11 +92,7 @@ namespace DalroTia.ViewModels
             try
             {
                 bool isValid = !CheckPasswordText() & !CheckConfirmPassword();
-                if (string.IsNullOrEmpty(OldPassword))
-                {
-                    App.ShowCustomToast("Merci de saisir votre ancien mot de passe", Color.White, Color.Red);
-                }
-                else if (isValid)
+                if (isValid)
                 {
                     var result = await parentServices.UpdatePasswordParent(new ParentPasswordUpdate
                     {

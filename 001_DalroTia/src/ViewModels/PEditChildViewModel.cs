@@ -435,7 +435,7 @@ namespace DalroTia.ViewModels
                 IsValidFullName = false;
                 return false;
             }
-            if (AgeSelected == null)
+            if (string.IsNullOrEmpty(AgeSelected))
             {
                 IsValidAge = false;
                 return false;

@@ -354,7 +354,9 @@ namespace DalroTia.ViewModels
                     var list = response.MyObject as List<ChildParent>;
                     if (list.Count == 0)
                     {
-
+                        // A deleted last child must not stay in the lists.
+                        ListChildActive = new ObservableCollection<ChildParent>();
+                        ListChildNotActive = new ObservableCollection<ChildParent>();
                         HasChildren = false;
                         VisibilityEmptyList = true;
                     }

@@ -2,6 +2,7 @@ using DalroTia.Interfaces;
 using DalroTia.Models;
 using DalroTia.RestClients;
 using DalroTia.Utils;
+using DalroTia.Views;
 using Plugin.Settings;
 using System;
 using System.Collections.ObjectModel;
@@ -68,6 +69,13 @@ namespace DalroTia.ViewModels
                 SelectProgramasync(q);
             });
 
+            // Opens the subjects of the ticked programs, for a new subject choice.
+            SelectionChangedItem = new Command(async () =>
+            {
+                StaticList.configSubjects = new ConfigSubjects();
+                await NavigateToPageWithLoading(new PSubjectPage());
+            });
+
             Task.Run(() =>
             {
                 GetInfo();
@@ -83,6 +91,7 @@ namespace DalroTia.ViewModels
                 {
                     ChildSubjects childSubjects = response.MyObject as ChildSubjects;
                     SchoolYearLabel = childSubjects.SchoolYearLabel;
+                    StaticList.IdSchoolYear = childSubjects.IdSchoolYear;
                     ListProgram = new ObservableCollection<Program>(childSubjects.Subjects);
                 }
             }
@@ -99,6 +108,7 @@ namespace DalroTia.ViewModels
             if (programSelected != null)
             {
                 programSelected.IsSelected = !programSelected.IsSelected;
+                StaticList.ListIdProgramSelected = ListProgram.Where(x => x.IsSelected).Select(x => x.Id).ToList();
             }
         }
 

@@ -224,6 +224,8 @@ namespace DalroTia.ViewModels
             VisibilityCredit = false;
             VisibilityEducationWeekly = true;
             Popup.ItemsSource = new List<string> { "All Time", "Weekly" };
+            StaticList.LabelChoice = "W";
+            MessagingCenter.Send<string>("", "EducationWeeklyView");
         }
 
         public ICommand BehaviourClick => new Command(BehaviourClickasync);
@@ -240,6 +242,8 @@ namespace DalroTia.ViewModels
             VisibilityCredit = false;
             VisibilityEducationWeekly = false;
             Popup.ItemsSource = new List<string> { "Monthly", "Weekly", "All Time" };            
+            StaticList.LabelChoice = "W";
+            MessagingCenter.Send<string>("", "BehaviorView");
         }
 
         public ICommand CreditClick => new Command(CreditClickasync);
@@ -256,6 +260,8 @@ namespace DalroTia.ViewModels
             VisibilityCredit = true;
             VisibilityEducationWeekly = false;
             Popup.ItemsSource = new List<string> { "Daily", "Weekly", "All Time" };
+            StaticList.LabelChoice = "W";
+            MessagingCenter.Send<string>("", "CreditView");
         }
     }
 }

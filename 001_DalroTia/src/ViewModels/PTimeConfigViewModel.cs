@@ -179,6 +179,8 @@ namespace DalroTia.ViewModels
                 {
                     StartTime = c.StartTime,
                     EndTime = new TimeSpan(23, 59, 59),
+                    IsActivate = c.IsActivate,
+                    Timeconfig = c.Timeconfig,
                     DayReference=c.DayReference,
                     DayReferenceId=c.DayReferenceId
                 });
@@ -187,6 +189,8 @@ namespace DalroTia.ViewModels
                 {
                     StartTime = new TimeSpan(00, 00, 00),
                     EndTime = c.EndTime,
+                    IsActivate = c.IsActivate,
+                    Timeconfig = c.Timeconfig,
                     DayReference = c.DayReference,
                     DayReferenceId = c.DayReferenceId
                 });
@@ -195,8 +199,7 @@ namespace DalroTia.ViewModels
                 AllDayConfig.AddRange(ListBedConfigUtilIn23);
                 AllDayConfig.AddRange(ListBedConfigUtil);
 
-                // The split bedtime copies never set IsActivate, so this filter only keeps what
-                // the default value of that property allows.
+                // Only active slots, the split bedtime copies included, take part in the check.
                 var AllConfigActivated = AllDayConfig.Where(x => x.IsActivate).ToList();
 
                 // Overlaps are only checked between slots of the same day.

@@ -48,9 +48,7 @@ namespace DalroTia.ViewModels
         {
             this.reportServices = reportServices;
 
-            // The report tab opens on the daily period; the older behaviour and credit views use
-            // the period chosen in their menu.
-            MessagingCenter.Subscribe<string>(this, "ReportComportementView", (sender) => Task.Run(() => SelectPeriod("D")));
+            // The behaviour and credit views of the report page use the period chosen in its menu.
             MessagingCenter.Subscribe<string>(this, "BehaviorView", (sender) => Task.Run(() => GetInfo(StaticList.LabelChoice)));
             MessagingCenter.Subscribe<string>(this, "CreditView", (sender) => Task.Run(() => GetInfo(StaticList.LabelChoice)));
         }

@@ -18,6 +18,7 @@ namespace DalroTia.Views
             base.OnAppearing();
             // The child home is shown, so app blocking applies from now on.
             Settings._IsChildSession = true;
+            DependencyService.Get<Interfaces.IBlockApplications>().ActionServiceStart();
             // The only trigger of the home load (CHomeViewModel.GetInfo).
             MessagingCenter.Send<string>("CHomeMainPage", "CHomePage");
         }

@@ -8,9 +8,9 @@ namespace DalroTia.Views
     {
         public MainReportPage()
         {
+            // The education, behaviour and credit views each take their own view model from the
+            // parent locator; the page's view model shows one of them and picks the period.
             InitializeComponent();
-            // The first tab is shown without a tab change, so it is asked to load here.
-            MessagingCenter.Send("From MainReport", "ReportEducationView");
         }
     }
 }

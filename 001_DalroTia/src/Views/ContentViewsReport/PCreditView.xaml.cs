@@ -11,8 +11,8 @@ namespace DalroTia.Views.ContentViewsReport
     {
         public PCreditView()
         {
-            // Also sets BindingContext to PCreditViewModel from the ParentModelLocator resource,
-            // which must already be defined.
+            // Also sets BindingContext to ReportComportementViewModel from the ParentModelLocator
+            // resource, which must already be defined.
             InitializeComponent();
         }
     }

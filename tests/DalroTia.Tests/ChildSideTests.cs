@@ -1,0 +1,553 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using CommonServiceLocator;
+using DalroTia.Models;
+using DalroTia.Services;
+using DalroTia.Utils;
+using DalroTia.ViewModels;
+using DalroTia.Views;
+using DalroTia.Views.BottomPopup;
+using DalroTia.Views.PopUpAnimation;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using Xamarin.CommunityToolkit.Extensions;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xunit;
+
+namespace DalroTia.Tests
+{
+    /// <summary>The child side (I1–I20) and its local sync (M1–M8), run from the pages the app opens.</summary>
+    public class ChildSideTests
+    {
+        static IReadOnlyList<PopupPage> Popups => PopupNavigation.Instance.PopupStack;
+        static string Toast => VisualElementExtension.LastToast?.MessageOptions?.Message;
+        static ISQLiteServices Sqlite => ServiceLocator.Current.GetInstance<ISQLiteServices>();
+        static int Id => Settings._childIdKey;
+
+        static async Task Until(Func<bool> condition, [CallerArgumentExpression("condition")] string what = null)
+        {
+            for (int i = 0; i < 100 && !condition(); i++)
+                await Task.Delay(100);
+            Assert.True(condition(), what);
+        }
+
+        static async Task<T> Shown<T>() where T : Page
+        {
+            await Until(() => AppHost.Shown is T, typeof(T).Name);
+            return (T)AppHost.Shown;
+        }
+
+        /// <summary>The view model of the popup of type P once it shows.</summary>
+        static async Task<VM> Popup<P, VM>() where P : PopupPage
+        {
+            await Until(() => Popups.OfType<P>().Any(), typeof(P).Name);
+            return (VM)Popups.OfType<P>().First().BindingContext;
+        }
+
+        static void Run(ICommand command, object parameter = null) => command.Execute(parameter);
+
+        static List<Element> Tree(Element root)
+        {
+            var all = new List<Element> { root };
+            for (int i = 0; i < all.Count; i++)
+                all.AddRange(((IElementController)all[i]).LogicalChildren);
+            return all;
+        }
+
+        /// <summary>The first view model of type T bound in the page on top (a tab, a section).</summary>
+        static T Model<T>() where T : class => Tree(AppHost.Shown).Select(e => e.BindingContext).OfType<T>().First();
+
+        static async Task<ChildHome> ServerHome() => (ChildHome)(await new GetChildServices().GetChildHomeById(Id)).MyObject;
+
+        /// <summary>A parent account and one child on the server, added as the parent side does.</summary>
+        static async Task<ChildActivationCodeViewModel> ServerChild(int freeCredit)
+        {
+            var login = (ParentLoginResponse)(await new ParentServices().CreateUserParent(new Parent
+            {
+                FirstName = "Nadia", LastName = "N", Email = Guid.NewGuid().ToString("N") + "@exemple.fr", Password = "secret1", PinCode = "1234"
+            })).MyObject;
+            Settings._userNameAuth = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(login.AuthenticationUsername));
+            Settings._passwordAuth = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(login.AuthenticationPassword));
+            var cursus = (List<CursusYear>)(await new AddChiledServices().GetListCursusYear()).MyObject;
+            var added = (ChildActivationCodeViewModel)(await new AddChiledServices().AddChild(new Child
+            {
+                Age = 9, Photo = "enfant.png", Gender = "Girl", FullName = "Lina", Description = "", Parent = login.ParentId,
+                ModeApp = 1, SchoolYear = cursus[0].SchoolYears[0].Id, ActivationCode = string.Empty
+            })).MyObject;
+            if (freeCredit > 0)
+                await new AddCreditServices().AddCredit(new Credit { ChildId = added.IdChild, FrequencyId = 1, Value = freeCredit });
+            return added;
+        }
+
+        static async Task AddChallenge(int idChild, string name, int daysLeft = 2)
+        {
+            var frequency = ((List<Frequency>)(await new PChallengesServices().GetListFrequency()).MyObject)[0].Id;
+            await new PChallengesServices().AddChallange(new AddChallengeModel
+            {
+                Name = name, Photo = "defi.png", Value = 15, ChildId = idChild, IsActivated = true, Frequency = frequency,
+                StartDate = DateTime.UtcNow.AddDays(-3), EndDate = DateTime.UtcNow.AddDays(daysLeft)
+            });
+        }
+
+        static Task AddGift(int idChild, string name, int cost) => new AddGiftServices().AddGift(new Gift
+        {
+            Name = name, Cost = cost, StartDate = DateTime.Now, EndDate = DateTime.Now.AddDays(7), ChildId = idChild, Photo = "cadeau.png"
+        });
+
+        /// <summary>One quiz session answered on the server, all right but the first (19 × 2 credits, level 2), as another device would.</summary>
+        static async Task AnswerOnServer(int idChild)
+        {
+            var quiz = new CQuestionService();
+            var session = ((List<SessionQuestions>)(await quiz.GetSessionsByChild(idChild)).MyObject).First();
+            await quiz.GPostAnswersChild(new SessionResponseChild
+            {
+                IdChild = idChild, IdSubject = session.IdSubject, DateCreation = DateTime.Now,
+                Answers = session.Questions.Select((q, i) => new Answer { IdQuestion = q.Id, IdProposition = q.Propositions.First(p => p.IsCorrect == (i > 0)).Id }).ToList()
+            });
+        }
+
+        /// <summary>The role choice page of a fresh install with an emptied local database.</summary>
+        static async Task<ParentChildChoicePage> FreshChoice()
+        {
+            // Reloads an earlier test left running (home, profile) finish before the database is emptied,
+            // and its view models, which listen to the same messages, are collected.
+            await Task.Delay(500);
+            AppHost.FreshInstall();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            var page = (ParentChildChoicePage)AppHost.Launch();
+            await Sqlite.DeleteDataBase();
+            StaticList.CurrentChildSession = null;
+            return page;
+        }
+
+        static async Task<CScanQrViewModel> ScanPage(ParentChildChoicePage choice)
+        {
+            choice.ChildApp(null, EventArgs.Empty);
+            return (CScanQrViewModel)(await Shown<CScanQrPage>()).BindingContext;
+        }
+
+        /// <summary>I1 and I2: a device activated with its typed code, on the child home once loaded.</summary>
+        static async Task<CHomeViewModel> ChildHome(int freeCredit = 0, Func<int, Task> arrange = null)
+        {
+            var choice = await FreshChoice();
+            var child = await ServerChild(freeCredit);
+            if (arrange != null)
+                await arrange(child.IdChild);
+            AppHost.GrantAllPermissions();
+            var scan = await ScanPage(choice);
+            scan.QrCodeEntry = child.ActivationCode;
+            Run(scan.CheckQrCode);
+            await Shown<CHomeMainPage>();
+            var home = Model<CHomeViewModel>();
+            // CurrentTime is the last field GetInfo sets before the online lists.
+            await Until(() => home.ChildParent?.Id == child.IdChild && home.CurrentTime != null);
+            return home;
+        }
+
+        [Fact]
+        public async Task I1_ChildRoleOpensTheScanPageOrTheHomeOfALinkedDevice()
+        {
+            await ScanPage(await FreshChoice());
+
+            var choice = await FreshChoice();
+            Settings._childIdKey = 3;
+            choice.ChildApp(null, EventArgs.Empty);
+            await Shown<PermissionStartPage>();
+            AppHost.GrantAllPermissions();
+            choice.ChildApp(null, EventArgs.Empty);
+            await Shown<CHomeMainPage>();
+        }
+
+        [Fact]
+        public async Task I2_M3_M4_TheActivationCodeLinksTheDeviceAndPullsItsData()
+        {
+            await ChildHome();
+            Assert.Equal("Lina", (await Sqlite.GetChild(Id)).FullName);
+            Assert.True(Settings._IsChildSession);
+            Assert.Equal(20, (await Sqlite.GetChildQuestionsSession(await Sqlite.ChooseChildSession())).Count);
+            Assert.Equal(21, (await Sqlite.GetChildTimesConfig()).Count);
+        }
+
+        [Fact]
+        public async Task I2_AScannedQrCodeLinksTheDeviceAndAnUnknownCodeDoesNot()
+        {
+            var choice = await FreshChoice();
+            var child = await ServerChild(0);
+            var scan = await ScanPage(choice);
+            scan.QrCodeEntry = "INCONNU";
+            Run(scan.CheckQrCode);
+            await Until(() => Toast == "Code d'activation invalide");
+            Assert.Equal(0, Id);
+
+            Run(scan.ScanQrCode);
+            var scanner = Assert.IsType<ScanPopupPage>(Popups.Last()).FindByName<ZXing.Net.Mobile.Forms.ZXingScannerView>("scanView");
+            scanner.RaiseScanResult(new ZXing.Result(child.ActivationCode, null, null, ZXing.BarcodeFormat.QR_CODE));
+            await Shown<PermissionStartPage>();
+            Assert.Equal(child.IdChild, Id);
+        }
+
+        [Fact]
+        public async Task I3_TheChildHomeShowsBalanceAveragesSlotChallengesAndGifts()
+        {
+            var home = await ChildHome(30, async id =>
+            {
+                await AddChallenge(id, "Ranger sa chambre");
+                await AddGift(id, "Livre", 25);
+                await AnswerOnServer(id);
+            });
+            Assert.True(home.ChildParent.Balance == 68 && home.EnabledSwitch && StaticList.ChildBalance == 68);
+            Assert.Equal(("1234", "AutoPilot"), (Settings._PinCodeParent, Settings._ModeApp));
+            Assert.Equal(95, Assert.Single(home.ListBestAverageProgram).Average);
+            Assert.Equal("95", home.ProgressValueText);
+            await Until(() => home.ListChallengeKid.Count == 1 && home.LastGift?.Name == "Livre");
+            Assert.Equal("Ranger sa chambre", home.ListChallengeKid[0].Name);
+        }
+
+        [Fact]
+        public async Task I4_TheLoveMessageStaysHiddenOnceDismissedUntilANewOneArrives()
+        {
+            var send = new AddChiledServices();
+            var home = await ChildHome(arrange: id => send.SendLoveMessage(new LoveMessageModel { IdChild = id, Message = "Bravo ma puce" }));
+            Assert.Equal("Bravo ma puce", home.LoveMessage);
+            Run(home.LoveMessageCommand);
+            await home.GetInfo();
+            Assert.Equal(string.Empty, home.LoveMessage);
+
+            await send.SendLoveMessage(new LoveMessageModel { IdChild = Id, Message = "Je t'aime" });
+            await ServiceLocator.Current.GetInstance<IWatchDogServices>().UpdateLocalChildData(Id);
+            await home.GetInfo();
+            Assert.Equal("Je t'aime", home.LoveMessage);
+        }
+
+        [Fact]
+        public async Task I5_CreditBecomesFunTimeAndTheAppGoesToTheBackground()
+        {
+            var home = await ChildHome(30);
+            Settings._ModeApp = "Holiday";
+            Run(home.SwitchStatusCommand);
+            var funTime = await Popup<CFunTimePopup, CFunTimePopupViewModel>();
+            Assert.Equal(45, funTime.FunTimeConvert.TimeMinutes); // 30 credits: 15 minutes, times 3 on holiday
+
+            Run(funTime.DoneCommand);
+            await Until(() => Settings._StatusInitSwitch && Popups.Count == 0);
+            Assert.InRange((DateTime.Parse(Settings._DateEndUseApps) - DateTime.Now).TotalMinutes, 44, 45);
+            Assert.False(Settings._IsUpdatedTimeWon);
+            Assert.Contains(Android.App.AndroidSystem.StartedActivities, a => a.Intent.Action == Android.Content.Intent.ActionMain);
+
+            home.ChildParent.Balance = 0;
+            Run(home.SwitchStatusCommand);
+            await Popup<CFunTimeDisabledPopup, object>();
+        }
+
+        [Fact]
+        public async Task I6_I7_TheHomeWelcomesBackAfterFunTimeAndRewardsTheScreenOff()
+        {
+            var home = await ChildHome();
+            // What the Android head leaves after fun time, and after 30 minutes with the screen off (one coin per _CoOffline minutes).
+            Settings._CoinsSpend = 12;
+            Settings._TimeSpend = 20;
+            int coins = (int)(30 / Settings._CoOffline);
+            await Sqlite.InsertChildScreenLock(new OfflineCredit { ChildId = Id, CoinsWon = coins, TimeOffLine = 30, DateCreated = DateTime.Now });
+            await Sqlite.UpdateChildCredit(Id, coins, true);
+            Settings._CoinsWonOffLine = coins;
+            Settings._TimeOffLine = 30;
+            MessagingCenter.Send("FromScreenLock", "CHomePage");
+
+            var off = await Popup<CScrenOffLinePopup, CScrenOffLinePopupViewModel>();
+            Assert.Equal((30, coins), (off.TimeMinutes, off.CreditWon));
+            Assert.Equal(coins, home.ChildParent.Balance);
+            var back = await Popup<CFunTimeHomePopup, CFunTimeGoBackPopupViewModel>();
+            Assert.Equal((12, 20), (back.CreditSpent, back.TimeSpent));
+
+            foreach (var popup in Popups.Where(p => p is CScrenOffLinePopup || p is CFunTimeHomePopup).Reverse().ToList())
+                Tree(popup).OfType<Button>().First(b => b.Text == "Merci").SendClicked();
+            await Until(() => !Popups.Any(p => p is CScrenOffLinePopup || p is CFunTimeHomePopup));
+            Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { Settings._CoinsSpend, Settings._TimeSpend, Settings._CoinsWonOffLine, Settings._TimeOffLine });
+        }
+
+        [Fact]
+        public async Task I8_I9_TheChildSeesItsChallengesAndSendsAPhotoProof()
+        {
+            var home = await ChildHome(arrange: async id =>
+            {
+                await AddChallenge(id, "Ranger sa chambre");
+                await AddChallenge(id, "Arroser les plantes", daysLeft: -1);
+            });
+            Run(home.ViewAllChallengeCommand);
+            var main = (CMainChallengeViewModel)(await Shown<CMainChallengePage>()).BindingContext;
+            var received = Model<CChallengeReceivedViewModel>();
+            await Until(() => received.HasChallengeReceived);
+            var challenge = Assert.Single(received.ListChallengeReceived);
+            Assert.Equal("Ranger sa chambre", challenge.Name);
+            main.SelectedViewModelIndex = 1;
+            var archived = Model<CChallengeArchivedViewModel>();
+            await Until(() => archived.HasChallengeArchive);
+            Assert.Equal("Arroser les plantes", Assert.Single(archived.ListChallengeArchive).Name);
+
+            Run(received.SelectChallengeCommand, challenge);
+            var collect = (CCollectChallangeViewModel)(await Shown<CCollectChallengePage>()).BindingContext;
+            Assert.Same(challenge, collect.ChallengeToDo);
+            Permissions.RequestAnswer = PermissionStatus.Denied;
+            Run(collect.TakePhotoCommand);
+            await Task.Delay(300);
+            Permissions.RequestAnswer = PermissionStatus.Granted;
+            Permissions.Reset();
+            Assert.False(collect.IsValidPhoto);
+            Run(collect.PickPhotoCommand);
+            await Until(() => collect.IsValidPhoto);
+            Run(collect.ConfirmChallengeCommand);
+            await Popup<CRealizationChallengePopup, object>();
+            Assert.Equal(("Bien joué !", "Challenge envoyé"), (collect.PopupTitle, collect.PopupBody));
+            var sent = Assert.Single((List<Challenge>)(await new PChallengesServices().GetPToValidateByIdChild(Id)).MyObject);
+            Assert.StartsWith(AppHost.ApiUrl + "/Files/challenges/", sent.PhotoProof);
+
+            Run(collect.PopupOkButton);
+            await Until(() => AppHost.Shown is CMainChallengePage && Popups.Count == 0);
+            // Once taken, a tap opens nothing.
+            await Until(() => received.ListChallengeReceived.Single().Taken);
+            Run(received.SelectChallengeCommand, received.ListChallengeReceived.Single());
+            await Task.Delay(300);
+            Assert.IsType<CMainChallengePage>(AppHost.Shown);
+        }
+
+        /// <summary>Opens the gifts from the home; returns the received tab once its list has loaded.</summary>
+        static async Task<CGiftReceivedViewModel> Gifts(CHomeViewModel home)
+        {
+            Run(home.GiftCommand);
+            await Shown<CMainGiftPage>();
+            var received = Model<CGiftReceivedViewModel>();
+            await Until(() => received.HasGiftReceived);
+            return received;
+        }
+
+        [Fact]
+        public async Task I10_TheChildSeesReceivedAndWonGifts()
+        {
+            var home = await ChildHome(30, async id =>
+            {
+                var gifts = new CGiftServices();
+                async Task<int> Offered() => ((List<GiftChild>)(await gifts.GetSentReceivedByIdChild(id)).MyObject).Single().Id;
+                await AddGift(id, "Ballon", 10);
+                await gifts.GetTakeGift(await Offered());
+                await AddGift(id, "Livre", 25);
+                await gifts.NegociateValueGift(5, await Offered());
+            });
+            var received = await Gifts(home);
+            var main = (CMainGiftViewModel)AppHost.Shown.BindingContext;
+            Assert.Equal("Lina", main.ChildName);
+            var livre = Assert.Single(received.ListGiftReceived);
+            Assert.Equal(("Livre", 25, 5, "6 jours"), (livre.Name, livre.Cost, livre.WalletValue, livre.DurationText));
+
+            main.SelectedViewModelIndex = 1;
+            var won = Model<CGiftWonViewModel>();
+            await Until(() => won.HasGiftWon);
+            Assert.Equal(("Ballon", "0 minute"), (Assert.Single(won.ListGiftWon).Name, won.ListGiftWon[0].WonDurationText));
+        }
+
+        [Fact]
+        public async Task I11_TheChildBuysAGiftItCanAffordOnly()
+        {
+            var home = await ChildHome(30, async id => { await AddGift(id, "Livre", 25); await AddGift(id, "Vélo", 40); });
+            var received = await Gifts(home);
+            received.BuyGiftasync(received.ListGiftReceived.Single(g => g.Name == "Vélo").Id);
+            await Until(() => Toast == "You dont have enough sold");
+
+            received.BuyGiftasync(received.ListGiftReceived.Single(g => g.Name == "Livre").Id);
+            await Popup<SingleButtonPopup, object>();
+            Assert.Equal("Félicitations ! Cadeau bien mérité", received.PopupTitle);
+            Assert.Equal((5, 5, 5), (StaticList.ChildBalance, (await Sqlite.GetChild(Id)).Balance, (await ServerHome()).Balance));
+            await Until(() => received.ListGiftReceived.Count == 1 && received.ListGiftReceived[0].Name == "Vélo");
+        }
+
+        [Fact]
+        public async Task I12_TheChildSavesCreditTowardAGiftButNotZero()
+        {
+            var home = await ChildHome(30, id => AddGift(id, "Livre", 25));
+            var received = await Gifts(home);
+            var livre = received.ListGiftReceived.Single();
+            Run(received.NegociateGift, livre);
+            for (int i = 0; i < 7; i++)
+                Run(received.AddNegoValue, livre);
+            Assert.Equal(25, livre.NegociateValue); // up to the remaining cost
+            for (int i = 0; i < 3; i++)
+                Run(received.SubNegoValue, livre);
+            Assert.Equal(0, Assert.Single((List<GiftChild>)(await new CGiftServices().GetSentReceivedByIdChild(Id)).MyObject).WalletValue);
+
+            Run(received.NegociateGift, livre);
+            await Popup<SingleButtonPopup, object>();
+            Assert.Equal(("10 galletecs épargnés", "Bravo! Tes efforts vont payer "), (received.PopupTitle, received.PopupBody));
+            Assert.Equal((20, 20), (StaticList.ChildBalance, (await ServerHome()).Balance));
+            await Until(() => received.ListGiftReceived.Single().WalletValue == 10);
+        }
+
+        [Fact]
+        public async Task I13_TheGalaxyShowsThePlanetsReachedAndItsDetailOpensOnTheLast()
+        {
+            await ChildHome(30, AnswerOnServer); // 68 credits won: Mercure and Vénus
+            var galaxy = Model<CGalaxyViewModel>();
+            await Until(() => galaxy.MainPlanets != null);
+            Assert.Equal(11, galaxy.MainPlanets.Count);
+            Assert.Equal(2, galaxy.MainPlanets.Count(p => p.IsLocked));
+
+            Run(galaxy.ShowDetailCommand);
+            var detail = (CGalaxyDetailViewModel)(await Shown<CGalaxyDetailView>()).BindingContext;
+            await Until(() => detail.ListMainPlanet != null);
+            Assert.Equal("Vénus", detail.ListMainPlanet[detail.IndexCurrennItem].Name);
+        }
+
+        [Fact]
+        public async Task I14_I15_M7_AQuizSessionIsAnsweredCreditedAndSent()
+        {
+            var home = await ChildHome();
+            int sessions = await Sqlite.GetChildSessionsCount();
+            Run(home.QuestionCommand);
+            var quiz = (CQuestionViewModel)(await Shown<CQuestionsPage>()).BindingContext;
+            Assert.Equal("Question 1/20", quiz.QuestionNumberText);
+            for (int i = 0; i < 20; i++)
+                Run(quiz.AnswerCommand, quiz.CurrentQuestion.Propositions.First(p => p.IsCorrect == (i > 0)));
+
+            var result = Model<CResultQuestionViewModel>();
+            await Until(() => quiz.IsFinished && result.CreditQcmWon == 38 && result.NbrCorrectQuestions == 19);
+            // The answers go to the server, which tells the subject planet won (M7).
+            var planet = await Popup<PlanetQuestionPopUp, PlanetQuestionViewModel>();
+            await Until(() => planet.SubjectPlanetInfo?.MaxDificulty == 2);
+            Assert.Equal(38, (await ServerHome()).Balance);
+            Assert.Empty(await Sqlite.GetChildResponsesSession());
+            Assert.Equal(sessions - 1, await Sqlite.GetChildSessionsCount());
+
+            Run(planet.ClosePopUp);
+            Run(result.ReturnHomeCommand);
+            await Until(() => AppHost.Shown is CHomeMainPage && home.ChildParent.Balance == 38);
+
+            // No session left on the device: the home and the galaxy say so.
+            await Sqlite.DeleteAllChildSessions();
+            Run(home.QuestionCommand);
+            await Until(() => Toast == "Merci de réessayer dans 5 secondes, nous n'avons pas de sessions de quizz disponibes pour l'instant");
+            Run(Model<CGalaxyViewModel>().ExplorerCommand);
+            await Until(() => Toast == "Nous n'avons pas de sessions de quizz disponibles pour l'instant");
+            Assert.IsType<CHomeMainPage>(AppHost.Shown);
+        }
+
+        [Fact]
+        public async Task I16_I19_TheBadgesOpenThePlanetsOfASubject()
+        {
+            await ChildHome(30, AnswerOnServer);
+            // Nothing in the app opens the badge page (see the report).
+            await App.NavigateToPageWithLoading(new CBadgetPage());
+            var badges = (CGalaxyViewModel)AppHost.Shown.BindingContext;
+            await Until(() => badges.ListSubjectPlanet?.Count > 0 && badges.ChildMainPlanet != null);
+            Assert.Equal("Vénus", badges.ChildMainPlanet.ChildMainPlanet.Name);
+
+            var answered = badges.ListSubjectPlanet.Single(p => p.MaxDificulty == 2);
+            badges.SubjectBageClicked = answered;
+            var planets = (BudgetSubjectsViewModel)(await Shown<BudgetSubjectsPage>()).BindingContext;
+            await Until(() => planets.ListSubjectPlanetInfo != null);
+            Assert.Equal((5, 1), (planets.ListSubjectPlanetInfo.Count, planets.IndexCurrennItem));
+            Assert.All(planets.ListSubjectPlanetInfo, p => Assert.Equal(answered.IdSubject, p.IdSubject));
+            Run(planets.ReturnCommand);
+            await Shown<CBadgetPage>();
+        }
+
+        [Fact]
+        public async Task I18_TheProfileShowsTheChildAndItsLevel()
+        {
+            var home = await ChildHome(30);
+            var profile = Model<CProfileViewModel>();
+            Run(home.OpenProfileCommand);
+            Assert.Equal(3, ((CHomeMainViewModel)AppHost.Shown.BindingContext).SelectedViewModelIndex);
+            await Until(() => profile.FullName == "Lina" && profile.CurrentTime != null);
+            Assert.Equal((30, "10", "Débutant"), (profile.CreditWon, profile.DigitalWellness, profile.Level));
+            Assert.False(string.IsNullOrEmpty(profile.SchoolYear));
+
+            Run(home.ShowLevelCommand);
+            Assert.Same(StaticList.CurrentChildSession, await Popup<CLevelPopup, ChildHome>());
+        }
+
+        [Fact]
+        public async Task I20_M5_M6_M8_TheParentPinEndsTheChildSessionAfterPushingItsData()
+        {
+            await ChildHome(30);
+            int id = Id;
+            await Sqlite.InsertChildTimeWon(new TimeWonChild { ChildId = id, CreditSpent = 10, DateCreated = DateTime.Now, TimeWon = TimeSpan.FromMinutes(5) });
+            await Sqlite.InsertChildScreenLock(new OfflineCredit { ChildId = id, CoinsWon = 4, TimeOffLine = 12, DateCreated = DateTime.Now });
+            Settings._StatusInitSwitch = true;
+            Settings._DateStartUseApps = DateTime.Now.ToString();
+            string alert = null;
+            MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Page.AlertSignalName, (page, args) =>
+            {
+                alert = args.Message;
+                args.SetResult(true);
+            });
+            try
+            {
+                ((CHomeMainViewModel)AppHost.Shown.BindingContext).SelectedViewModelIndex = 3;
+                Run(Model<CProfileViewModel>().LogOut);
+                var pin = await Popup<PinLogOutChildPopUp, PinLogOutViewModel>();
+                foreach (var digit in "1235")
+                    Run(pin.PinClick, digit.ToString());
+                Run(pin.DoneClick);
+                await Until(() => Toast == "Error Code Error Pin");
+                Run(pin.DeleteClick);
+                Run(pin.PinClick, "4");
+                Assert.True(pin.IsVisibleOk);
+
+                // Alerts reach the platform (here the test) only from a page it renders.
+                Application.Current.MainPage.IsPlatformEnabled = true;
+                Connectivity.NetworkAccess = NetworkAccess.None;
+                Run(pin.DoneClick);
+                await Until(() => alert == "You don't have connection");
+                Assert.Equal(id, Id);
+
+                Connectivity.NetworkAccess = NetworkAccess.Internet;
+                Run(pin.DoneClick);
+                await Shown<ParentChildChoicePage>();
+            }
+            finally
+            {
+                Connectivity.NetworkAccess = NetworkAccess.Internet;
+                MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Page.AlertSignalName);
+            }
+            Assert.False(Settings._IsChildSession || Settings._StatusInitSwitch);
+            Assert.Equal(0, Id);
+            Assert.Null(await Sqlite.GetChild(id));
+            Assert.Empty(await Sqlite.GetChildTimeWon());
+            Assert.Empty(await Sqlite.GetChildScreenLock());
+            Assert.Equal(0, await Sqlite.GetChildSessionsCount());
+            Settings._childIdKey = id;
+            var server = await ServerHome();
+            Assert.Equal((24, 34, 10), (server.Balance, server.CreditWon, server.CreditSpentFun));
+        }
+
+        [Fact]
+        public async Task M1_M2_M5_M6_PullsRefreshTheLocalDataAndRefusedPushesAreKept()
+        {
+            await ChildHome(10);
+            int id = Id;
+            var watchDog = ServiceLocator.Current.GetInstance<IWatchDogServices>();
+            Assert.Empty(await Sqlite.GetChildAverages());
+
+            await AnswerOnServer(id);
+            await new AddCreditServices().AddCredit(new Credit { ChildId = id, FrequencyId = 1, Value = 5 });
+            Assert.Equal(53, (await watchDog.UpdateLocalChildData(id)).Balance);
+            Assert.Equal(53, (await Sqlite.GetChild(id)).Balance);
+            await watchDog.UpdateLocalChildAverages(id);
+            Assert.Equal((95, 95.0), (Assert.Single(await Sqlite.GetChildAverages()).Average, Settings._AverageTotal));
+            await Assert.ThrowsAnyAsync<Exception>(() => watchDog.UpdateLocalChildData(-1));
+
+            await Sqlite.InsertChildTimeWon(new TimeWonChild { ChildId = id, CreditSpent = 3, DateCreated = DateTime.Now, TimeWon = TimeSpan.FromMinutes(2) });
+            await Sqlite.InsertChildTimeWon(new TimeWonChild { ChildId = -1, CreditSpent = 3, DateCreated = DateTime.Now, TimeWon = TimeSpan.FromMinutes(2) });
+            await Sqlite.InsertChildScreenLock(new OfflineCredit { ChildId = -1, CoinsWon = 4, TimeOffLine = 12, DateCreated = DateTime.Now });
+            await watchDog.PushServerChildTimeWon();
+            await watchDog.PushServerChildScreenLock();
+            Assert.Equal(-1, Assert.Single(await Sqlite.GetChildTimeWon()).ChildId);
+            Assert.Single(await Sqlite.GetChildScreenLock());
+            Assert.Equal(50, (await ServerHome()).Balance);
+        }
+    }
+}

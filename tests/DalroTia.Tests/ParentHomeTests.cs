@@ -1,0 +1,508 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using DalroTia.Models;
+using DalroTia.Services;
+using DalroTia.Utils;
+using DalroTia.ViewModels;
+using DalroTia.Views;
+using DalroTia.Views.BottomPopup;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xunit;
+
+namespace DalroTia.Tests
+{
+    /// <summary>The parent home and the management of children (jobs B1–B10), run from the home page as a parent taps it.</summary>
+    public class ParentHomeTests
+    {
+        #region Helpers
+        static void Until(Func<bool> condition, string what)
+        {
+            var end = DateTime.UtcNow.AddSeconds(10);
+            while (true)
+            {
+                try { if (condition()) return; } catch (Exception) { }
+                if (DateTime.UtcNow > end)
+                    Assert.Fail("Timed out waiting for " + what);
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>A fresh install with a parent "Nadia" logged in, as the login view model leaves it.</summary>
+        static async Task NewParent()
+        {
+            AppHost.FreshInstall();
+            var parent = new Parent { FirstName = "Nadia", LastName = "Nadia", Email = Guid.NewGuid().ToString("N") + "@exemple.fr", Password = "Secret12", PinCode = "0000" };
+            var login = (ParentLoginResponse)(await new ParentServices().CreateUserParent(parent)).MyObject;
+            Settings._codeIdParentKey = login.ParentId;
+            Settings._userNameAuth = Encoding.UTF8.GetString(Convert.FromBase64String(login.AuthenticationUsername));
+            Settings._passwordAuth = Encoding.UTF8.GetString(Convert.FromBase64String(login.AuthenticationPassword));
+        }
+
+        static async Task<ChildActivationCodeViewModel> AddChild(string name, bool activate)
+        {
+            var cursus = (List<CursusYear>)(await new AddChiledServices().GetListCursusYear()).MyObject;
+            var child = new Child
+            {
+                Age = 9, Photo = "avatar1.png", Gender = "Girl", FullName = name, Description = "Description",
+                Parent = Settings._codeIdParentKey, ModeApp = 1, SchoolYear = cursus[0].SchoolYears[0].Id, ActivationCode = String.Empty
+            };
+            var added = (ChildActivationCodeViewModel)(await new AddChiledServices().AddChild(child)).MyObject;
+            if (activate)
+                Assert.Equal(HttpStatusCode.OK, (await new CQrCodeService().ScanQrCodeChild(added.ActivationCode)).StatusCode);
+            return added;
+        }
+
+        static async Task UntilAsync(Func<Task<bool>> condition, string what)
+        {
+            var end = DateTime.UtcNow.AddSeconds(10);
+            while (!await condition())
+            {
+                if (DateTime.UtcNow > end)
+                    Assert.Fail("Timed out waiting for " + what);
+                await Task.Delay(50);
+            }
+        }
+
+        static async Task<List<ChildParent>> ServerChildren() =>
+            (List<ChildParent>)(await new ParentChildServices().GetChildListByIdParent(Settings._codeIdParentKey)).MyObject;
+
+        /// <summary>Starts the app and waits for the home to have loaded its data.</summary>
+        static PHomeViewModel OpenHome()
+        {
+            var vm = (PHomeViewModel)Assert.IsType<PHomePage>(AppHost.Launch()).BindingContext;
+            Until(() => vm.HeaderTitle == "Bonjour Nadia", "the home data");
+            return vm;
+        }
+
+        static IEnumerable<Element> All(Element root)
+        {
+            yield return root;
+            foreach (var child in ((IElementController)root).LogicalChildren)
+                foreach (var e in All(child))
+                    yield return e;
+        }
+
+        static Element Content(Page page) => page is ContentPage c ? c.Content : page;
+
+        static PopupPage TopPopup => PopupNavigation.Instance.PopupStack.LastOrDefault();
+
+        /// <summary>Taps the nearest view with a tap recognizer at or above the first element that matches.</summary>
+        static void Tap(Element root, Func<Element, bool> match)
+        {
+            var e = All(root).First(match);
+            while (!(e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
+                e = e.Parent;
+            foreach (var tap in ((View)e).GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
+                tap.SendTapped((View)e);
+        }
+
+        static void Tap(Element root, string text) => Tap(root, e => e is Label l && l.Text == text);
+
+        static void Click(Element root, string text) =>
+            ((IButtonController)All(root).OfType<Button>().First(b => b.Text == text)).SendClicked();
+
+        /// <summary>The active child's card as the home's bindable layout built it.</summary>
+        static View ActiveCard(string name)
+        {
+            View card = null;
+            Until(() =>
+            {
+                var stack = All(Content(AppHost.Shown)).OfType<StackLayout>().First(s => BindableLayout.GetItemsSource(s) != null);
+                card = stack.Children.First(c => ((ChildParent)c.BindingContext).FullName == name);
+                return true;
+            }, "the card of " + name);
+            return card;
+        }
+
+        /// <summary>A pending child's card from the template the home's horizontal list uses.</summary>
+        static View PendingCard(ChildParent child)
+        {
+            var list = All(Content(AppHost.Shown)).OfType<CollectionView>().First();
+            var card = (View)list.ItemTemplate.CreateContent();
+            card.BindingContext = child;
+            return card;
+        }
+
+        static void TapMenu(View card) => Tap(card, e => e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.CommandParameter is ChildParent));
+
+        static async Task Back()
+        {
+            if (Application.Current.MainPage.Navigation.NavigationStack.Count > 1)
+                await Application.Current.MainPage.Navigation.PopAsync();
+            await PopupNavigation.Instance.PopAllAsync();
+        }
+        #endregion
+
+        [Fact]
+        public async Task B1_HomeListsActiveAndPendingChildren()
+        {
+            await NewParent();
+            var vm = OpenHome();
+            Assert.True(vm.VisibilityEmptyList);
+            Assert.True(All(Content(AppHost.Shown)).OfType<Label>().First(l => l.Text == "Pas d'enfant !").IsVisible);
+            Assert.Equal("Ajouter premier enfant", All(Content(AppHost.Shown)).OfType<Button>().Single().Text);
+            Assert.NotNull(StaticList.ConfigMaxValue);
+            Assert.Equal("Nadia", StaticList.CurrentParent.FirstName);
+            Assert.Equal("0000", Settings._PinCodeParent);
+
+            await AddChild("Lina", activate: true);
+            await AddChild("Sami", activate: false);
+            vm.GetListChild.Execute(null);
+            Until(() => vm.ActiveChild == 1 && vm.NotActiveChild == 1, "the refreshed lists");
+            Assert.Equal("Lina", Assert.Single(vm.ListChildActive).FullName);
+            Assert.Equal("Sami", Assert.Single(vm.ListChildNotActive).FullName);
+            Assert.True(vm.HasChildren && !vm.VisibilityEmptyList);
+            var page = Content(AppHost.Shown);
+            var counts = All(page).OfType<Label>().First(l => l.FormattedText != null);
+            Assert.Equal("1 actifs .1 inactifs", string.Concat(counts.FormattedText.Spans.Select(s => s.Text)));
+            Assert.True(All(page).OfType<Label>().First(l => l.Text == "Veillez activer le profil de votre enfant en attente !").Parent is Grid { IsVisible: true });
+            Assert.NotNull(ActiveCard("Lina"));
+        }
+
+        [Fact]
+        public async Task B2_AddChildSendsTheFormAndOpensTheDeviceChoice()
+        {
+            await NewParent();
+            OpenHome();
+            Click(Content(AppHost.Shown), "Ajouter premier enfant");
+            var vm = (PAddChildViewModel)Assert.IsType<PAddChildPage>(AppHost.Shown).BindingContext;
+            Until(() => vm.CursusList != null, "the cursus list");
+            vm.AvatarSelected = vm.AvatarsList[2];
+            vm.FullNameChild = "Lina";
+            vm.AgeSelected = "9";
+            vm.CursusSelected = vm.CursusList[0];
+            vm.SchoolYearSelected = vm.SchoolYearsList[1];
+            vm.GirlGender.Execute(null);
+            vm.AddChild.Execute(null);
+
+            Until(() => AppHost.Shown is PAddChildChooseDevicePage, "the device choice");
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
+            var kid = Assert.Single(await ServerChildren());
+            Assert.Equal(("Lina", 9, "Girl", "avatar3.png", vm.CursusList[0].SchoolYears[1].Id, false),
+                (kid.FullName, kid.Age, kid.Gender, kid.Photo, kid.SchoolYear, kid.IsActivated));
+            Assert.Equal(kid.Id, StaticList.PChildClickedId);
+            Assert.Equal(kid.ActivationCode, StaticList.QrCodeChild);
+        }
+
+        [Fact]
+        public async Task B2_EachMissingFieldIsFlaggedInTurnAndNothingIsSent()
+        {
+            await NewParent();
+            OpenHome().RightMenuCommand.Execute(null);
+            var vm = (PAddChildViewModel)AppHost.Shown.BindingContext;
+            Until(() => vm.CursusList != null, "the cursus list");
+            var flags = new Func<bool>[] { () => vm.IsValidImage, () => vm.IsValidFullName, () => vm.IsValidAge, () => vm.IsValidCursus, () => vm.IsValidSchoolYear, () => vm.IsValidGendre };
+            var fill = new Action[]
+            {
+                () => vm.AvatarSelected = vm.AvatarsList[0], () => vm.FullNameChild = "Lina", () => vm.AgeSelected = "9",
+                () => vm.CursusSelected = vm.CursusList[0], () => vm.SchoolYearSelected = vm.SchoolYearsList[0]
+            };
+            for (int missing = 0; missing < flags.Length; missing++)
+            {
+                vm.AddChild.Execute(null);
+                // Only the first missing field is flagged.
+                Assert.Equal(Enumerable.Range(0, flags.Length).Select(i => i != missing), flags.Select(f => f()));
+                Assert.IsType<PAddChildPage>(AppHost.Shown);
+                if (missing < fill.Length)
+                    fill[missing]();
+            }
+            Assert.Empty(await ServerChildren());
+        }
+
+        [Fact]
+        public async Task B3_DeviceChoiceShowsTheStepsThenTheCode()
+        {
+            await NewParent();
+            OpenHome();
+            StaticList.QrCodeChild = (await AddChild("Lina", activate: false)).ActivationCode;
+            await App.NavigateToPageWithLoading(new PAddChildChooseDevicePage());
+            var vm = (PAddChildChooseDeviceViewModel)AppHost.Shown.BindingContext;
+
+            vm.ParentDeviceCommand.Execute(null);
+            Assert.True(StaticList.IsParentDevice);
+            Assert.IsType<PChooseParentDevicePopup>(Assert.Single(PopupNavigation.Instance.PopupStack));
+            Assert.Contains(All(TopPopup).OfType<Label>(), l => l.FormattedText?.Spans.Any(s => s.Text == "Copiez le code d'activation") == true);
+            Tap(TopPopup.Content, e => e is Frame f && f.HeightRequest == 5);
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
+
+            vm.ChildDeviceCommand.Execute(null);
+            Assert.False(StaticList.IsParentDevice);
+            Click(Assert.IsType<PChooseChildDevicePopup>(TopPopup), "Afficher Code");
+            Until(() => AppHost.Shown is PBarCodePage, "the code page");
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
+        }
+
+        [Fact]
+        public async Task B4_CodePageShowsCopiesAndLeadsHome()
+        {
+            await NewParent();
+            OpenHome();
+            string code = (await AddChild("Lina", activate: false)).ActivationCode;
+            StaticList.QrCodeChild = code;
+            StaticList.IsParentDevice = true;
+            await App.NavigateToPageWithLoading(new PBarCodePage());
+            var page = Assert.IsType<PBarCodePage>(AppHost.Shown);
+            var vm = (BarCodeViewModel)page.BindingContext;
+            Assert.Equal("Bonjour, Nadia", vm.HeaderTitle);
+            Assert.Equal(code, All(page.Content).OfType<ZXing.Net.Mobile.Forms.ZXingBarcodeImageView>().Single().BarcodeValue);
+            Assert.Contains(All(page.Content), e => e is Label l && l.Text == code);
+
+            var copied = (Frame)All(page.Content).OfType<Label>().First(l => l.Text == "Code copié avec succès").Parent.Parent;
+            Assert.False(copied.IsVisible);
+            vm.CopyQRCodeCommand.Execute(null);
+            Assert.True(copied.IsVisible);
+            Assert.Equal(code, await Xamarin.Essentials.Clipboard.GetTextAsync());
+
+            Tap(page.Content, "Voir les instructions");
+            Assert.IsType<PChooseParentDevicePopup>(Assert.Single(PopupNavigation.Instance.PopupStack));
+            await PopupNavigation.Instance.PopAllAsync();
+            Assert.True(page.SendBackButtonPressed());
+
+            vm.GoHelp.Execute(null);
+            Until(() => AppHost.Shown is PHelpSynchroPage, "the synchronisation help");
+            Click(Content(AppHost.Shown), "Retour");
+            Until(() => AppHost.Shown == page, "the return to the code");
+
+            Click(page.Content, "Mon espace");
+            Until(() => AppHost.Shown is PHomePage && Application.Current.MainPage.Navigation.NavigationStack.Count == 1, "the home as root");
+        }
+
+        [Fact]
+        public async Task B5_ActivatingAPendingChildOpensTheDeviceChoice()
+        {
+            await NewParent();
+            var added = await AddChild("Sami", activate: false);
+            var vm = OpenHome();
+            var pending = Assert.Single(vm.ListChildNotActive);
+            StaticList.IsParentDevice = false;
+            StaticList.NavigationFromHome = false;
+
+            Tap(PendingCard(pending), "Activez ce compte");
+            Until(() => AppHost.Shown is PAddChildChooseDevicePage, "the device choice");
+            Assert.Equal(added.ActivationCode, StaticList.QrCodeChild);
+            Assert.True(StaticList.IsParentDevice && StaticList.NavigationFromHome);
+        }
+
+        [Fact]
+        public async Task B6_EditChildSavesAndRefreshesTheHome()
+        {
+            await NewParent();
+            int id = (await AddChild("Lina", activate: true)).IdChild;
+            var home = OpenHome();
+            TapMenu(ActiveCard("Lina"));
+            Tap(Assert.IsType<PMenuChildPopup>(TopPopup).Content, "Editer profil");
+            Until(() => AppHost.Shown is PEditChildPage, "the edit page");
+            var vm = (PEditChildViewModel)AppHost.Shown.BindingContext;
+            Until(() => vm.SchoolYearSelected != null, "the prefilled form");
+            Assert.Equal(("Lina", "9", true), (vm.FullNameChild, vm.AgeSelected, vm.IsGirl));
+
+            vm.FullNameChild = "Lina B";
+            vm.AgeSelected = "10";
+            vm.AvatarSelected = vm.AvatarsList[4];
+            vm.BoyGender.Execute(null);
+            vm.UpdateChildCommand.Execute(null);
+
+            Until(() => AppHost.Shown is PHomePage, "the return to the home");
+            Until(() => home.ListChildActive.Single().FullName == "Lina B", "the refreshed home");
+            var kid = Assert.Single(await ServerChildren());
+            Assert.Equal((id, "Lina B", 10, "Boy", "avatar5.png"), (kid.Id, kid.FullName, kid.Age, kid.Gender, kid.Photo));
+        }
+
+        [Fact]
+        public async Task B6_EmptiedFieldsAreFlaggedAndAChildWithoutIdIsNotEdited()
+        {
+            await NewParent();
+            await AddChild("Lina", activate: true);
+            var home = OpenHome();
+            StaticList.ChildItemClicked = home.ListChildActive[0];
+            await App.NavigateToPageWithLoading(new PEditChildPage());
+            var vm = (PEditChildViewModel)AppHost.Shown.BindingContext;
+            Until(() => vm.SchoolYearSelected != null, "the prefilled form");
+
+            vm.FullNameChild = "";
+            vm.UpdateChildCommand.Execute(null);
+            Assert.False(vm.IsValidFullName);
+            vm.FullNameChild = "Lina B";
+            vm.AgeSelected = "";
+            vm.UpdateChildCommand.Execute(null);
+            Assert.True(vm.IsValidFullName);
+            Assert.False(vm.IsValidAge);
+            Assert.IsType<PEditChildPage>(AppHost.Shown);
+            Assert.Equal("Lina", Assert.Single(await ServerChildren()).FullName);
+
+            await Back();
+            home.MenuChildCommand.Execute(new ChildParent { Id = 0, FullName = "", Photo = "" });
+            Tap(TopPopup.Content, "Editer profil");
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
+            Assert.IsType<PHomePage>(AppHost.Shown);
+        }
+
+        [Fact]
+        public async Task B7_DeletingAPendingChildRemovesItFromTheHome()
+        {
+            await NewParent();
+            await AddChild("Sami", activate: false);
+            var vm = OpenHome();
+            var pending = Assert.Single(vm.ListChildNotActive);
+            var pendingArea = (Grid)All(Content(AppHost.Shown)).OfType<CollectionView>().First().Parent;
+            Assert.True(pendingArea.IsVisible);
+
+            TapMenu(PendingCard(pending));
+            Click(Assert.IsType<PDeleteDrawerPopup>(TopPopup), "Supprimer");
+            var confirm = Assert.IsType<PConfirmDeleteDrawerPopup>(TopPopup);
+            Assert.Contains(All(confirm), e => e is Label l && l.Text == "Suppression Enfant");
+            Assert.Contains(All(confirm), e => e is Label l && l.Text == "Sami");
+            Click(confirm, "Supprimer");
+
+            // The last child gone, the home shows its empty state and no pending card.
+            Until(() => !vm.HasChildren && PopupNavigation.Instance.PopupStack.Count == 0, "the refreshed home");
+            Assert.Empty(vm.ListChildNotActive);
+            Assert.False(pendingArea.IsVisible);
+            Assert.Empty(await ServerChildren());
+        }
+
+        [Fact]
+        public async Task B7_MenuDeleteRemovesTheChildAndAFailedDeleteKeepsThePopup()
+        {
+            await NewParent();
+            await AddChild("Lina", activate: true);
+            int samiId = (await AddChild("Sami", activate: true)).IdChild;
+            var vm = OpenHome();
+
+            TapMenu(ActiveCard("Sami"));
+            Tap(TopPopup.Content, "Supprimer le profil");
+            var popup = Assert.IsType<PDeleteProfilePopup>(Assert.Single(PopupNavigation.Instance.PopupStack));
+            Assert.Contains(All(popup), e => e is Label l && l.Text == "Voulez-vous supprimer le profil de Sami ?");
+            Click(popup, "Supprimer");
+            Until(() => vm.ActiveChild == 1 && PopupNavigation.Instance.PopupStack.Count == 0, "the refreshed home");
+            Assert.DoesNotContain(vm.ListChildActive, c => c.Id == samiId);
+            Assert.Equal("Lina", Assert.Single(await ServerChildren()).FullName);
+
+            // The server no longer knows the child: the popup stays open.
+            StaticList.ChildItemClicked = new ChildParent { Id = samiId, FullName = "Sami", Photo = "avatar1.png" };
+            await App.NavigateToPopupPage(new PDeleteProfilePopup());
+            var deleting = (DeleteChildViewModel)TopPopup.BindingContext;
+            Click(TopPopup, "Supprimer");
+            Until(() => !deleting.IsBusy, "the failed delete");
+            Assert.IsType<PDeleteProfilePopup>(Assert.Single(PopupNavigation.Instance.PopupStack));
+        }
+
+        [Fact]
+        public async Task B8_LoveMessageReachesTheChildHome()
+        {
+            await NewParent();
+            int id = (await AddChild("Lina", activate: true)).IdChild;
+            OpenHome();
+            Tap(ActiveCard("Lina"), "Envoyez un mot d'amour");
+            var popup = Assert.IsType<PSendLoveMessagePopup>(TopPopup);
+            Assert.Equal(id, StaticList.PChildClickedId);
+            All(popup).OfType<Editor>().Single().Text = "Bravo ma grande";
+            Click(popup, "Envoyer");
+
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
+            await UntilAsync(async () => ((ChildHome)(await new GetChildServices().GetChildHomeById(id)).MyObject).LoveMessage == "Bravo ma grande", "the message on the server");
+        }
+
+        [Fact]
+        public async Task B9_CardShortcutsBadgesAndMenuOpenTheirPages()
+        {
+            await NewParent();
+            int id = (await AddChild("Lina", activate: true)).IdChild;
+            // A challenge taken by the child and a gift bought are waiting for the parent.
+            var frequency = ((List<Frequency>)(await new PChallengesServices().GetListFrequency()).MyObject)[0].Id;
+            await new PChallengesServices().AddChallange(new AddChallengeModel { Name = "Ranger", Photo = "c.png", Value = 5, ChildId = id, IsActivated = true, Frequency = frequency, StartDate = DateTime.UtcNow.AddHours(-1), EndDate = DateTime.UtcNow.AddDays(1) });
+            var challenge = Assert.Single((List<Challenge>)(await new PChallengesServices().GetPToDoByIdChild(id)).MyObject);
+            await new CCollectionServices().CollectChallange(new GetChallangeChild { Photo = "preuve.jpg", IdChallenge = challenge.Id });
+            await new AddCreditServices().AddCredit(new Credit { ChildId = id, FrequencyId = 1, Value = 30 });
+            await new AddGiftServices().AddGift(new Gift { Name = "Livre", Cost = 25, StartDate = DateTime.Now, EndDate = DateTime.Now.AddDays(7), ChildId = id, Photo = "livre.png" });
+            var gift = Assert.Single((List<GiftChild>)(await new CGiftServices().GetSentReceivedByIdChild(id)).MyObject);
+            await new CGiftServices().GetTakeGift(gift.Id);
+
+            var home = OpenHome();
+            var card = ActiveCard("Lina");
+            Assert.Equal((1, 1), (home.ListChildActive[0].ChNtVdCount, home.ListChildActive[0].GtNtSnCount));
+            Assert.Equal(2, All(card).OfType<Label>().Count(l => l.Text == "1" && l.Parent is Frame { IsVisible: true }));
+
+            var shortcuts = new (string, Type)[] { ("Éducation", typeof(PProgramConfigPage)), ("Challenge", typeof(PMainChallengePage)), ("Rapport", typeof(MainReportPage)), ("Cadeaux", typeof(PMainGiftPage)) };
+            foreach (var (label, pageType) in shortcuts)
+            {
+                StaticList.PChildClickedId = 0;
+                Tap(card, label);
+                Until(() => AppHost.Shown.GetType() == pageType, label);
+                Assert.Equal(id, StaticList.PChildClickedId);
+                await Back();
+            }
+            var mode = All(card).OfType<Button>().Single();
+            Assert.False(string.IsNullOrEmpty(mode.Text));
+            ((IButtonController)mode).SendClicked();
+            Assert.IsType<PModePopUp>(TopPopup);
+            await PopupNavigation.Instance.PopAllAsync();
+
+            var menu = new (string, Func<bool>)[]
+            {
+                ("Offrir du crédit", () => TopPopup is PAddCreditPopup),
+                ("Gestion plages horaires", () => AppHost.Shown is PTimeConfigPage),
+                ("Configurer un autre appareil", () => AppHost.Shown is PAddChildChooseDevicePage && StaticList.QrCodeChild == home.ListChildActive[0].ActivationCode),
+            };
+            foreach (var (label, opened) in menu)
+            {
+                TapMenu(card);
+                Assert.Equal(id, StaticList.ChildItemClicked.Id);
+                Tap(TopPopup.Content, label);
+                Until(opened, label);
+                await Back();
+            }
+
+            // Menu items ignore a child without id.
+            home.MenuChildCommand.Execute(new ChildParent { Id = 0, FullName = "", Photo = "" });
+            Tap(TopPopup.Content, "Gestion plages horaires");
+            Assert.IsType<PMenuChildPopup>(TopPopup);
+            await PopupNavigation.Instance.PopAllAsync();
+
+            TapMenu(card);
+            Tap(TopPopup.Content, "Basculer vers le profil enfant");
+            Until(() => AppHost.Shown is PermissionStartPage, "the child side");
+            Assert.Equal(id, Settings._childIdKey);
+        }
+
+        [Fact]
+        public async Task B10_MainMenuOpensEachItem()
+        {
+            await NewParent();
+            var home = OpenHome();
+            var shared = Xamarin.Essentials.Share.LastRequest;
+            var items = new (string, Func<bool>)[]
+            {
+                ("Ma Famille", () => AppHost.Shown is PHomePage && TopPopup == null),
+                ("Centre d'aide", () => TopPopup is PHelpCenterPage),
+                ("FAQ", () => AppHost.Shown is PFaqPage),
+                ("Sensibiliser un ami", () => Xamarin.Essentials.Share.LastRequest != shared && Xamarin.Essentials.Share.LastRequest.Title == "GalleTec"),
+                ("Évaluer mon voyage", () => AppHost.Shown is PRatePage),
+                ("Paramètres", () => AppHost.Shown is PAccountPage),
+                ("Désinstaller l'application", () => TopPopup is PUninstallPopup),
+            };
+            foreach (var (label, opened) in items)
+            {
+                home.LeftMenuCommand.Execute(null);
+                Tap(Assert.IsType<PMenuParentPopup>(TopPopup).Content, label);
+                Until(opened, label);
+                if (!(AppHost.Shown is PHomePage))
+                    await Back();
+                await PopupNavigation.Instance.PopAllAsync();
+            }
+
+            home.LeftMenuCommand.Execute(null);
+            Tap(TopPopup.Content, "Déconnexion");
+            Until(() => AppHost.Shown is ParentChildChoicePage, "the role choice");
+            Assert.Equal(0, Settings._codeIdParentKey);
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
+        }
+    }
+}
