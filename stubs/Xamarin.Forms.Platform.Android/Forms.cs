@@ -44,13 +44,26 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>Every uri the app asked the system to open, oldest first.</summary>
         public static List<Uri> OpenedUris { get; } = new List<Uri>();
 
-        public bool IsInvokeRequired => false;
+        // UI work coming from pool threads (bindings of a view model loaded in the background) runs
+        // inline under this lock, so two such threads never set the same view at once.
+        static readonly object mainThread = new object();
+
+        public bool IsInvokeRequired => Thread.CurrentThread.IsThreadPoolThread && !Monitor.IsEntered(mainThread);
 
         public string RuntimePlatform => Device.Android;
 
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-        public void BeginInvokeOnMainThread(Action action) => action();
+        public void BeginInvokeOnMainThread(Action action)
+        {
+            if (!IsInvokeRequired)
+            {
+                action();
+                return;
+            }
+            lock (mainThread)
+                action();
+        }
 
         public Ticker CreateTicker() => new TimerTicker();
 

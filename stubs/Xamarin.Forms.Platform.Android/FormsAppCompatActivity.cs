@@ -31,7 +31,10 @@ namespace Xamarin.Forms.Platform.Android
             Show(application.MainPage);
         }
 
-        /// <summary>A page put on screen gets Appearing, the page it covers or replaces Disappearing.</summary>
+        /// <summary>
+        /// A page put on screen is rendered (so its alerts reach the platform) and gets Appearing, the
+        /// page it covers or replaces Disappearing.
+        /// </summary>
         static void Show(Page page)
         {
             if (page is NavigationPage navigation)
@@ -39,6 +42,7 @@ namespace Xamarin.Forms.Platform.Android
                 navigation.Pushed += (sender, e) =>
                 {
                     navigation.Navigation.NavigationStack.Reverse().Skip(1).FirstOrDefault()?.SendDisappearing();
+                    e.Page.IsPlatformEnabled = true;
                     e.Page.SendAppearing();
                 };
                 navigation.Popped += (sender, e) =>
@@ -47,7 +51,10 @@ namespace Xamarin.Forms.Platform.Android
                     navigation.CurrentPage.SendAppearing();
                 };
             }
-            page?.SendAppearing();
+            if (page == null)
+                return;
+            page.IsPlatformEnabled = true;
+            page.SendAppearing();
         }
     }
 }

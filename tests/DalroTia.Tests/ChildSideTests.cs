@@ -115,13 +115,19 @@ namespace DalroTia.Tests
         static async Task<ParentChildChoicePage> FreshChoice()
         {
             // Reloads an earlier test left running (home, profile) finish before the database is emptied,
-            // and its view models, which listen to the same messages, are collected.
+            // and its view models, which listen to the same messages, are collected: only once the new
+            // app has replaced the old one, whose pages still hold them.
             await Task.Delay(500);
             AppHost.FreshInstall();
+            var page = (ParentChildChoicePage)AppHost.Launch();
             GC.Collect();
             GC.WaitForPendingFinalizers();
-            var page = (ParentChildChoicePage)AppHost.Launch();
+            GC.Collect();
             await Sqlite.DeleteDataBase();
+            // DeleteDataBase keeps the propositions and answers: rows another class stored there under
+            // the same ids (LocalRulesTests) would join the questions this test downloads.
+            await GalleTecLiteDB.Current.Database.DeleteAllAsync<Proposition>();
+            await GalleTecLiteDB.Current.Database.DeleteAllAsync<Answer>();
             StaticList.CurrentChildSession = null;
             return page;
         }
@@ -397,7 +403,8 @@ namespace DalroTia.Tests
 
             Run(galaxy.ShowDetailCommand);
             var detail = (CGalaxyDetailViewModel)(await Shown<CGalaxyDetailView>()).BindingContext;
-            await Until(() => detail.ListMainPlanet != null);
+            // The index is set after the list: wait for it to leave the first planet.
+            await Until(() => detail.ListMainPlanet != null && detail.IndexCurrennItem > 0);
             Assert.Equal("Vénus", detail.ListMainPlanet[detail.IndexCurrennItem].Name);
         }
 
@@ -447,7 +454,8 @@ namespace DalroTia.Tests
             var answered = badges.ListSubjectPlanet.Single(p => p.MaxDificulty == 2);
             badges.SubjectBageClicked = answered;
             var planets = (BudgetSubjectsViewModel)(await Shown<BudgetSubjectsPage>()).BindingContext;
-            await Until(() => planets.ListSubjectPlanetInfo != null);
+            // The index is set after the list: wait for it to leave the first planet.
+            await Until(() => planets.ListSubjectPlanetInfo != null && planets.IndexCurrennItem > 0);
             Assert.Equal((5, 1), (planets.ListSubjectPlanetInfo.Count, planets.IndexCurrennItem));
             Assert.All(planets.ListSubjectPlanetInfo, p => Assert.Equal(answered.IdSubject, p.IdSubject));
             Run(planets.ReturnCommand);
@@ -497,8 +505,6 @@ namespace DalroTia.Tests
                 Run(pin.PinClick, "4");
                 Assert.True(pin.IsVisibleOk);
 
-                // Alerts reach the platform (here the test) only from a page it renders.
-                Application.Current.MainPage.IsPlatformEnabled = true;
                 Connectivity.NetworkAccess = NetworkAccess.None;
                 Run(pin.DoneClick);
                 await Until(() => alert == "You don't have connection");
