@@ -8,20 +8,13 @@ namespace FFImageLoading.Forms
         public static readonly BindableProperty SourceProperty =
             BindableProperty.Create(nameof(Source), typeof(ImageSource), typeof(CachedImage));
 
-        public static readonly BindableProperty AspectProperty =
-            BindableProperty.Create(nameof(Aspect), typeof(Aspect), typeof(CachedImage), Aspect.AspectFit);
-
         public ImageSource Source
         {
             get => (ImageSource)GetValue(SourceProperty);
             set => SetValue(SourceProperty, value);
         }
 
-        public Aspect Aspect
-        {
-            get => (Aspect)GetValue(AspectProperty);
-            set => SetValue(AspectProperty, value);
-        }
+        public Aspect Aspect { get; set; } = Aspect.AspectFit;
     }
 
     // Turns an image file name into an image source.

@@ -5,22 +5,8 @@ namespace ImageCircle.Forms.Plugin.Abstractions
 {
     public class CircleImage : Image
     {
-        public static readonly BindableProperty BorderColorProperty =
-            BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(CircleImage), Color.White);
+        public Color BorderColor { get; set; } = Color.White;
 
-        public static readonly BindableProperty BorderThicknessProperty =
-            BindableProperty.Create(nameof(BorderThickness), typeof(float), typeof(CircleImage), 0f);
-
-        public Color BorderColor
-        {
-            get => (Color)GetValue(BorderColorProperty);
-            set => SetValue(BorderColorProperty, value);
-        }
-
-        public float BorderThickness
-        {
-            get => (float)GetValue(BorderThicknessProperty);
-            set => SetValue(BorderThicknessProperty, value);
-        }
+        public float BorderThickness { get; set; }
     }
 }

@@ -25,16 +25,13 @@ namespace Microcharts
 
     public enum LineMode
     {
-        None,
         Spline,
         Straight,
     }
 
     public enum PointMode
     {
-        None,
         Circle,
-        Square,
     }
 
     public abstract class Chart

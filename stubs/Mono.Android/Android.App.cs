@@ -78,17 +78,12 @@ namespace Android.App
 
     public enum StartCommandResult
     {
-        StickyCompatibility = 0,
-        Sticky = 1,
-        NotSticky = 2,
-        RedeliverIntent = 3
+        Sticky = 1
     }
 
     [Flags]
     public enum StartCommandFlags
     {
-        Redelivery = 1,
-        Retry = 2
     }
 
     public class Application : ContextWrapper
@@ -264,9 +259,7 @@ namespace Android.App
     {
         public string ChannelId { get; private set; }
         public string ContentTitle { get; private set; }
-        public string ContentText { get; private set; }
         public int SmallIcon { get; private set; }
-        public bool AutoCancel { get; private set; }
 
         public class Builder : Java.Lang.Object
         {
@@ -283,11 +276,7 @@ namespace Android.App
                 return this;
             }
 
-            public Builder SetContentText(string text)
-            {
-                _notification.ContentText = text;
-                return this;
-            }
+            public Builder SetContentText(string text) => this;
 
             public Builder SetSmallIcon(int icon)
             {
@@ -295,11 +284,7 @@ namespace Android.App
                 return this;
             }
 
-            public Builder SetAutoCancel(bool autoCancel)
-            {
-                _notification.AutoCancel = autoCancel;
-                return this;
-            }
+            public Builder SetAutoCancel(bool autoCancel) => this;
 
             public Notification Build() => _notification;
         }
@@ -307,18 +292,12 @@ namespace Android.App
 
     public enum NotificationImportance
     {
-        None = 0,
-        Min = 1,
-        Low = 2,
-        Default = 3,
-        High = 4
+        Default = 3
     }
 
     public enum NotificationVisibility
     {
-        Secret = -1,
-        Private = 0,
-        Public = 1
+        Private = 0
     }
 
     public class NotificationChannel : Java.Lang.Object
@@ -349,8 +328,6 @@ namespace Android.App
     public enum AppOpsManagerMode
     {
         Allowed = 0,
-        Ignored = 1,
-        Errored = 2,
         Default = 3
     }
 
@@ -399,11 +376,7 @@ namespace Android.App.Usage
 {
     public enum UsageStatsInterval
     {
-        Daily = 0,
-        Weekly = 1,
-        Monthly = 2,
-        Yearly = 3,
-        Best = 4
+        Daily = 0
     }
 
     public class UsageStats : Java.Lang.Object

@@ -25,7 +25,6 @@ namespace Android.Content
         public const string NotificationService = "notification";
         public const string AppOpsService = "appops";
         public const string PowerService = "power";
-        public const string UsageStatsService = "usagestats";
 
         public virtual string PackageName => AndroidSystem.PackageName;
 
@@ -48,7 +47,7 @@ namespace Android.Content
                 case NotificationService: return new NotificationManager();
                 case AppOpsService: return new AppOpsManager();
                 case PowerService: return new PowerManager();
-                case UsageStatsService: return new UsageStatsManager();
+                case "usagestats": return new UsageStatsManager();
                 default: return null;
             }
         }
@@ -226,10 +225,6 @@ namespace Android.Content
         readonly List<string> _actions = new List<string>();
         readonly List<string> _categories = new List<string>();
 
-        public IntentFilter()
-        {
-        }
-
         public IntentFilter(string action)
         {
             AddAction(action);
@@ -252,7 +247,6 @@ namespace Android.Content
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class BroadcastReceiverAttribute : Attribute
     {
-        public string Label { get; set; }
         public string Permission { get; set; }
         public bool Enabled { get; set; }
         public bool Exported { get; set; }
@@ -291,8 +285,6 @@ namespace Android.Content
             obj is ComponentName other && other.PackageName == PackageName && other.ClassName == ClassName;
 
         public override int GetHashCode() => (PackageName + "/" + ClassName).GetHashCode();
-
-        public override string ToString() => "ComponentInfo{" + FlattenToString() + "}";
     }
 
     public class ContentResolver : Java.Lang.Object
@@ -315,9 +307,7 @@ namespace Android.Content.PM
 
     public enum LaunchMode
     {
-        Multiple = 0,
         SingleTop = 1,
-        SingleTask = 2,
         SingleInstance = 3
     }
 

@@ -10,12 +10,6 @@ namespace Android.OS
 {
     public enum BuildVersionCodes
     {
-        Lollipop = 21,
-        M = 23,
-        N = 24,
-        O = 26,
-        P = 28,
-        Q = 29,
         R = 30
     }
 
@@ -71,16 +65,6 @@ namespace Android.OS
 
         /// <summary>Milliseconds the looper's clock has run.</summary>
         public long Now { get; private set; }
-
-        /// <summary>Callbacks waiting to run.</summary>
-        public int PendingCount
-        {
-            get
-            {
-                lock (_queue)
-                    return _queue.Count;
-            }
-        }
 
         /// <summary>Moves the clock on and runs, in order, every callback that falls due meanwhile.</summary>
         public void RunFor(long milliseconds)
@@ -201,12 +185,6 @@ namespace Android.Provider
 
             public static string GetString(ContentResolver resolver, string name) =>
                 AndroidSystem.SecureSettings.TryGetValue(name, out var value) ? value : null;
-
-            public static bool PutString(ContentResolver resolver, string name, string value)
-            {
-                AndroidSystem.SecureSettings[name] = value;
-                return true;
-            }
         }
     }
 
@@ -289,7 +267,6 @@ namespace Android.Util
 
     public enum ComplexUnitType
     {
-        Px = 0,
         Dip = 1
     }
 

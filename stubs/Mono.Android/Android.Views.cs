@@ -19,14 +19,10 @@ namespace Android.Views
     {
     }
 
-    public interface IViewManager : Android.Runtime.IJavaObject
+    public interface IWindowManager : Android.Runtime.IJavaObject
     {
         void AddView(View view, ViewGroup.LayoutParams @params);
         void RemoveView(View view);
-    }
-
-    public interface IWindowManager : IViewManager
-    {
     }
 
     public class View : Java.Lang.Object
@@ -55,8 +51,6 @@ namespace Android.Views
         public int PaddingRight { get; private set; }
         public int PaddingBottom { get; private set; }
 
-        public bool IsFocused { get; private set; }
-
         /// <summary>The method a layout's android:onClick names on the view's context.</summary>
         internal string OnClickMethod { get; set; }
 
@@ -80,20 +74,12 @@ namespace Android.Views
 
         public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
 
-        /// <summary>Takes the focus from whichever view of the same tree holds it.</summary>
-        public bool RequestFocus()
+        // Nothing reads the focus here: a focusable view takes it.
+        public bool RequestFocus() => true;
+
+        public void ClearFocus()
         {
-            View root = this;
-            while (root.Parent is ViewGroup group)
-                root = group;
-            root.Unfocus();
-            IsFocused = true;
-            return true;
         }
-
-        public void ClearFocus() => IsFocused = false;
-
-        internal virtual void Unfocus() => IsFocused = false;
 
         public void SetBackground(Drawable background) => Background = background;
 
@@ -127,17 +113,9 @@ namespace Android.Views
         public override View FindViewById(int id) =>
             base.FindViewById(id) ?? _children.Select(c => c.FindViewById(id)).FirstOrDefault(v => v != null);
 
-        internal override void Unfocus()
-        {
-            base.Unfocus();
-            foreach (var child in _children)
-                child.Unfocus();
-        }
-
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int WrapContent = -2;
 
             public LayoutParams(int width, int height)
             {
@@ -301,8 +279,6 @@ namespace Android.Views.Accessibility
         public string PackageName { get; set; }
 
         public string ClassName { get; set; }
-
-        public static AccessibilityEvent Obtain(EventTypes eventType) => new AccessibilityEvent { EventType = eventType };
     }
 }
 
@@ -365,8 +341,7 @@ namespace Android.Widget
 
     public enum ToastLength
     {
-        Short = 0,
-        Long = 1
+        Short = 0
     }
 
     /// <summary>Shown toasts are in AndroidSystem.Toasts.</summary>
@@ -374,15 +349,12 @@ namespace Android.Widget
     {
         readonly string _text;
 
-        Toast(string text, ToastLength duration)
+        Toast(string text)
         {
             _text = text;
-            Duration = duration;
         }
 
-        public ToastLength Duration { get; }
-
-        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text, duration);
+        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
 
         public void Show() => AndroidSystem.Toasts.Add(_text);
     }
@@ -392,29 +364,19 @@ namespace Android.Graphics
 {
     public enum Format
     {
-        Translucent = -3,
-        Transparent = -2,
-        Opaque = -1
+        Translucent = -3
     }
 
     public struct Color
     {
+        readonly int _argb;
+
         public Color(int r, int g, int b, int a)
         {
-            R = (byte)r;
-            G = (byte)g;
-            B = (byte)b;
-            A = (byte)a;
+            _argb = ((byte)a << 24) | ((byte)r << 16) | ((byte)g << 8) | (byte)b;
         }
 
-        public byte R { get; }
-        public byte G { get; }
-        public byte B { get; }
-        public byte A { get; }
-
-        public int ToArgb() => (A << 24) | (R << 16) | (G << 8) | B;
-
-        public static implicit operator int(Color color) => color.ToArgb();
+        public static implicit operator int(Color color) => color._argb;
     }
 
     public sealed class Bitmap : Java.Lang.Object
@@ -451,8 +413,7 @@ namespace Android.Graphics.Drawables
 
     public enum ShapeType
     {
-        Rectangle = 0,
-        Oval = 1
+        Rectangle = 0
     }
 
     public class GradientDrawable : Drawable

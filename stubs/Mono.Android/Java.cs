@@ -49,8 +49,6 @@ namespace Java.Lang
             lock (s_types)
                 return s_types.TryGetValue(name, out var type) ? type : null;
         }
-
-        public override string ToString() => "class " + Name;
     }
 
     public interface IRunnable : Android.Runtime.IJavaObject

@@ -9,14 +9,8 @@ namespace PanCardView
         public static readonly BindableProperty ItemsSourceProperty =
             BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(CarouselView));
 
-        public static readonly BindableProperty ItemTemplateProperty =
-            BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(CarouselView));
-
         public static readonly BindableProperty SelectedIndexProperty =
             BindableProperty.Create(nameof(SelectedIndex), typeof(int), typeof(CarouselView), 0, BindingMode.TwoWay);
-
-        public static readonly BindableProperty IsCyclicalProperty =
-            BindableProperty.Create(nameof(IsCyclical), typeof(bool), typeof(CarouselView), false);
 
         public IEnumerable ItemsSource
         {
@@ -24,11 +18,7 @@ namespace PanCardView
             set => SetValue(ItemsSourceProperty, value);
         }
 
-        public DataTemplate ItemTemplate
-        {
-            get => (DataTemplate)GetValue(ItemTemplateProperty);
-            set => SetValue(ItemTemplateProperty, value);
-        }
+        public DataTemplate ItemTemplate { get; set; }
 
         public int SelectedIndex
         {
@@ -36,10 +26,6 @@ namespace PanCardView
             set => SetValue(SelectedIndexProperty, value);
         }
 
-        public bool IsCyclical
-        {
-            get => (bool)GetValue(IsCyclicalProperty);
-            set => SetValue(IsCyclicalProperty, value);
-        }
+        public bool IsCyclical { get; set; }
     }
 }

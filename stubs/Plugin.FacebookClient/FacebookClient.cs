@@ -12,21 +12,14 @@ namespace Plugin.FacebookClient
         public string FirstName { get; set; }
     }
 
-    public interface IFacebookClient
-    {
-        // The Facebook account present on the device; null means none, and sign-in returns null.
-        FacebookProfile Account { get; set; }
-
-        Task<FacebookProfile> LoginAsync();
-    }
-
     public static class CrossFacebookClient
     {
-        public static IFacebookClient Current { get; } = new DeviceAccountClient();
+        public static DeviceAccountClient Current { get; } = new DeviceAccountClient();
     }
 
-    internal class DeviceAccountClient : IFacebookClient
+    public class DeviceAccountClient
     {
+        // The Facebook account present on the device; null means none, and sign-in returns null.
         public FacebookProfile Account { get; set; }
 
         public Task<FacebookProfile> LoginAsync() => Task.FromResult(Account);

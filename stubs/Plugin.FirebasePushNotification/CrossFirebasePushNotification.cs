@@ -7,19 +7,10 @@ namespace Plugin.FirebasePushNotification
 {
     public static class CrossFirebasePushNotification
     {
-        public static IFirebasePushNotification Current { get; } = new LocalPushNotification();
+        public static LocalPushNotification Current { get; } = new LocalPushNotification();
     }
 
-    public interface IFirebasePushNotification
-    {
-        string Token { get; }
-
-        string[] SubscribedTopics { get; }
-
-        void Subscribe(string topic);
-    }
-
-    internal class LocalPushNotification : IFirebasePushNotification
+    public class LocalPushNotification
     {
         readonly List<string> topics = new List<string>();
 

@@ -12,25 +12,18 @@ namespace Plugin.GoogleClient.Shared
 
         public string GivenName { get; set; }
     }
-
-    public interface IGoogleClientManager
-    {
-        // The Google account present on the device; null means none, and sign-in returns null.
-        GoogleUser Account { get; set; }
-
-        Task<GoogleUser> LoginAsync();
-    }
 }
 
 namespace Plugin.GoogleClient
 {
     public static class CrossGoogleClient
     {
-        public static IGoogleClientManager Current { get; } = new DeviceAccountClient();
+        public static DeviceAccountClient Current { get; } = new DeviceAccountClient();
     }
 
-    internal class DeviceAccountClient : IGoogleClientManager
+    public class DeviceAccountClient
     {
+        // The Google account present on the device; null means none, and sign-in returns null.
         public GoogleUser Account { get; set; }
 
         public Task<GoogleUser> LoginAsync() => Task.FromResult(Account);

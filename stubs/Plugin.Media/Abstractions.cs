@@ -1,24 +1,8 @@
-// Stand-in for Plugin.Media: the camera/gallery contract and the options the app passes.
+// Stand-in for Plugin.Media: the options the app passes to the camera and gallery, and the file they hand back.
 using System.IO;
-using System.Threading.Tasks;
 
 namespace Plugin.Media.Abstractions
 {
-    public interface IMedia
-    {
-        bool IsCameraAvailable { get; }
-
-        bool IsTakePhotoSupported { get; }
-
-        bool IsPickPhotoSupported { get; }
-
-        Task<bool> Initialize();
-
-        Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options);
-
-        Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null);
-    }
-
     public enum PhotoSize
     {
         Full,

@@ -8,10 +8,10 @@ namespace Plugin.Media
 {
     public static class CrossMedia
     {
-        public static IMedia Current { get; } = new TempFileMedia();
+        public static TempFileMedia Current { get; } = new TempFileMedia();
     }
 
-    internal class TempFileMedia : IMedia
+    public class TempFileMedia
     {
         // A 1x1 PNG, the picture this camera and gallery produce.
         static readonly byte[] photo = Convert.FromBase64String(

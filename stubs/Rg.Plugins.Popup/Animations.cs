@@ -20,10 +20,8 @@ namespace Rg.Plugins.Popup.Animations.Base
 
         public uint DurationOut { get; set; }
 
-        [TypeConverter(typeof(EasingTypeConverter))]
         public Easing EasingIn { get; set; }
 
-        [TypeConverter(typeof(EasingTypeConverter))]
         public Easing EasingOut { get; set; }
     }
 }

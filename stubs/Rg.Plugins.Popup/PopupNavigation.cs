@@ -16,8 +16,6 @@ namespace Rg.Plugins.Popup.Contracts
         Task PopAsync(bool animate = true);
 
         Task PopAllAsync(bool animate = true);
-
-        Task RemovePageAsync(PopupPage page, bool animate = true);
     }
 }
 
@@ -49,32 +47,23 @@ namespace Rg.Plugins.Popup.Services
 
         public Task PopAsync(bool animate = true)
         {
-            PopupPage top = null;
+            PopupPage top;
             lock (stack)
             {
-                if (stack.Count > 0)
-                    top = stack[stack.Count - 1];
+                if (stack.Count == 0)
+                    return Task.CompletedTask;
+                top = stack[stack.Count - 1];
+                stack.RemoveAt(stack.Count - 1);
             }
-            return top == null ? Task.CompletedTask : RemovePageAsync(top, animate);
+            top.SendDisappearing();
+            top.Parent = null;
+            return Task.CompletedTask;
         }
 
         public async Task PopAllAsync(bool animate = true)
         {
             foreach (var page in PopupStack)
                 await PopAsync(animate);
-        }
-
-        public Task RemovePageAsync(PopupPage page, bool animate = true)
-        {
-            bool removed;
-            lock (stack)
-                removed = stack.Remove(page);
-            if (removed)
-            {
-                page.SendDisappearing();
-                page.Parent = null;
-            }
-            return Task.CompletedTask;
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Rg.Plugins.Popup: the page type shown above the navigation stack through PopupNavigation.
 using Rg.Plugins.Popup.Animations.Base;
-using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace Rg.Plugins.Popup.Pages
@@ -11,12 +10,5 @@ namespace Rg.Plugins.Popup.Pages
         public BaseAnimation Animation { get; set; }
 
         public bool CloseWhenBackgroundIsClicked { get; set; } = true;
-
-        // What a tap outside the popup's content does on a device.
-        public void SendBackgroundClick()
-        {
-            if (CloseWhenBackgroundIsClicked)
-                PopupNavigation.Instance.RemovePageAsync(this);
-        }
     }
 }

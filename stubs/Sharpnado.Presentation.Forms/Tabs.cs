@@ -10,7 +10,6 @@ namespace Sharpnado.Presentation.Forms.CustomViews.Tabs
     public enum TabType
     {
         Fixed,
-        Scrollable,
     }
 
     // Lays its tabs side by side; a tap on a tab selects its index.
@@ -18,9 +17,6 @@ namespace Sharpnado.Presentation.Forms.CustomViews.Tabs
     {
         public static readonly BindableProperty SelectedIndexProperty =
             BindableProperty.Create(nameof(SelectedIndex), typeof(int), typeof(TabHostView), 0, BindingMode.TwoWay);
-
-        public static readonly BindableProperty TabTypeProperty =
-            BindableProperty.Create(nameof(TabType), typeof(TabType), typeof(TabHostView), TabType.Fixed);
 
         public TabHostView()
         {
@@ -36,11 +32,7 @@ namespace Sharpnado.Presentation.Forms.CustomViews.Tabs
             set => SetValue(SelectedIndexProperty, value);
         }
 
-        public TabType TabType
-        {
-            get => (TabType)GetValue(TabTypeProperty);
-            set => SetValue(TabTypeProperty, value);
-        }
+        public TabType TabType { get; set; }
 
         private void OnTabsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -61,38 +53,17 @@ namespace Sharpnado.Presentation.Forms.CustomViews.Tabs
         public static readonly BindableProperty LabelProperty =
             BindableProperty.Create(nameof(Label), typeof(string), typeof(UnderlinedTabItem));
 
-        public static readonly BindableProperty LabelSizeProperty =
-            BindableProperty.Create(nameof(LabelSize), typeof(double), typeof(UnderlinedTabItem), 0d);
-
-        public static readonly BindableProperty FontFamilyProperty =
-            BindableProperty.Create(nameof(FontFamily), typeof(string), typeof(UnderlinedTabItem));
-
-        public static readonly BindableProperty SelectedTabColorProperty =
-            BindableProperty.Create(nameof(SelectedTabColor), typeof(Color), typeof(UnderlinedTabItem), Color.Default);
-
         public string Label
         {
             get => (string)GetValue(LabelProperty);
             set => SetValue(LabelProperty, value);
         }
 
-        public double LabelSize
-        {
-            get => (double)GetValue(LabelSizeProperty);
-            set => SetValue(LabelSizeProperty, value);
-        }
+        public double LabelSize { get; set; }
 
-        public string FontFamily
-        {
-            get => (string)GetValue(FontFamilyProperty);
-            set => SetValue(FontFamilyProperty, value);
-        }
+        public string FontFamily { get; set; }
 
-        public Color SelectedTabColor
-        {
-            get => (Color)GetValue(SelectedTabColorProperty);
-            set => SetValue(SelectedTabColorProperty, value);
-        }
+        public Color SelectedTabColor { get; set; } = Color.Default;
     }
 
     // Shows only the child at SelectedIndex.
@@ -102,20 +73,13 @@ namespace Sharpnado.Presentation.Forms.CustomViews.Tabs
             BindableProperty.Create(nameof(SelectedIndex), typeof(int), typeof(ViewSwitcher), 0, BindingMode.TwoWay,
                 propertyChanged: (b, o, n) => ((ViewSwitcher)b).ShowSelected());
 
-        public static readonly BindableProperty AnimateProperty =
-            BindableProperty.Create(nameof(Animate), typeof(bool), typeof(ViewSwitcher), true);
-
         public int SelectedIndex
         {
             get => (int)GetValue(SelectedIndexProperty);
             set => SetValue(SelectedIndexProperty, value);
         }
 
-        public bool Animate
-        {
-            get => (bool)GetValue(AnimateProperty);
-            set => SetValue(AnimateProperty, value);
-        }
+        public bool Animate { get; set; } = true;
 
         protected override void OnChildAdded(Element child)
         {

@@ -10,23 +10,9 @@ namespace Sharpnado.Shades
 {
     public class Shadows : ContentView
     {
-        public static readonly BindableProperty ShadesProperty =
-            BindableProperty.Create(nameof(Shades), typeof(IEnumerable<Shade>), typeof(Shadows));
+        public IEnumerable<Shade> Shades { get; set; }
 
-        public static readonly BindableProperty CornerRadiusProperty =
-            BindableProperty.Create(nameof(CornerRadius), typeof(int), typeof(Shadows), 0);
-
-        public IEnumerable<Shade> Shades
-        {
-            get => (IEnumerable<Shade>)GetValue(ShadesProperty);
-            set => SetValue(ShadesProperty, value);
-        }
-
-        public int CornerRadius
-        {
-            get => (int)GetValue(CornerRadiusProperty);
-            set => SetValue(CornerRadiusProperty, value);
-        }
+        public int CornerRadius { get; set; }
     }
 
     public class Shade

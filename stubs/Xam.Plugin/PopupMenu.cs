@@ -13,13 +13,7 @@ namespace Xam.Plugin
 
         public bool IsShown { get; private set; }
 
-        public View Anchor { get; private set; }
-
-        public void ShowPopup(View anchor)
-        {
-            Anchor = anchor;
-            IsShown = true;
-        }
+        public void ShowPopup(View anchor) => IsShown = true;
 
         // What a tap on an item of the shown list does: the menu closes and reports the item.
         public void SelectItem(string item)

@@ -16,18 +16,6 @@ namespace Xamarin.CommunityToolkit.UI.Views
         public static readonly BindableProperty IsExpandedProperty =
             BindableProperty.Create(nameof(IsExpanded), typeof(bool), typeof(Expander), false, BindingMode.TwoWay, propertyChanged: (b, o, n) => ((Expander)b).Build());
 
-        public static readonly BindableProperty ExpandAnimationEasingProperty =
-            BindableProperty.Create(nameof(ExpandAnimationEasing), typeof(Easing), typeof(Expander));
-
-        public static readonly BindableProperty CollapseAnimationEasingProperty =
-            BindableProperty.Create(nameof(CollapseAnimationEasing), typeof(Easing), typeof(Expander));
-
-        public static readonly BindableProperty ExpandAnimationLengthProperty =
-            BindableProperty.Create(nameof(ExpandAnimationLength), typeof(uint), typeof(Expander), 0u);
-
-        public static readonly BindableProperty CollapseAnimationLengthProperty =
-            BindableProperty.Create(nameof(CollapseAnimationLength), typeof(uint), typeof(Expander), 0u);
-
         private readonly StackLayout layout = new StackLayout { Spacing = 0 };
 
         public Expander()
@@ -53,29 +41,13 @@ namespace Xamarin.CommunityToolkit.UI.Views
             set => SetValue(IsExpandedProperty, value);
         }
 
-        public Easing ExpandAnimationEasing
-        {
-            get => (Easing)GetValue(ExpandAnimationEasingProperty);
-            set => SetValue(ExpandAnimationEasingProperty, value);
-        }
+        public Easing ExpandAnimationEasing { get; set; }
 
-        public Easing CollapseAnimationEasing
-        {
-            get => (Easing)GetValue(CollapseAnimationEasingProperty);
-            set => SetValue(CollapseAnimationEasingProperty, value);
-        }
+        public Easing CollapseAnimationEasing { get; set; }
 
-        public uint ExpandAnimationLength
-        {
-            get => (uint)GetValue(ExpandAnimationLengthProperty);
-            set => SetValue(ExpandAnimationLengthProperty, value);
-        }
+        public uint ExpandAnimationLength { get; set; }
 
-        public uint CollapseAnimationLength
-        {
-            get => (uint)GetValue(CollapseAnimationLengthProperty);
-            set => SetValue(CollapseAnimationLengthProperty, value);
-        }
+        public uint CollapseAnimationLength { get; set; }
 
         private static void OnHeaderChanged(BindableObject bindable, object oldValue, object newValue)
         {

@@ -5,51 +5,15 @@ namespace Xamarin.Forms.PancakeView
 {
     public class PancakeView : ContentView
     {
-        public static readonly BindableProperty CornerRadiusProperty =
-            BindableProperty.Create(nameof(CornerRadius), typeof(CornerRadius), typeof(PancakeView));
+        public CornerRadius CornerRadius { get; set; }
 
-        public static readonly BindableProperty BackgroundGradientStartPointProperty =
-            BindableProperty.Create(nameof(BackgroundGradientStartPoint), typeof(Point), typeof(PancakeView));
+        public Point BackgroundGradientStartPoint { get; set; }
 
-        public static readonly BindableProperty BackgroundGradientEndPointProperty =
-            BindableProperty.Create(nameof(BackgroundGradientEndPoint), typeof(Point), typeof(PancakeView));
+        public Point BackgroundGradientEndPoint { get; set; }
 
-        public static readonly BindableProperty BackgroundGradientStopsProperty =
-            BindableProperty.Create(nameof(BackgroundGradientStops), typeof(GradientStopCollection), typeof(PancakeView),
-                defaultValueCreator: b => new GradientStopCollection());
+        public GradientStopCollection BackgroundGradientStops { get; set; } = new GradientStopCollection();
 
-        public static readonly BindableProperty BorderProperty =
-            BindableProperty.Create(nameof(Border), typeof(Border), typeof(PancakeView));
-
-        public CornerRadius CornerRadius
-        {
-            get => (CornerRadius)GetValue(CornerRadiusProperty);
-            set => SetValue(CornerRadiusProperty, value);
-        }
-
-        public Point BackgroundGradientStartPoint
-        {
-            get => (Point)GetValue(BackgroundGradientStartPointProperty);
-            set => SetValue(BackgroundGradientStartPointProperty, value);
-        }
-
-        public Point BackgroundGradientEndPoint
-        {
-            get => (Point)GetValue(BackgroundGradientEndPointProperty);
-            set => SetValue(BackgroundGradientEndPointProperty, value);
-        }
-
-        public GradientStopCollection BackgroundGradientStops
-        {
-            get => (GradientStopCollection)GetValue(BackgroundGradientStopsProperty);
-            set => SetValue(BackgroundGradientStopsProperty, value);
-        }
-
-        public Border Border
-        {
-            get => (Border)GetValue(BorderProperty);
-            set => SetValue(BorderProperty, value);
-        }
+        public Border Border { get; set; }
     }
 
     public class GradientStopCollection : ObservableCollection<GradientStop>

@@ -1,6 +1,5 @@
 // Stand-in for Xamarin.Forms (Android platform): Forms.Init installs the platform services and system styles Forms needs.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Reflection;
@@ -41,9 +40,6 @@ namespace Xamarin.Forms.Platform.Android
     /// <summary>Platform services of the host: the main thread is the caller's thread.</summary>
     public class AndroidPlatformServices : IPlatformServices
     {
-        /// <summary>Every uri the app asked the system to open, oldest first.</summary>
-        public static List<Uri> OpenedUris { get; } = new List<Uri>();
-
         // UI work coming from pool threads (bindings of a view model loaded in the background) runs
         // inline under this lock, so two such threads never set the same view at once.
         static readonly object mainThread = new object();
@@ -104,7 +100,10 @@ namespace Xamarin.Forms.Platform.Android
         public IIsolatedStorageFile GetUserStoreForApplication() =>
             new FolderStorage(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "IsolatedStorage"));
 
-        public void OpenUriAction(Uri uri) => OpenedUris.Add(uri);
+        public void OpenUriAction(Uri uri)
+        {
+            // The app opens its links through Xamarin.Essentials' Browser.
+        }
 
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {

@@ -2,17 +2,11 @@
 // page renderers that tells a page it is shown or hidden.
 using System.Linq;
 using Android.App;
-using Android.OS;
 
 namespace Xamarin.Forms.Platform.Android
 {
     public class FormsAppCompatActivity : Activity
     {
-        protected override void OnCreate(Bundle savedInstanceState)
-        {
-            base.OnCreate(savedInstanceState);
-        }
-
         /// <summary>Makes the application current and starts it; its MainPage is what the activity shows.</summary>
         protected void LoadApplication(Application application)
         {

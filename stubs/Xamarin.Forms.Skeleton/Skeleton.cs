@@ -28,23 +28,13 @@ namespace Xamarin.Forms.Skeleton
 
         public static bool GetIsParent(BindableObject b) => (bool)b.GetValue(IsParentProperty);
 
-        public static void SetIsParent(BindableObject b, bool value) => b.SetValue(IsParentProperty, value);
-
         public static bool GetIsBusy(BindableObject b) => (bool)b.GetValue(IsBusyProperty);
-
-        public static void SetIsBusy(BindableObject b, bool value) => b.SetValue(IsBusyProperty, value);
 
         public static bool GetHide(BindableObject b) => (bool)b.GetValue(HideProperty);
 
-        public static void SetHide(BindableObject b, bool value) => b.SetValue(HideProperty, value);
-
         public static Color GetBackgroundColor(BindableObject b) => (Color)b.GetValue(BackgroundColorProperty);
 
-        public static void SetBackgroundColor(BindableObject b, Color value) => b.SetValue(BackgroundColorProperty, value);
-
         public static AnimationTypes GetAnimation(BindableObject b) => (AnimationTypes)b.GetValue(AnimationProperty);
-
-        public static void SetAnimation(BindableObject b, AnimationTypes value) => b.SetValue(AnimationProperty, value);
     }
 
     // {sk:DefaultAnimation Fade} or {sk:DefaultAnimation Source=Fade}.

@@ -16,18 +16,6 @@ namespace Xamarin.Plugin.Calendar.Controls
         public static readonly BindableProperty MinimumDateProperty =
             BindableProperty.Create(nameof(MinimumDate), typeof(DateTime), typeof(Calendar), DateTime.MinValue);
 
-        public static readonly BindableProperty EventIndicatorColorProperty =
-            BindableProperty.Create(nameof(EventIndicatorColor), typeof(Color), typeof(Calendar), Color.Default);
-
-        public static readonly BindableProperty TodayFillColorProperty =
-            BindableProperty.Create(nameof(TodayFillColor), typeof(Color), typeof(Calendar), Color.Default);
-
-        public static readonly BindableProperty TodayOutlineColorProperty =
-            BindableProperty.Create(nameof(TodayOutlineColor), typeof(Color), typeof(Calendar), Color.Default);
-
-        public static readonly BindableProperty EventTemplateProperty =
-            BindableProperty.Create(nameof(EventTemplate), typeof(DataTemplate), typeof(Calendar));
-
         public EventCollection Events
         {
             get => (EventCollection)GetValue(EventsProperty);
@@ -46,28 +34,12 @@ namespace Xamarin.Plugin.Calendar.Controls
             set => SetValue(MinimumDateProperty, value);
         }
 
-        public Color EventIndicatorColor
-        {
-            get => (Color)GetValue(EventIndicatorColorProperty);
-            set => SetValue(EventIndicatorColorProperty, value);
-        }
+        public Color EventIndicatorColor { get; set; } = Color.Default;
 
-        public Color TodayFillColor
-        {
-            get => (Color)GetValue(TodayFillColorProperty);
-            set => SetValue(TodayFillColorProperty, value);
-        }
+        public Color TodayFillColor { get; set; } = Color.Default;
 
-        public Color TodayOutlineColor
-        {
-            get => (Color)GetValue(TodayOutlineColorProperty);
-            set => SetValue(TodayOutlineColorProperty, value);
-        }
+        public Color TodayOutlineColor { get; set; } = Color.Default;
 
-        public DataTemplate EventTemplate
-        {
-            get => (DataTemplate)GetValue(EventTemplateProperty);
-            set => SetValue(EventTemplateProperty, value);
-        }
+        public DataTemplate EventTemplate { get; set; }
     }
 }

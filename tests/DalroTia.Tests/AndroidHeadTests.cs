@@ -29,6 +29,8 @@ using Button = Xamarin.Forms.Button;
 using DeviceInfo = Xamarin.Essentials.DeviceInfo;
 using Settings = DalroTia.Utils.Settings;
 
+using static DalroTia.Tests.AppHost;
+
 namespace DalroTia.Tests
 {
     public class AndroidHeadTests
@@ -140,11 +142,8 @@ namespace DalroTia.Tests
             return activity;
         }
 
-        static IEnumerable<Element> Descendants(Element element) =>
-            ((IElementController)element).LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
-
         static void Tap(Element root, Func<Button, bool> which = null) =>
-            ((IButtonController)Descendants(root).OfType<Button>().First(which ?? (b => true))).SendClicked();
+            ((IButtonController)Tree(root).OfType<Button>().First(which ?? (b => true))).SendClicked();
 
         /// <summary>A linked child without permissions goes through the permission start page into the steps.</summary>
         static PermissionsPage OpenPermissionSteps()
@@ -454,7 +453,7 @@ namespace DalroTia.Tests
         {
             AppHost.FreshInstall();
             AppHost.Launch();
-            var entries = Descendants(new PCreateLoginAccountPage()).OfType<CustomEntry>().ToList();
+            var entries = Tree(new PCreateLoginAccountPage()).OfType<CustomEntry>().ToList();
             var email = entries.Single(e => e.InputType == "Email");
             var renderer = Registrar.Registered.GetHandlerForObject<EntryRenderer>(email, Android.App.Application.Context);
             Assert.IsType<CustomEntryRenderer>(renderer);

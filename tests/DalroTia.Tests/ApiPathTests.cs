@@ -10,13 +10,13 @@ using DalroTia.Services;
 using DalroTia.Utils;
 using Xunit;
 
+using static DalroTia.Tests.AppHost;
+
 namespace DalroTia.Tests
 {
     /// <summary>Whole paths through the app's services and REST clients against the API stand-in.</summary>
     public class ApiPathTests
     {
-        static string NewEmail() => Guid.NewGuid().ToString("N") + "@exemple.fr";
-
         /// <summary>Stores the parent id and the decoded credentials as the login view model does.</summary>
         static void KeepLogin(ParentLoginResponse login)
         {

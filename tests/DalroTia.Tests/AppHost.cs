@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Android.App;
 using Android.Content;
 using DalroTia.Droid;
+using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
+using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Application = Xamarin.Forms.Application;
 
@@ -58,5 +61,19 @@ namespace DalroTia.Tests
 
         /// <summary>The page on top of the app's navigation stack.</summary>
         public static Page Shown => ((NavigationPage)Application.Current.MainPage).CurrentPage;
+
+        public static IReadOnlyList<PopupPage> Popups => PopupNavigation.Instance.PopupStack;
+
+        /// <summary>The text of the last toast shown.</summary>
+        public static string Toast => VisualElementExtension.LastToast?.MessageOptions?.Message;
+
+        /// <summary>An element and everything laid out under it.</summary>
+        public static IEnumerable<Element> Tree(Element root) =>
+            new[] { root }.Concat(((IElementController)root).LogicalChildren.SelectMany(Tree));
+
+        /// <summary>Runs a bound command as a tap does.</summary>
+        public static void Run(System.Windows.Input.ICommand command, object parameter = null) => command.Execute(parameter);
+
+        public static string NewEmail() => Guid.NewGuid().ToString("N") + "@exemple.fr";
     }
 }

@@ -19,13 +19,13 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
 
+using static DalroTia.Tests.AppHost;
+
 namespace DalroTia.Tests
 {
     /// <summary>The child side (I1–I20) and its local sync (M1–M8), run from the pages the app opens.</summary>
     public class ChildSideTests
     {
-        static IReadOnlyList<PopupPage> Popups => PopupNavigation.Instance.PopupStack;
-        static string Toast => VisualElementExtension.LastToast?.MessageOptions?.Message;
         static ISQLiteServices Sqlite => ServiceLocator.Current.GetInstance<ISQLiteServices>();
         static int Id => Settings._childIdKey;
 
@@ -47,16 +47,6 @@ namespace DalroTia.Tests
         {
             await Until(() => Popups.OfType<P>().Any(), typeof(P).Name);
             return (VM)Popups.OfType<P>().First().BindingContext;
-        }
-
-        static void Run(ICommand command, object parameter = null) => command.Execute(parameter);
-
-        static List<Element> Tree(Element root)
-        {
-            var all = new List<Element> { root };
-            for (int i = 0; i < all.Count; i++)
-                all.AddRange(((IElementController)all[i]).LogicalChildren);
-            return all;
         }
 
         /// <summary>The first view model of type T bound in the page on top (a tab, a section).</summary>

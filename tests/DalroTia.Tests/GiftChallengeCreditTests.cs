@@ -20,13 +20,13 @@ using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xunit;
 
+using static DalroTia.Tests.AppHost;
+
 namespace DalroTia.Tests
 {
     /// <summary>Parent-side gifts, challenges and credits (jobs C, D, E), run from the parent home against the API stand-in.</summary>
     public class GiftChallengeCreditTests
     {
-        static IReadOnlyList<PopupPage> Popups => PopupNavigation.Instance.PopupStack;
-        static string Toast => VisualElementExtension.LastToast?.MessageOptions.Message;
         static readonly AddGiftServices Gifts = new AddGiftServices();
         static readonly PChallengesServices Challenges = new PChallengesServices();
 
@@ -42,8 +42,6 @@ namespace DalroTia.Tests
             Until(() => AppHost.Shown is T && Popups.Count == 0, typeof(T).Name + " shown");
             return (T)AppHost.Shown;
         }
-
-        static IEnumerable<Element> Tree(Element root) => new[] { root }.Concat(root.LogicalChildren.SelectMany(Tree));
 
         /// <summary>The view model bound somewhere under an element (a tab of a tab page).</summary>
         static T Vm<T>(Element root) => Tree(root).Select(e => e.BindingContext).OfType<T>().First();

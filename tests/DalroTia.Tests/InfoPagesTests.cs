@@ -21,22 +21,19 @@ using Xamarin.Forms;
 using Xunit;
 using Application = Xamarin.Forms.Application;
 
+using static DalroTia.Tests.AppHost;
+
 namespace DalroTia.Tests
 {
     /// <summary>Onboarding, the parent menu's help and information entries, shared popups (K, N2, N4, N5).</summary>
     public class InfoPagesTests
     {
-        static IReadOnlyList<PopupPage> Popups => PopupNavigation.Instance.PopupStack;
-
         static async Task Until(Func<bool> condition)
         {
             for (int i = 0; i < 200 && !condition(); i++)
                 await Task.Delay(50);
             Assert.True(condition());
         }
-
-        static IEnumerable<Element> Tree(Element root) =>
-            new[] { root }.Concat(((IElementController)root).LogicalChildren.SelectMany(Tree));
 
         static bool Runs(Delegate handler, string name) =>
             handler != null && handler.GetInvocationList().Any(d => d.Method.Name == name);

@@ -25,6 +25,8 @@ using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xunit;
 
+using static DalroTia.Tests.AppHost;
+
 namespace DalroTia.Tests
 {
     /// <summary>Parent account jobs A1–A12, run from the pages the app opens.</summary>
@@ -35,12 +37,6 @@ namespace DalroTia.Tests
         // The API stand-in must be up, and the app pointed at it, before any call is made.
         static ParentAccountTests() => _ = AppHost.ApiUrl;
 
-        static string NewEmail() => Guid.NewGuid().ToString("N") + "@exemple.fr";
-
-        static string Toast => VisualElementExtension.LastToast?.MessageOptions.Message;
-
-        static IReadOnlyList<PopupPage> Popups => PopupNavigation.Instance.PopupStack;
-
         /// <summary>Waits up to 10 s for what a command started in the background.</summary>
         static void Until(Func<bool> done)
         {
@@ -48,8 +44,6 @@ namespace DalroTia.Tests
                 Thread.Sleep(50);
             Assert.True(done());
         }
-
-        static void Run(ICommand command, object parameter = null) => command.Execute(parameter);
 
         /// <summary>What a tap does to a handler the XAML wires with Tapped/Clicked.</summary>
         static void Tap(object page, string handler) =>

@@ -16,6 +16,8 @@ using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;
 
+using static DalroTia.Tests.AppHost;
+
 namespace DalroTia.Tests
 {
     /// <summary>The parent home and the management of children (jobs B1–B10), run from the home page as a parent taps it.</summary>
@@ -81,14 +83,6 @@ namespace DalroTia.Tests
             return vm;
         }
 
-        static IEnumerable<Element> All(Element root)
-        {
-            yield return root;
-            foreach (var child in ((IElementController)root).LogicalChildren)
-                foreach (var e in All(child))
-                    yield return e;
-        }
-
         static Element Content(Page page) => page is ContentPage c ? c.Content : page;
 
         static PopupPage TopPopup => PopupNavigation.Instance.PopupStack.LastOrDefault();
@@ -96,7 +90,7 @@ namespace DalroTia.Tests
         /// <summary>Taps the nearest view with a tap recognizer at or above the first element that matches.</summary>
         static void Tap(Element root, Func<Element, bool> match)
         {
-            var e = All(root).First(match);
+            var e = Tree(root).First(match);
             while (!(e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
                 e = e.Parent;
             foreach (var tap in ((View)e).GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
@@ -106,7 +100,7 @@ namespace DalroTia.Tests
         static void Tap(Element root, string text) => Tap(root, e => e is Label l && l.Text == text);
 
         static void Click(Element root, string text) =>
-            ((IButtonController)All(root).OfType<Button>().First(b => b.Text == text)).SendClicked();
+            ((IButtonController)Tree(root).OfType<Button>().First(b => b.Text == text)).SendClicked();
 
         /// <summary>The active child's card as the home's bindable layout built it.</summary>
         static View ActiveCard(string name)
@@ -114,7 +108,7 @@ namespace DalroTia.Tests
             View card = null;
             Until(() =>
             {
-                var stack = All(Content(AppHost.Shown)).OfType<StackLayout>().First(s => BindableLayout.GetItemsSource(s) != null);
+                var stack = Tree(Content(AppHost.Shown)).OfType<StackLayout>().First(s => BindableLayout.GetItemsSource(s) != null);
                 card = stack.Children.First(c => ((ChildParent)c.BindingContext).FullName == name);
                 return true;
             }, "the card of " + name);
@@ -124,7 +118,7 @@ namespace DalroTia.Tests
         /// <summary>A pending child's card from the template the home's horizontal list uses.</summary>
         static View PendingCard(ChildParent child)
         {
-            var list = All(Content(AppHost.Shown)).OfType<CollectionView>().First();
+            var list = Tree(Content(AppHost.Shown)).OfType<CollectionView>().First();
             var card = (View)list.ItemTemplate.CreateContent();
             card.BindingContext = child;
             return card;
@@ -146,8 +140,8 @@ namespace DalroTia.Tests
             await NewParent();
             var vm = OpenHome();
             Assert.True(vm.VisibilityEmptyList);
-            Assert.True(All(Content(AppHost.Shown)).OfType<Label>().First(l => l.Text == "Pas d'enfant !").IsVisible);
-            Assert.Equal("Ajouter premier enfant", All(Content(AppHost.Shown)).OfType<Button>().Single().Text);
+            Assert.True(Tree(Content(AppHost.Shown)).OfType<Label>().First(l => l.Text == "Pas d'enfant !").IsVisible);
+            Assert.Equal("Ajouter premier enfant", Tree(Content(AppHost.Shown)).OfType<Button>().Single().Text);
             Assert.NotNull(StaticList.ConfigMaxValue);
             Assert.Equal("Nadia", StaticList.CurrentParent.FirstName);
             Assert.Equal("0000", Settings._PinCodeParent);
@@ -160,9 +154,9 @@ namespace DalroTia.Tests
             Assert.Equal("Sami", Assert.Single(vm.ListChildNotActive).FullName);
             Assert.True(vm.HasChildren && !vm.VisibilityEmptyList);
             var page = Content(AppHost.Shown);
-            var counts = All(page).OfType<Label>().First(l => l.FormattedText != null);
+            var counts = Tree(page).OfType<Label>().First(l => l.FormattedText != null);
             Assert.Equal("1 actifs .1 inactifs", string.Concat(counts.FormattedText.Spans.Select(s => s.Text)));
-            Assert.True(All(page).OfType<Label>().First(l => l.Text == "Veillez activer le profil de votre enfant en attente !").Parent is Grid { IsVisible: true });
+            Assert.True(Tree(page).OfType<Label>().First(l => l.Text == "Veillez activer le profil de votre enfant en attente !").Parent is Grid { IsVisible: true });
             Assert.NotNull(ActiveCard("Lina"));
         }
 
@@ -228,7 +222,7 @@ namespace DalroTia.Tests
             vm.ParentDeviceCommand.Execute(null);
             Assert.True(StaticList.IsParentDevice);
             Assert.IsType<PChooseParentDevicePopup>(Assert.Single(PopupNavigation.Instance.PopupStack));
-            Assert.Contains(All(TopPopup).OfType<Label>(), l => l.FormattedText?.Spans.Any(s => s.Text == "Copiez le code d'activation") == true);
+            Assert.Contains(Tree(TopPopup).OfType<Label>(), l => l.FormattedText?.Spans.Any(s => s.Text == "Copiez le code d'activation") == true);
             Tap(TopPopup.Content, e => e is Frame f && f.HeightRequest == 5);
             Assert.Empty(PopupNavigation.Instance.PopupStack);
 
@@ -251,10 +245,10 @@ namespace DalroTia.Tests
             var page = Assert.IsType<PBarCodePage>(AppHost.Shown);
             var vm = (BarCodeViewModel)page.BindingContext;
             Assert.Equal("Bonjour, Nadia", vm.HeaderTitle);
-            Assert.Equal(code, All(page.Content).OfType<ZXing.Net.Mobile.Forms.ZXingBarcodeImageView>().Single().BarcodeValue);
-            Assert.Contains(All(page.Content), e => e is Label l && l.Text == code);
+            Assert.Equal(code, Tree(page.Content).OfType<ZXing.Net.Mobile.Forms.ZXingBarcodeImageView>().Single().BarcodeValue);
+            Assert.Contains(Tree(page.Content), e => e is Label l && l.Text == code);
 
-            var copied = (Frame)All(page.Content).OfType<Label>().First(l => l.Text == "Code copié avec succès").Parent.Parent;
+            var copied = (Frame)Tree(page.Content).OfType<Label>().First(l => l.Text == "Code copié avec succès").Parent.Parent;
             Assert.False(copied.IsVisible);
             vm.CopyQRCodeCommand.Execute(null);
             Assert.True(copied.IsVisible);
@@ -351,14 +345,14 @@ namespace DalroTia.Tests
             await AddChild("Sami", activate: false);
             var vm = OpenHome();
             var pending = Assert.Single(vm.ListChildNotActive);
-            var pendingArea = (Grid)All(Content(AppHost.Shown)).OfType<CollectionView>().First().Parent;
+            var pendingArea = (Grid)Tree(Content(AppHost.Shown)).OfType<CollectionView>().First().Parent;
             Assert.True(pendingArea.IsVisible);
 
             TapMenu(PendingCard(pending));
             Click(Assert.IsType<PDeleteDrawerPopup>(TopPopup), "Supprimer");
             var confirm = Assert.IsType<PConfirmDeleteDrawerPopup>(TopPopup);
-            Assert.Contains(All(confirm), e => e is Label l && l.Text == "Suppression Enfant");
-            Assert.Contains(All(confirm), e => e is Label l && l.Text == "Sami");
+            Assert.Contains(Tree(confirm), e => e is Label l && l.Text == "Suppression Enfant");
+            Assert.Contains(Tree(confirm), e => e is Label l && l.Text == "Sami");
             Click(confirm, "Supprimer");
 
             // The last child gone, the home shows its empty state and no pending card.
@@ -379,7 +373,7 @@ namespace DalroTia.Tests
             TapMenu(ActiveCard("Sami"));
             Tap(TopPopup.Content, "Supprimer le profil");
             var popup = Assert.IsType<PDeleteProfilePopup>(Assert.Single(PopupNavigation.Instance.PopupStack));
-            Assert.Contains(All(popup), e => e is Label l && l.Text == "Voulez-vous supprimer le profil de Sami ?");
+            Assert.Contains(Tree(popup), e => e is Label l && l.Text == "Voulez-vous supprimer le profil de Sami ?");
             Click(popup, "Supprimer");
             Until(() => vm.ActiveChild == 1 && PopupNavigation.Instance.PopupStack.Count == 0, "the refreshed home");
             Assert.DoesNotContain(vm.ListChildActive, c => c.Id == samiId);
@@ -403,7 +397,7 @@ namespace DalroTia.Tests
             Tap(ActiveCard("Lina"), "Envoyez un mot d'amour");
             var popup = Assert.IsType<PSendLoveMessagePopup>(TopPopup);
             Assert.Equal(id, StaticList.PChildClickedId);
-            All(popup).OfType<Editor>().Single().Text = "Bravo ma grande";
+            Tree(popup).OfType<Editor>().Single().Text = "Bravo ma grande";
             Click(popup, "Envoyer");
 
             Assert.Empty(PopupNavigation.Instance.PopupStack);
@@ -428,7 +422,7 @@ namespace DalroTia.Tests
             var home = OpenHome();
             var card = ActiveCard("Lina");
             Assert.Equal((1, 1), (home.ListChildActive[0].ChNtVdCount, home.ListChildActive[0].GtNtSnCount));
-            Assert.Equal(2, All(card).OfType<Label>().Count(l => l.Text == "1" && l.Parent is Frame { IsVisible: true }));
+            Assert.Equal(2, Tree(card).OfType<Label>().Count(l => l.Text == "1" && l.Parent is Frame { IsVisible: true }));
 
             var shortcuts = new (string, Type)[] { ("Éducation", typeof(PProgramConfigPage)), ("Challenge", typeof(PMainChallengePage)), ("Rapport", typeof(MainReportPage)), ("Cadeaux", typeof(PMainGiftPage)) };
             foreach (var (label, pageType) in shortcuts)
@@ -439,7 +433,7 @@ namespace DalroTia.Tests
                 Assert.Equal(id, StaticList.PChildClickedId);
                 await Back();
             }
-            var mode = All(card).OfType<Button>().Single();
+            var mode = Tree(card).OfType<Button>().Single();
             Assert.False(string.IsNullOrEmpty(mode.Text));
             ((IButtonController)mode).SendClicked();
             Assert.IsType<PModePopUp>(TopPopup);

@@ -8,12 +8,12 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xunit;
 
+using static DalroTia.Tests.AppHost;
+
 namespace DalroTia.Tests
 {
     public class StandInUseTests
     {
-        static IReadOnlyList<PopupPage> Popups => PopupNavigation.Instance.PopupStack;
-
         [Fact]
         public async Task NavigateToPopupPageSkipsTheTypeOnTopButStacksAnotherType()
         {

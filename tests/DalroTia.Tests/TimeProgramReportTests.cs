@@ -18,6 +18,8 @@ using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xunit;
 
+using static DalroTia.Tests.AppHost;
+
 namespace DalroTia.Tests
 {
     /// <summary>Time slots, modes, programs and reports, run from the parent home (or the child home) as a tap runs them.</summary>
@@ -33,8 +35,6 @@ namespace DalroTia.Tests
                 await Task.Delay(50);
             }
         }
-
-        static string Toast => VisualElementExtension.LastToast?.MessageOptions.Message;
 
         /// <summary>A fresh install with a logged parent and one activated child "Lina"; returns the child id.</summary>
         static async Task<int> ParentWithChild(int schoolYear = 0)

@@ -10,6 +10,5 @@ namespace DalroTia.Interfaces
     public interface IAddCreditServices
     {
         Task<ResponseMessageObject> AddCredit(Credit credit);
-        Task<ResponseMessageObject> GetListFrequency();
     }
 }

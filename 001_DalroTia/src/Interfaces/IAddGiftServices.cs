@@ -11,7 +11,6 @@ namespace DalroTia.Interfaces
     public interface IAddGiftServices
     {
         Task<ResponseMessageObject> AddGift(Gift gift);
-        Task<ResponseMessageObject> GetGiftByIdChild(int childid);
         Task<ResponseMessageObject> GetSentReceivedByIdChild(int childid);
         Task<ResponseMessageObject> GetGotWonByIdChild(int childid);
         Task<ResponseMessageObject> SetGiftSeenByIdChild(int childid);

@@ -9,7 +9,6 @@ namespace DalroTia.Interfaces
         void RequestOverlayPermession();
         void RequestUsagePermession();
         void RequestDeviceAdminPermission();
-        void DisableDeviceAdminPermission();
         void RequestAccessibilityPermission();
         void RequestRunningBackgroundPermession();
         void RequestBatteryPermession();
@@ -17,8 +16,5 @@ namespace DalroTia.Interfaces
         void ActionServiceStart();
         void StopServiceRunning();
         void DeletePackage();
-        bool CheckUsageData();
-        bool IsXiaomi();
-        string GetDeviceName();
     }
 }

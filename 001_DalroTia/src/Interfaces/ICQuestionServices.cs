@@ -9,7 +9,6 @@ namespace DalroTia.Interfaces
     /// </summary>
     public interface ICQuestionServices
     {
-        Task<ResponseMessageObject> GetQuestionSessionByChild(int idchild);
         Task<ResponseMessageObject> GetSessionsByChild(int idchild);
         Task<ResponseMessageObject> GPostAnswersChild(SessionResponseChild responseQuestionChild);
     }

@@ -8,7 +8,6 @@ namespace DalroTia.Interfaces
     /// </summary>
     public interface IChildChallange
     {
-        Task<ResponseMessageObject> GetListChallangeChild(int idchild);
         Task<ResponseMessageObject> GetCReceived(int idchild);
         Task<ResponseMessageObject> GetCArchived(int idchild);
     }

@@ -10,9 +10,7 @@ namespace DalroTia.Interfaces
     /// </summary>
     public interface IPChallengesServices
     {
-        Task<ResponseMessageObject> GetListFrequency();
         Task<ResponseMessageObject> AddChallange(AddChallengeModel challenge);
-        Task<ResponseMessageObject> GetChallangeByIdChild(int childid);
         Task<ResponseMessageObject> UploadPhoto(Stream mediaFile, string path, string folderName);
         Task<ResponseMessageObject> RemoveChallange(int idChallange);
         Task<ResponseMessageObject> ValidateChallengeByParent(int idChallange);

@@ -5,16 +5,14 @@ using System.Threading.Tasks;
 namespace DalroTia.Interfaces
 {
     /// <summary>
-    /// Programs, subjects, school years, app limits and phone permissions.
+    /// Programs, subjects, app limits and phone permissions.
     /// </summary>
     public interface IStaticDataServices
     {
         Task<ResponseMessageObject> GetProgramsList(int childId);
-        Task<ResponseMessageObject> GetCursusList();
         Task<ResponseMessageObject> GetListSubjectBySelectedPrograms(SelectedPrograms selectedPrograms);
         Task<ResponseMessageObject> PostListSubjects(ConfigSubjects configSubjects);
         Task<ResponseMessageObject> GetMaxValueAppConfig();
         Task<ResponseMessageObject> GetAndroidPermissionConfig(int idPhone);
-        Task<ResponseMessageObject> PostLoockScreenWonCredit(ScreenOffCredit screenOffCredit);
     }
 }

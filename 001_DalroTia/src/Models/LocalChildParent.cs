@@ -1,5 +1,3 @@
-using SQLiteNetExtensions.Attributes;
-
 namespace DalroTia.Models
 {
     /// <summary>

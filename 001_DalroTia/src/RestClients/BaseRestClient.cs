@@ -41,14 +41,14 @@ namespace DalroTia.RestClients
         /// a "folderName" field); the reply is the stored photo reference. The stream is not
         /// disposed here.
         /// </summary>
-        protected Task<ResponseMessageObject> UploadAsync(string url, Stream mediaFile, string path, string folderName)
+        public Task<ResponseMessageObject> UploadImage(Stream mediaFile, string path, string folderName)
         {
             var content = new MultipartFormDataContent
             {
                 { new StringContent(folderName ?? string.Empty), "folderName" },
                 { new StreamContent(mediaFile), "file", Path.GetFileName(path) }
             };
-            return SendAsync<string>(HttpMethod.Post, url, content);
+            return SendAsync<string>(HttpMethod.Post, ApiConfig.uploadPhoto, content);
         }
 
         private async Task<ResponseMessageObject> SendAsync<T>(HttpMethod method, string url, object body)

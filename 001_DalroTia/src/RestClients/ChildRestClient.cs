@@ -1,7 +1,6 @@
 using DalroTia.Models;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Threading.Tasks;
 
 namespace DalroTia.RestClients
@@ -31,9 +30,6 @@ namespace DalroTia.RestClients
 
         public Task<ResponseMessageObject> TakeChallangeAsync(GetChallangeChild childchallenge)
             => PostAsync<bool>(ApiConfig.takeChallenge, childchallenge);
-
-        public Task<ResponseMessageObject> UploadImage(Stream mediaFile, string path, string folderName)
-            => UploadAsync(ApiConfig.uploadPhoto, mediaFile, path, folderName);
 
         public Task<ResponseMessageObject> GetGifByIdChild(int idchild)
             => GetAsync<List<GiftChild>>(ApiConfig.getGiftsByChildId + idchild);

@@ -1,7 +1,6 @@
 using DalroTia.Models;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Threading.Tasks;
 
 namespace DalroTia.RestClients
@@ -14,9 +13,6 @@ namespace DalroTia.RestClients
     {
         public Task<ResponseMessageObject> GetCursuswithYear()
             => GetAsync<List<CursusYear>>(ApiConfig.getCursusAndSchoolYears);
-
-        public Task<ResponseMessageObject> UploadImage(Stream mediaFile, string path, string folderName)
-            => UploadAsync(ApiConfig.uploadPhoto, mediaFile, path, folderName);
 
         public Task<ResponseMessageObject> PostChildAsync(Child child)
             => PostAsync<ChildActivationCodeViewModel>(ApiConfig.createChild, child);

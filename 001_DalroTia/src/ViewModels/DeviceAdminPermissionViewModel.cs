@@ -6,7 +6,8 @@ using System.Linq;
 namespace DalroTia.ViewModels
 {
     /// <summary>
-    /// Steps for the device-admin permission: entries with IdPermission 3, sorted by Photo.
+    /// Steps for the device-admin permission: entries with IdPermission 3, sorted by Photo. The
+    /// overlay page reuses it with its own IdPermission.
     /// </summary>
     public class DeviceAdminPermissionViewModel : BaseViewModel
     {
@@ -24,12 +25,16 @@ namespace DalroTia.ViewModels
             set { isVisibleStandard = value; OnPropertyChanged(nameof(IsVisibleStandard)); }
         }
 
-        public DeviceAdminPermissionViewModel()
+        public DeviceAdminPermissionViewModel() : this(3)
+        {
+        }
+
+        protected DeviceAdminPermissionViewModel(int idPermission)
         {
             // With a null or empty shared list the standard steps are shown instead.
             if (StaticList.AndroidPermissions != null && StaticList.AndroidPermissions.Count > 0)
             {
-                var Permissions = StaticList.AndroidPermissions.Where(x => x.IdPermission == 3).OrderBy(x => x.Photo);
+                var Permissions = StaticList.AndroidPermissions.Where(x => x.IdPermission == idPermission).OrderBy(x => x.Photo);
                 AndroidPermissions = new ObservableCollection<AndroidPermission>(Permissions);
                 IsVisibleStandard = false;
             }

@@ -14,10 +14,9 @@ namespace DalroTia.ViewModels
     /// Edits or deletes the challenge in StaticList.ChallengeClickedUpdate. The form is filled
     /// when the page sends "PEditChallengeViewModel".
     /// </summary>
-    public class PEditChallengeViewModel : PEditFormViewModel<ImageChallange>
+    public class PEditChallengeViewModel : PEditFormViewModel<ImageChallange, Challenge>
     {
         private readonly IPChallengesServices challengesServices;
-        private Challenge challenge;
         private string nameChallange;
 
         public string NameChallange
@@ -33,29 +32,18 @@ namespace DalroTia.ViewModels
         public DateTime DateMinimum => DateTime.Now;
 
         public ICommand ChallengeImage => PhotoCommand("Photo du challenge");
-        public ICommand EditChallenge => new Command(() =>
-        {
-            if (challenge != null)
-                SaveAsync(NameChallange, "Merci de choisir le montant ", SendAsync, "PChallengeToDoPage");
-        });
-        public ICommand DeleteChallenge => new Command(() =>
-        {
-            if (challenge != null)
-                DeleteAsync("Suppression Challenge", challenge.Name, () => challengesServices.RemoveChallange(challenge.Id), "PChallengeToDoPage");
-        });
+        public ICommand EditChallenge => new Command(() => SaveAsync(NameChallange, "Merci de choisir le montant ", SendAsync));
+        public ICommand DeleteChallenge => new Command(() => DeleteAsync("Suppression Challenge", Item?.Name, () => challengesServices.RemoveChallange(Item.Id)));
 
         public PEditChallengeViewModel(IPChallengesServices challengesServices)
-            : base("Modifier Challenge", new ImageChallange().ImageListChallange(), image => image.UriImage, () => StaticList.ConfigMaxValue.MaxChallenge)
+            : base("Modifier Challenge", new ImageChallange().ImageListChallange(), image => image.UriImage, () => StaticList.ConfigMaxValue.MaxChallenge,
+                () => StaticList.ChallengeClickedUpdate, "PChallengeToDoPage")
         {
             this.challengesServices = challengesServices;
-            MessagingCenter.Subscribe<string>(this, "PEditChallengeViewModel", (sender) => GetInfo());
         }
 
-        private void GetInfo()
+        protected override void Fill(Challenge challenge)
         {
-            challenge = StaticList.ChallengeClickedUpdate;
-            if (challenge == null)
-                return;
             NameChallange = challenge.Name;
             ImagePath = challenge.Photo;
             SliderValue = challenge.Value;
@@ -64,11 +52,11 @@ namespace DalroTia.ViewModels
 
         private async Task<ResponseMessageObject> SendAsync()
         {
-            challenge.Photo = await PhotoToSend(challengesServices.UploadPhoto, "challenges", challenge.Photo);
-            challenge.Name = NameChallange;
-            challenge.Value = Convert.ToInt32(SliderValue);
-            challenge.EndDate = DateTime.SpecifyKind(Events.Keys.Max().Date, DateTimeKind.Utc);
-            return await challengesServices.UpdateChallenege(challenge);
+            Item.Photo = await PhotoToSend(challengesServices.UploadPhoto, "challenges", Item.Photo);
+            Item.Name = NameChallange;
+            Item.Value = Convert.ToInt32(SliderValue);
+            Item.EndDate = DateTime.SpecifyKind(Events.Keys.Max().Date, DateTimeKind.Utc);
+            return await challengesServices.UpdateChallenege(Item);
         }
     }
 }

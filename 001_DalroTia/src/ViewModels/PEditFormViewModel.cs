@@ -16,14 +16,15 @@ using Xamarin.Plugin.Calendar.Models;
 namespace DalroTia.ViewModels
 {
     /// <summary>
-    /// The form parts the gift and challenge editors share: a preset picture or a camera/gallery
-    /// photo, and a calendar range of two marked days.
+    /// The form parts the gift and challenge editors share: the stored item, a preset picture or a
+    /// camera/gallery photo, and a calendar range of two marked days.
     /// </summary>
-    public abstract class PEditFormViewModel<TImage> : BaseViewModel where TImage : class
+    public abstract class PEditFormViewModel<TImage, TItem> : BaseViewModel where TImage : class where TItem : class
     {
         #region Fields
         private readonly Func<TImage, string> uriOf;
         private readonly Func<int> max;
+        private readonly string listMessage;
         private double sliderValue;
         private MediaFile file;
         private ImageSource imagePath;
@@ -34,6 +35,7 @@ namespace DalroTia.ViewModels
         #endregion
 
         #region Properties
+        protected TItem Item { get; private set; }
         public ImageSource ImagePath
         {
             get => imagePath;
@@ -104,15 +106,26 @@ namespace DalroTia.ViewModels
         public ICommand ReturnHome => new Command(async () => await Application.Current.MainPage.Navigation.PopAsync());
         public ICommand LeftMenuCommand => ReturnHome;
 
-        protected PEditFormViewModel(string title, ObservableCollection<TImage> images, Func<TImage, string> uriOf, Func<int> max)
+        /// <summary>listMessage reloads the list behind after a save or a delete.</summary>
+        protected PEditFormViewModel(string title, ObservableCollection<TImage> images, Func<TImage, string> uriOf, Func<int> max, Func<TItem> stored, string listMessage)
         {
             this.uriOf = uriOf;
             this.max = max;
+            this.listMessage = listMessage;
             HeaderTitle = title;
             IsVisibleIconMenuLeft = true;
             IconMenuLeft = "returnArrow.png";
             ListImageChallenge = images;
+            // The page sends the view model's class name once its bindings exist.
+            MessagingCenter.Subscribe<string>(this, GetType().Name, sender =>
+            {
+                Item = stored();
+                if (Item != null)
+                    Fill(Item);
+            });
         }
+
+        protected abstract void Fill(TItem item);
 
         /// <summary>Marks the stored range: its first day, and its last when it differs.</summary>
         protected void SetRange(DateTime first, DateTime last)
@@ -159,9 +172,9 @@ namespace DalroTia.ViewModels
         /// Checks the title and the amount, then sends the change. On OK the list behind reloads,
         /// a toast confirms and the page closes.
         /// </summary>
-        protected async void SaveAsync(string name, string noAmountMessage, Func<Task<ResponseMessageObject>> send, string listMessage)
+        protected async void SaveAsync(string name, string noAmountMessage, Func<Task<ResponseMessageObject>> send)
         {
-            if (IsBusy)
+            if (Item == null || IsBusy)
                 return;
             IsBusy = true;
             try
@@ -192,8 +205,10 @@ namespace DalroTia.ViewModels
         /// Asks for confirmation with the item's name; on OK the list behind reloads and the popup
         /// and the page close.
         /// </summary>
-        protected async void DeleteAsync(string title, string name, Func<Task<ResponseMessageObject>> remove, string listMessage)
+        protected async void DeleteAsync(string title, string name, Func<Task<ResponseMessageObject>> remove)
         {
+            if (Item == null)
+                return;
             await ShowConfirmDeletePopup(title, name, new Command(async () =>
             {
                 try

@@ -14,10 +14,9 @@ namespace DalroTia.ViewModels
     /// Edits or deletes the gift in StaticList.GiftToUpdate. The form is filled when the page
     /// sends "PUpdateGiftViewModel".
     /// </summary>
-    public class PUpdateGiftViewModel : PEditFormViewModel<ImageGift>
+    public class PUpdateGiftViewModel : PEditFormViewModel<ImageGift, Gift>
     {
         private readonly IAddGiftServices addGiftServices;
-        private Gift gift;
         private string nameGift;
 
         public string NameGift
@@ -33,29 +32,18 @@ namespace DalroTia.ViewModels
         public DateTime DateMinimum => DateTime.Now.AddDays(-1);
 
         public ICommand GiftImage => PhotoCommand("Photo du cadeau");
-        public ICommand AddGift => new Command(() =>
-        {
-            if (gift != null)
-                SaveAsync(NameGift, "Merci de choisir le montant", SendAsync, "PGiftSentPage");
-        });
-        public ICommand DeleteGift => new Command(() =>
-        {
-            if (gift != null)
-                DeleteAsync("Suppression Cadeau", gift.Name, () => addGiftServices.DeleteGift(gift.Id), "PGiftSentPage");
-        });
+        public ICommand AddGift => new Command(() => SaveAsync(NameGift, "Merci de choisir le montant", SendAsync));
+        public ICommand DeleteGift => new Command(() => DeleteAsync("Suppression Cadeau", Item?.Name, () => addGiftServices.DeleteGift(Item.Id)));
 
         public PUpdateGiftViewModel(IAddGiftServices addGiftServices)
-            : base("Modifier Cadeau", new ImageGift().ImageListGift(), image => image.UriImage, () => StaticList.ConfigMaxValue.MaxGift)
+            : base("Modifier Cadeau", new ImageGift().ImageListGift(), image => image.UriImage, () => StaticList.ConfigMaxValue.MaxGift,
+                () => StaticList.GiftToUpdate, "PGiftSentPage")
         {
             this.addGiftServices = addGiftServices;
-            MessagingCenter.Subscribe<string>(this, "PUpdateGiftViewModel", (sender) => GetInfo());
         }
 
-        private void GetInfo()
+        protected override void Fill(Gift gift)
         {
-            gift = StaticList.GiftToUpdate;
-            if (gift == null)
-                return;
             NameGift = gift.Name;
             ImagePath = gift.Photo;
             SliderValue = gift.Cost;
@@ -66,12 +54,12 @@ namespace DalroTia.ViewModels
         {
             return await addGiftServices.UpdateGift(new EditGift
             {
-                Id = gift.Id,
+                Id = Item.Id,
                 Name = NameGift,
                 Cost = Convert.ToInt32(SliderValue),
                 StartDate = Events.Keys.Min().Date,
                 EndDate = Events.Keys.Max().Date,
-                Photo = await PhotoToSend(addGiftServices.UploadPhoto, "gifts", gift.Photo)
+                Photo = await PhotoToSend(addGiftServices.UploadPhoto, "gifts", Item.Photo)
             });
         }
     }

@@ -14,13 +14,8 @@ namespace DalroTia.Views
         }
 
         /// <summary>
-        /// Runs when the drag handle is tapped.
+        /// Runs when the drag handle is tapped or the close button clicked.
         /// </summary>
-        private async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
-        {
-            await Navigation.PopPopupAsync();
-        }
-
         private async void Close_Clicked(object sender, EventArgs e)
         {
             await Navigation.PopPopupAsync();
