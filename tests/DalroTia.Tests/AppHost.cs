@@ -71,6 +71,18 @@ namespace DalroTia.Tests
         public static IEnumerable<Element> Tree(Element root) =>
             new[] { root }.Concat(((IElementController)root).LogicalChildren.SelectMany(Tree));
 
+        /// <summary>Taps the page header's icon that shows <paramref name="image"/>, as a finger does.</summary>
+        public static void TapIcon(Page page, string image)
+        {
+            var icon = Tree(page).OfType<Image>().First(i => i.IsVisible && (i.Source as FileImageSource)?.File == image);
+            foreach (var tap in icon.GestureRecognizers.OfType<TapGestureRecognizer>())
+                tap.SendTapped(icon);
+        }
+
+        /// <summary>Clicks the button that reads <paramref name="text"/>.</summary>
+        public static void Click(Element root, string text) =>
+            ((IButtonController)Tree(root).OfType<Button>().First(b => b.Text == text)).SendClicked();
+
         /// <summary>Runs a bound command as a tap does.</summary>
         public static void Run(System.Windows.Input.ICommand command, object parameter = null) => command.Execute(parameter);
 

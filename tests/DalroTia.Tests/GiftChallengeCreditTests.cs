@@ -135,16 +135,19 @@ namespace DalroTia.Tests
             var empty = Vm<PGiftSentViewModel>(OpenGifts(idChild));
             Until(() => !empty.IsBusyRefresh, "empty list loaded");
             Assert.False(empty.HasGifSent);
-            Assert.False(((PMainGiftViewModel)AppHost.Shown.BindingContext).IsVisibleIconMenuRight);
+            Assert.Contains(Tree(AppHost.Shown).OfType<Label>(), l => l.Text == "Cadeaux");
+            Assert.DoesNotContain(Tree(AppHost.Shown).OfType<Image>(), i => i.IsVisible && (i.Source as FileImageSource)?.File == "addNew.png");
 
-            await AppHost.Shown.Navigation.PopAsync();
+            TapIcon(AppHost.Shown, "returnArrow.png");
+            Shown<PHomePage>();
             var gift = await AddGift(idChild);
             var page = OpenGifts(idChild);
             var sent = Vm<PGiftSentViewModel>(page);
             var main = (PMainGiftViewModel)page.BindingContext;
             Until(() => sent.HasGifSent && main.SentGiftCount == 1, "sent list and count");
             Assert.Equal(gift.Id, Assert.Single(sent.ListSentGift).Id);
-            Assert.True(main.IsVisibleIconMenuRight);
+            TapIcon(page, "addNew.png");
+            Shown<PAddGiftPage>();
         }
 
         [Fact]
@@ -169,7 +172,7 @@ namespace DalroTia.Tests
         {
             int idChild = await ParentHome();
             var page = OpenGifts(idChild);
-            ((PMainGiftViewModel)page.BindingContext).RightMenuCommand.Execute(null);
+            Click(page, "Envoyer un cadeau");
             var add = (PAddGiftViewModel)Shown<PAddGiftPage>().BindingContext;
             Until(() => add.ListImageChallenge != null, "form ready");
             add.NameGift = "Console";
@@ -191,7 +194,7 @@ namespace DalroTia.Tests
         public async Task C3_AGiftNeedsTitlePhotoAmountAndDeadlineAndItsCostIsCapped()
         {
             int idChild = await ParentHome();
-            ((PMainGiftViewModel)OpenGifts(idChild).BindingContext).RightMenuCommand.Execute(null);
+            Click(OpenGifts(idChild), "Envoyer un cadeau");
             var add = (PAddGiftViewModel)Shown<PAddGiftPage>().BindingContext;
             Until(() => add.ListImageChallenge != null, "form ready");
 
@@ -311,7 +314,8 @@ namespace DalroTia.Tests
             Until(() => !empty.IsBusyRefresh, "empty list loaded");
             Assert.False(empty.HasChallengeToDo);
 
-            await AppHost.Shown.Navigation.PopAsync();
+            TapIcon(AppHost.Shown, "returnArrow.png");
+            Shown<PHomePage>();
             var challenge = await AddChallenge(idChild);
             var page = OpenChallenges(idChild);
             var toDo = Vm<PChallengeToDoViewModel>(page);
@@ -337,7 +341,7 @@ namespace DalroTia.Tests
         {
             int idChild = await ParentHome();
             var page = OpenChallenges(idChild);
-            ((PMainChallengeViewModel)page.BindingContext).RightMenuCommand.Execute(null);
+            Click(page, "Proposer un challenge");
             var add = (PAddChallangeViewModel)Shown<PAddChallange>().BindingContext;
             Until(() => add.SelectedFrequencyValue != null, "form ready");
             add.NameChallange = "Lire un livre";
@@ -360,7 +364,7 @@ namespace DalroTia.Tests
         public async Task D3_AChallengeNeedsTitlePhotoAmountDeadlineAndAValueWithinTheCap()
         {
             int idChild = await ParentHome();
-            ((PMainChallengeViewModel)OpenChallenges(idChild).BindingContext).RightMenuCommand.Execute(null);
+            Click(OpenChallenges(idChild), "Proposer un challenge");
             var add = (PAddChallangeViewModel)Shown<PAddChallange>().BindingContext;
             Until(() => add.SelectedFrequencyValue != null, "form ready");
 

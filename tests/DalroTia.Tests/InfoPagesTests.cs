@@ -69,7 +69,8 @@ namespace DalroTia.Tests
         /// <summary>The home header's menu icon, then the menu entry <paramref name="handler"/>.</summary>
         static async Task MenuEntry(PHomeViewModel home, string handler)
         {
-            home.LeftMenuCommand.Execute(null);
+            await Until(() => home.HeaderTitle != null);
+            TapIcon(AppHost.Shown, "hamburgerMenu.png");
             await Until(() => Popups.LastOrDefault() is PMenuParentPopup);
             Tap(Popups.Last(), handler);
         }
@@ -122,12 +123,12 @@ namespace DalroTia.Tests
         {
             await MenuEntry(await ParentHome(), "FAQ_Tapped");
             var faq = await Opened<PFaqPage>();
-            Assert.Equal("Foire aux Questions", faq.HeaderTitle);
+            Assert.Contains(Tree(faq).OfType<Label>(), l => l.Text == "Foire aux Questions");
 
             Tap(faq, "TapGestureRecognizer_Tapped");
             Assert.Equal("https://parental-app.example/application-controle-parental-positif-faq/", Browser.LastOpenedUri);
 
-            faq.LeftMenuCommand.Execute(null);
+            TapIcon(faq, "returnArrow.png");
             await Until(() => AppHost.Shown is PHomePage);
         }
 
@@ -147,6 +148,10 @@ namespace DalroTia.Tests
             rate.GoToPlayStoreCommand.Execute(null);
             Assert.Equal("https://play.google.com/store/apps/details?id=com.galletec", Browser.LastOpenedUri);
             Assert.Equal(BrowserLaunchMode.External, Browser.LastLaunchMode);
+
+            Assert.Contains(Tree(page).OfType<Label>(), l => l.Text == "Évaluez-nous");
+            TapIcon(page, "returnArrow.png");
+            await Until(() => AppHost.Shown is PHomePage);
         }
 
         [Fact]
@@ -189,8 +194,8 @@ namespace DalroTia.Tests
             await Until(() => Popups.LastOrDefault() is PPremiumPopup);
             Assert.Single(Popups);
 
-            home.LeftMenuCommand.Execute(null);
-            home.LeftMenuCommand.Execute(null);
+            TapIcon(AppHost.Shown, "hamburgerMenu.png");
+            TapIcon(AppHost.Shown, "hamburgerMenu.png");
             await Until(() => Popups.LastOrDefault() is PMenuParentPopup);
             Assert.Equal(2, Popups.Count);
 

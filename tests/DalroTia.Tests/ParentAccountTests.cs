@@ -137,7 +137,7 @@ namespace DalroTia.Tests
         /// <summary>The parent menu's "Settings" item.</summary>
         static PAccountViewModel OpenAccountPage(PHomeViewModel home)
         {
-            Run(home.LeftMenuCommand);
+            TapIcon(AppHost.Shown, "hamburgerMenu.png");
             Tap(Top<PMenuParentPopup>(), "Settings_Tapped");
             return (PAccountViewModel)Shown<PAccountPage>().BindingContext;
         }
@@ -425,12 +425,12 @@ namespace DalroTia.Tests
             var email = NewEmail();
             ExistingAccount(email);
             var account = OpenAccountPage(LoggedParentHome(email));
-            Assert.Equal("Paramètres", account.HeaderTitle);
+            Assert.Contains(Tree(AppHost.Shown).OfType<Label>(), l => l.Text == "Paramètres");
 
             Run(account.ConfidentialityCommand);
             Tap(Top<PConfidentialityPopup>(), "Close_Clicked");
             Until(() => Popups.Count == 0);
-            Run(account.LeftMenuCommand);
+            TapIcon(AppHost.Shown, "returnArrow.png");
             Shown<PHomePage>();
         }
 
@@ -441,7 +441,7 @@ namespace DalroTia.Tests
             ExistingAccount(email);
             var home = LoggedParentHome(email);
 
-            Run(home.LeftMenuCommand);
+            TapIcon(AppHost.Shown, "hamburgerMenu.png");
             Tap(Top<PMenuParentPopup>(), "Logout_Tapped");
 
             Shown<ParentChildChoicePage>();
@@ -466,9 +466,10 @@ namespace DalroTia.Tests
             AddChild("Sami");
             Assert.Equal(HttpStatusCode.OK, new CQrCodeService().ScanQrCodeChild(lina.ActivationCode).Result.StatusCode);
 
-            // From the switch popup (SwitchToChildCommand), which lists only active children.
+            // From the header's centre icon, whose popup lists only active children.
             var home = LoggedParentHome(email);
-            Run(home.SwitchToChildCommand);
+            Until(() => home.HasChildren);
+            TapIcon(AppHost.Shown, "refresh.png");
             var popup = (PSwitchToChildPopupViewModel)Top<PSwitchToChildPopup>().BindingContext;
             Assert.Equal("Lina", Assert.Single(popup.ListChildren).FullName);
             Run(popup.SelectChildCommand, popup.ListChildren[0]);

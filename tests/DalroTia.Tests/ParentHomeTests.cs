@@ -99,9 +99,6 @@ namespace DalroTia.Tests
 
         static void Tap(Element root, string text) => Tap(root, e => e is Label l && l.Text == text);
 
-        static void Click(Element root, string text) =>
-            ((IButtonController)Tree(root).OfType<Button>().First(b => b.Text == text)).SendClicked();
-
         /// <summary>The active child's card as the home's bindable layout built it.</summary>
         static View ActiveCard(string name)
         {
@@ -140,6 +137,7 @@ namespace DalroTia.Tests
             await NewParent();
             var vm = OpenHome();
             Assert.True(vm.VisibilityEmptyList);
+            Assert.Contains(Tree(AppHost.Shown).OfType<Label>(), l => l.Text == "Bonjour Nadia");
             Assert.True(Tree(Content(AppHost.Shown)).OfType<Label>().First(l => l.Text == "Pas d'enfant !").IsVisible);
             Assert.Equal("Ajouter premier enfant", Tree(Content(AppHost.Shown)).OfType<Button>().Single().Text);
             Assert.NotNull(StaticList.ConfigMaxValue);
@@ -189,7 +187,11 @@ namespace DalroTia.Tests
         public async Task B2_EachMissingFieldIsFlaggedInTurnAndNothingIsSent()
         {
             await NewParent();
-            OpenHome().RightMenuCommand.Execute(null);
+            await AddChild("Sami", activate: true);
+            var home = OpenHome();
+            Until(() => home.ListChildActive?.Count == 1, "the listed child");
+            TapIcon(AppHost.Shown, "addChild.png");
+            Until(() => AppHost.Shown is PAddChildPage, "the add-child form");
             var vm = (PAddChildViewModel)AppHost.Shown.BindingContext;
             Until(() => vm.CursusList != null, "the cursus list");
             var flags = new Func<bool>[] { () => vm.IsValidImage, () => vm.IsValidFullName, () => vm.IsValidAge, () => vm.IsValidCursus, () => vm.IsValidSchoolYear, () => vm.IsValidGendre };
@@ -207,7 +209,7 @@ namespace DalroTia.Tests
                 if (missing < fill.Length)
                     fill[missing]();
             }
-            Assert.Empty(await ServerChildren());
+            Assert.Single(await ServerChildren());
         }
 
         [Fact]
@@ -484,7 +486,7 @@ namespace DalroTia.Tests
             };
             foreach (var (label, opened) in items)
             {
-                home.LeftMenuCommand.Execute(null);
+                TapIcon(AppHost.Shown, "hamburgerMenu.png");
                 Tap(Assert.IsType<PMenuParentPopup>(TopPopup).Content, label);
                 Until(opened, label);
                 if (!(AppHost.Shown is PHomePage))
@@ -492,7 +494,7 @@ namespace DalroTia.Tests
                 await PopupNavigation.Instance.PopAllAsync();
             }
 
-            home.LeftMenuCommand.Execute(null);
+            TapIcon(AppHost.Shown, "hamburgerMenu.png");
             Tap(TopPopup.Content, "Déconnexion");
             Until(() => AppHost.Shown is ParentChildChoicePage, "the role choice");
             Assert.Equal(0, Settings._codeIdParentKey);
