@@ -79,6 +79,8 @@ namespace DalroTia.Tests
         static async Task<AccessibilityUninstallService> ChildSession()
         {
             AppHost.FreshInstall();
+            // Offline, so the child home keeps the local child 3 made below instead of syncing it with the server.
+            Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.None;
             Settings._childIdKey = 3;
             Settings._PinCodeParent = "1234";
             AppHost.GrantAllPermissions();
@@ -158,10 +160,28 @@ namespace DalroTia.Tests
 
         static View Step(PermissionsPage page) => page.FindByName<ContentView>("StepView").Content;
 
+        /// <summary>What the user does in the system screen a step opens.</summary>
+        static void Grant(View step)
+        {
+            switch (step)
+            {
+                case OverlayPermissionPage _: AndroidSystem.CanDrawOverlays = true; break;
+                case UsageDataPermissionPage _: AllowUsageAccess(); break;
+                case AccessibilityPermissionPage _: EnableAccessibilityService(); break;
+                case DeviceAdminPermissionPage _:
+                    AndroidSystem.ActiveAdmins.Add(new ComponentName(Android.App.Application.Context, Java.Lang.Class.FromType(typeof(DeviceAdmin))));
+                    break;
+            }
+        }
+
+        /// <summary>Grants each step shown before <typeparamref name="T"/> and taps "Suivant".</summary>
         static View NextStepUntil<T>(PermissionsPage page)
         {
             for (int i = 0; i < 6 && !(Step(page) is T); i++)
+            {
+                Grant(Step(page));
                 Tap(page, b => b.Text == "Suivant");
+            }
             Assert.IsType<T>(Step(page));
             return Step(page);
         }
@@ -569,7 +589,15 @@ namespace DalroTia.Tests
             AppHost.FreshInstall();
             Settings._childIdKey = 3;
             var page = OpenPermissionSteps();
-            AppHost.GrantAllPermissions();
+            // A step stays on screen until the system reports its permission granted.
+            Tap(page, b => b.Text == "Suivant");
+            Assert.IsType<OverlayPermissionPage>(Step(page));
+            NextStepUntil<DeviceAdminPermissionPage>(page);
+            Tap(page, b => b.Text == "Suivant");
+            Assert.IsType<DeviceAdminPermissionPage>(Step(page));
+            Assert.IsType<PermissionsPage>(AppHost.Shown);
+
+            Grant(Step(page));
             Tap(page, b => b.Text == "Suivant");
             WaitFor(() => AppHost.Shown is PermissionFinishPage);
 

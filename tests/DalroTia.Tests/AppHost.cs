@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Android.App;
 using Android.Content;
+using Microsoft.AspNetCore.Builder;
 using DalroTia.Droid;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
@@ -21,12 +22,32 @@ namespace DalroTia.Tests
         /// <summary>The API stand-in, started once on a free loopback port; the app reaches it through DALROTIA_API_URL.</summary>
         public static readonly string ApiUrl;
 
+        /// <summary>The path of each request the API stand-in received, lower case.</summary>
+        public static readonly System.Collections.Concurrent.ConcurrentQueue<string> Requests = new System.Collections.Concurrent.ConcurrentQueue<string>();
+
         static AppHost()
         {
             var api = ApiServer.ApiHost.Create(new[] { "--urls", "http://127.0.0.1:0" });
+            api.Use(async (context, next) =>
+            {
+                Requests.Enqueue(context.Request.Path.Value.ToLowerInvariant());
+                await next();
+            });
             api.StartAsync().Wait();
             ApiUrl = api.Urls.First();
             Environment.SetEnvironmentVariable("DALROTIA_API_URL", ApiUrl);
+        }
+
+        /// <summary>Waits until the API stand-in has had no request for half a second: what the app started in the background is done.</summary>
+        public static async System.Threading.Tasks.Task Quiet()
+        {
+            int count;
+            do
+            {
+                count = Requests.Count;
+                await System.Threading.Tasks.Task.Delay(500);
+            }
+            while (Requests.Count != count);
         }
 
         /// <summary>A new settings file and database: the state of a fresh install.</summary>
@@ -37,6 +58,7 @@ namespace DalroTia.Tests
             // Past the onboarding slides of the first launch (K1), whose test sets the flag back.
             DalroTia.Utils.Settings._IsFirstLaunch = false;
             AndroidSystem.Reset();
+            Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.Internet;
             if (Application.Current != null)
                 PopupNavigation.Instance.PopAllAsync().Wait();
         }
@@ -78,6 +100,19 @@ namespace DalroTia.Tests
             foreach (var tap in icon.GestureRecognizers.OfType<TapGestureRecognizer>())
                 tap.SendTapped(icon);
         }
+
+        /// <summary>Taps the nearest view with a tap recognizer at or above the label that reads <paramref name="text"/>.</summary>
+        public static void TapText(Element root, string text)
+        {
+            var e = Tree(root).First(x => x is Label l && l.Text == text);
+            while (!(e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
+                e = e.Parent;
+            foreach (var tap in ((View)e).GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
+                tap.SendTapped((View)e);
+        }
+
+        /// <summary>The pull-to-refresh gesture on the first refresh view under <paramref name="root"/>.</summary>
+        public static void PullToRefresh(Element root) => Tree(root).OfType<RefreshView>().First().IsRefreshing = true;
 
         /// <summary>Clicks the button that reads <paramref name="text"/>.</summary>
         public static void Click(Element root, string text) =>

@@ -107,7 +107,7 @@ namespace DalroTia.Tests
             // Reloads an earlier test left running (home, profile) finish before the database is emptied,
             // and its view models, which listen to the same messages, are collected: only once the new
             // app has replaced the old one, whose pages still hold them.
-            await Task.Delay(500);
+            await Quiet();
             AppHost.FreshInstall();
             var page = (ParentChildChoicePage)AppHost.Launch();
             GC.Collect();
@@ -143,6 +143,7 @@ namespace DalroTia.Tests
             var home = Model<CHomeViewModel>();
             // CurrentTime is the last field GetInfo sets before the online lists.
             await Until(() => home.ChildParent?.Id == child.IdChild && home.CurrentTime != null);
+            await Quiet();
             return home;
         }
 
@@ -432,6 +433,26 @@ namespace DalroTia.Tests
         }
 
         [Fact]
+        public async Task I15_AQuizFromTheGalaxyDetailReturnsToTheChildHome()
+        {
+            await ChildHome();
+            var main = AppHost.Shown;
+            main.FindByName<Sharpnado.Presentation.Forms.CustomViews.Tabs.TabHostView>("TabHost").SelectedIndex = 1;
+            var planets = (View)Tree(main).OfType<CGalaxyView>().Single().Content;
+            var map = Tree(planets).OfType<Grid>().First(g => g.GestureRecognizers.Count > 0);
+            map.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(map);
+            Click(await Shown<CGalaxyDetailView>(), "Explorer");
+
+            var quiz = await Shown<CQuestionsPage>();
+            for (int i = 0; i < 20; i++)
+                Click(quiz, Tree(quiz).OfType<Button>().First(b => b.CommandParameter is Proposition).Text);
+            await Until(() => ((CQuestionViewModel)quiz.BindingContext).IsFinished);
+            await PopupNavigation.Instance.PopAllAsync();
+            Click(quiz, "Retour à l'accueil");
+            await Until(() => AppHost.Shown == main && ((CHomeMainViewModel)main.BindingContext).SelectedViewModelIndex == 0);
+        }
+
+        [Fact]
         public async Task I16_I19_TheBadgesOpenThePlanetsOfASubject()
         {
             await ChildHome(30, AnswerOnServer);
@@ -521,29 +542,34 @@ namespace DalroTia.Tests
         }
 
         [Fact]
-        public async Task M1_M2_M5_M6_PullsRefreshTheLocalDataAndRefusedPushesAreKept()
+        public async Task M1_M6_TheHomeRefreshSendsWhatTheDeviceHoldsThenPullsTheParentsChanges()
         {
-            await ChildHome(10);
+            var home = await ChildHome(10);
             int id = Id;
-            var watchDog = ServiceLocator.Current.GetInstance<IWatchDogServices>();
             Assert.Empty(await Sqlite.GetChildAverages());
+            var slot = (await Sqlite.GetChildTimesConfig()).First();
 
+            // After the link: a session answered elsewhere, then the parent's credit, mode, time slot and quiz subject.
             await AnswerOnServer(id);
             await new AddCreditServices().AddCredit(new Credit { ChildId = id, FrequencyId = 1, Value = 5 });
-            Assert.Equal(53, (await watchDog.UpdateLocalChildData(id)).Balance);
-            Assert.Equal(53, (await Sqlite.GetChild(id)).Balance);
-            await watchDog.UpdateLocalChildAverages(id);
-            Assert.Equal((95, 95.0), (Assert.Single(await Sqlite.GetChildAverages()).Average, Settings._AverageTotal));
-            await Assert.ThrowsAnyAsync<Exception>(() => watchDog.UpdateLocalChildData(-1));
-
+            await new ModeServices().UpdateChildlModeApp(id, 3);
+            await new TimeConfigServices().UpdateTimeConfig(new List<DayConfigUpdate>
+            { new DayConfigUpdate { Id = slot.Id, StartTime = new TimeSpan(7, 15, 0), EndTime = new TimeSpan(7, 45, 0), IsActivate = true } });
+            await new StaticDataServices().PostListSubjects(new ConfigSubjects { IdChild = id, SubjectIds = { 100 } });
+            // On the device: fun time spent here, and rows the server refuses.
             await Sqlite.InsertChildTimeWon(new TimeWonChild { ChildId = id, CreditSpent = 3, DateCreated = DateTime.Now, TimeWon = TimeSpan.FromMinutes(2) });
             await Sqlite.InsertChildTimeWon(new TimeWonChild { ChildId = -1, CreditSpent = 3, DateCreated = DateTime.Now, TimeWon = TimeSpan.FromMinutes(2) });
             await Sqlite.InsertChildScreenLock(new OfflineCredit { ChildId = -1, CoinsWon = 4, TimeOffLine = 12, DateCreated = DateTime.Now });
-            await watchDog.PushServerChildTimeWon();
-            await watchDog.PushServerChildScreenLock();
+
+            PullToRefresh(Tree(AppHost.Shown).OfType<CHomePage>().Single());
+            await Until(() => home.ChildParent.Balance == 50 && Settings._ModeApp == "Holiday");
+            Assert.Equal(50, (await ServerHome()).Balance);
+            Assert.Equal((95, 95.0), (Assert.Single(await Sqlite.GetChildAverages()).Average, Settings._AverageTotal));
+            Assert.Equal(new TimeSpan(7, 15, 0), (await Sqlite.GetChildTimesConfig()).Single(d => d.Id == slot.Id).StartTime);
+            Assert.Equal(1, await Sqlite.GetChildSessionsCount());
             Assert.Equal(-1, Assert.Single(await Sqlite.GetChildTimeWon()).ChildId);
             Assert.Single(await Sqlite.GetChildScreenLock());
-            Assert.Equal(50, (await ServerHome()).Balance);
+            await Assert.ThrowsAnyAsync<Exception>(() => ServiceLocator.Current.GetInstance<IWatchDogServices>().UpdateLocalChildData(-1));
         }
     }
 }

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using CommonServiceLocator;
 using DalroTia.Models;
 using DalroTia.Services;
 using DalroTia.Utils;
@@ -501,15 +500,17 @@ namespace DalroTia.Tests
         public async Task E2_ChildIsToldOnceAboutFreeCredit()
         {
             int idChild = await ParentHome();
-            await new AddCreditServices().AddCredit(new Credit { ChildId = idChild, FrequencyId = 1, Value = 7 });
 
-            // The child device: the sync stores the child, then the child home opens.
-            await ServiceLocator.Current.GetInstance<IWatchDogServices>().UpdateLocalChildData(idChild);
+            // The child's linked device, on its home; then the parent offers credit and the child pulls to refresh.
             Settings._childIdKey = idChild;
             AppHost.GrantAllPermissions();
             AppHost.Launch();
+            Until(() => StaticList.CurrentChildSession?.Id == idChild, "child home loaded");
+            await new AddCreditServices().AddCredit(new Credit { ChildId = idChild, FrequencyId = 1, Value = 7 });
+            PullToRefresh(Tree(AppHost.Shown).OfType<CHomePage>().Single());
             var notice = (CFreeCreditPopupViewModel)Popup<CFreeCreditPopup>().BindingContext;
             Assert.Equal("7", notice.Credit);
+            Assert.Equal(7, StaticList.ChildBalance);
             notice.ClosePopupCommand.Execute(null);
             Until(() => Popups.Count == 0, "notice closed");
             Assert.Equal(StaticList.CurrentChildSession.LastFreeCreditId, Settings._LastFreeCreditSeenId);

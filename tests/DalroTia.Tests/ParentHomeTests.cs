@@ -209,6 +209,14 @@ namespace DalroTia.Tests
                 if (missing < fill.Length)
                     fill[missing]();
             }
+
+            // Every field filled, then the age emptied: the age is flagged.
+            var page = AppHost.Shown;
+            Tap(page, "La championne !");
+            Tree(page).OfType<Entry>().Single(e => e.Placeholder == "Son âge").Text = "";
+            Click(page, "Continuer");
+            Assert.False(vm.IsValidAge);
+            Assert.IsType<PAddChildPage>(AppHost.Shown);
             Assert.Single(await ServerChildren());
         }
 
@@ -391,11 +399,19 @@ namespace DalroTia.Tests
         }
 
         [Fact]
-        public async Task B8_LoveMessageReachesTheChildHome()
+        public async Task B8_LoveMessageReachesTheChildHomeOncePerTap()
         {
             await NewParent();
             int id = (await AddChild("Lina", activate: true)).IdChild;
             OpenHome();
+            // Two popups closed with Back before the one that sends.
+            for (int i = 0; i < 2; i++)
+            {
+                Tap(ActiveCard("Lina"), "Envoyez un mot d'amour");
+                await PopupNavigation.Instance.PopAsync();
+            }
+            int Sent() => Requests.Count(path => path == "/children/sendlovemessage");
+            int before = Sent();
             Tap(ActiveCard("Lina"), "Envoyez un mot d'amour");
             var popup = Assert.IsType<PSendLoveMessagePopup>(TopPopup);
             Assert.Equal(id, StaticList.PChildClickedId);
@@ -404,6 +420,8 @@ namespace DalroTia.Tests
 
             Assert.Empty(PopupNavigation.Instance.PopupStack);
             await UntilAsync(async () => ((ChildHome)(await new GetChildServices().GetChildHomeById(id)).MyObject).LoveMessage == "Bravo ma grande", "the message on the server");
+            await Task.Delay(300);
+            Assert.Equal(before + 1, Sent());
         }
 
         [Fact]

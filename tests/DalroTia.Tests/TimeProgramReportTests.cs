@@ -114,17 +114,38 @@ namespace DalroTia.Tests
             return vm;
         }
 
+        /// <summary>The report sections the page shows.</summary>
+        static string Sections() => string.Join(",", new[] { "EducationWeeklyView", "EducationAllTimeView", "BehaviourView", "CreditView" }
+            .Where(name => ((MainReportPage)AppHost.Shown).FindByName<View>(name).IsVisible));
+
         static T ReportView<T>(string name) where T : BaseViewModel =>
             (T)((MainReportPage)AppHost.Shown).FindByName<View>(name).BindingContext;
 
-        /// <summary>Card "Contenu éducatif", tick the first program, then "Choisir les matières".</summary>
-        static async Task<(PSubjectPage, PProgramViewModel)> OpenSubjects(PHomeViewModel home, int idChild)
+        /// <summary>The "Éducation" shortcut of a child's card on the parent home: the programs, once loaded.</summary>
+        static async Task<PProgramConfigPage> OpenPrograms(string name)
         {
-            home.EducationCommand.Execute(idChild);
-            var programs = (PProgramViewModel)(await Opened<PProgramConfigPage>()).BindingContext;
-            await Until(() => programs.ListProgram != null);
-            programs.SelectProgram.Execute(programs.ListProgram[0].Id);
-            programs.SelectionChangedItem.Execute(null);
+            var cards = Tree(((ContentPage)AppHost.Shown).Content).OfType<StackLayout>().First(s => BindableLayout.GetItemsSource(s) != null);
+            TapText(cards.Children.First(c => ((ChildParent)c.BindingContext).FullName == name), "Éducation");
+            var page = await Opened<PProgramConfigPage>();
+            await Until(() => ((PProgramViewModel)page.BindingContext).ListProgram != null);
+            return page;
+        }
+
+        /// <summary>Taps the box of a program.</summary>
+        static void Tick(PProgramConfigPage page, DalroTia.Models.Program program)
+        {
+            var box = (View)Tree(page).OfType<CheckBox>().First(c => c.BindingContext == program).Parent;
+            box.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(box);
+        }
+
+        /// <summary>The parent home, Lina's card "Éducation", tick the first program, then "Choisir les matières".</summary>
+        static async Task<(PSubjectPage, PProgramViewModel)> OpenSubjects(int idChild)
+        {
+            await Home(idChild);
+            var page = await OpenPrograms("Lina");
+            var programs = (PProgramViewModel)page.BindingContext;
+            Tick(page, programs.ListProgram[0]);
+            Click(page, "Choisir les matières");
             return (await Opened<PSubjectPage>(), programs);
         }
         #endregion
@@ -278,7 +299,7 @@ namespace DalroTia.Tests
         public async Task G2_ParentPicksSubjectsOfTheTickedProgram()
         {
             int id = await ParentWithChild();
-            var (subjects, programs) = await OpenSubjects(await Home(id), id);
+            var (subjects, programs) = await OpenSubjects(id);
             var vm = (PSubjectViewModel)subjects.BindingContext;
             await Until(() => vm.ListProgramSubject != null);
             Assert.Equal(programs.ListProgram[0].Id, Assert.Single(vm.ListProgramSubject).Id);
@@ -297,10 +318,31 @@ namespace DalroTia.Tests
         }
 
         [Fact]
+        public async Task G2_TheSubjectChoiceStartsFromTheProgramsSavedForThisChild()
+        {
+            int lina = await ParentWithChild();
+            int sami = await AddChild("Sami", 0);
+            await new StaticDataServices().PostListSubjects(new ConfigSubjects { IdChild = sami, SubjectIds = { 100 } });
+            await Home(sami);
+            // Lina's programs: the second one ticked, then back.
+            var page = await OpenPrograms("Lina");
+            Tick(page, ((PProgramViewModel)page.BindingContext).ListProgram[1]);
+            TapIcon(page, "returnArrow.png");
+            await Opened<PHomePage>();
+
+            // Sami's programs, nothing ticked: the choice starts from the program of Sami's saved subject.
+            page = await OpenPrograms("Sami");
+            Click(page, "Choisir les matières");
+            var subjects = (PSubjectViewModel)(await Opened<PSubjectPage>()).BindingContext;
+            await Until(() => subjects.ListProgramSubject != null);
+            Assert.Equal(1, Assert.Single(subjects.ListProgramSubject).Id);
+        }
+
+        [Fact]
         public async Task G3_ParentSavesTheChosenSubjects()
         {
             int id = await ParentWithChild();
-            var (subjects, _) = await OpenSubjects(await Home(id), id);
+            var (subjects, _) = await OpenSubjects(id);
             var vm = (PSubjectViewModel)subjects.BindingContext;
             StaticList.configSubjects.IdChild = id;
             StaticList.configSubjects.SubjectIds.AddRange(new[] { 100, 101, 100 });
@@ -325,26 +367,26 @@ namespace DalroTia.Tests
         {
             int id = await ParentWithChild();
             var vm = await OpenReport(await Home(id), id);
+            var page = AppHost.Shown;
             Assert.Equal("W", StaticList.LabelChoice);
-            Assert.Equal("Weekly", vm.LabelPeriod);
+            Assert.Equal("EducationWeeklyView", Sections());
 
-            vm.BehaviourClick.Execute(null);
-            Assert.True(vm.VisibilityBehavior && !vm.VisibilityEducationWeekly);
-            Assert.True(((MainReportPage)AppHost.Shown).FindByName<View>("BehaviourView").IsVisible);
+            TapText(page, "Comportement");
+            Assert.Equal("BehaviourView", Sections());
             Assert.Equal(new[] { "Monthly", "Weekly", "All Time" }, vm.Popup.ItemsSource);
-            var period = ((MainReportPage)AppHost.Shown).FindByName<Button>("PeriodButton");
-            period.Command.Execute(period.CommandParameter);
+            Click(page, "Weekly");
             Assert.True(vm.Popup.IsShown);
             vm.Popup.SelectItem("Monthly");
             Assert.Equal("M", StaticList.LabelChoice);
-            Assert.Equal("Monthly", period.Text);
+            Assert.Equal("Monthly", page.FindByName<Button>("PeriodButton").Text);
 
-            vm.CreditClick.Execute(null);
-            Assert.True(vm.VisibilityCredit && !vm.VisibilityBehavior);
+            TapText(page, "Crédits");
+            Assert.Equal("CreditView", Sections());
             Assert.Equal(new[] { "Daily", "Weekly", "All Time" }, vm.Popup.ItemsSource);
-            vm.EducationClick.Execute(null);
+            TapText(page, "Éducation");
+            Assert.Equal("EducationWeeklyView", Sections());
             vm.Popup.SelectItem("All Time");
-            Assert.True(vm.VisibilityEducation && !vm.VisibilityEducationWeekly);
+            Assert.Equal("EducationAllTimeView", Sections());
             Assert.Equal("A", StaticList.LabelChoice);
         }
 
@@ -422,6 +464,7 @@ namespace DalroTia.Tests
             await Opened<MainReportPage>();
             var weekly = ReportView<PEducationWeeklyViewModel>("EducationWeeklyView");
             await Until(() => weekly.TestAchievedCount == 1);
+            Assert.Equal("EducationWeeklyView", Sections());
         }
 
         [Fact]

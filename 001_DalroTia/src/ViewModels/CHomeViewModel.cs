@@ -16,7 +16,8 @@ using Xamarin.Forms;
 namespace DalroTia.ViewModels
 {
     /// <summary>
-    /// Home screen view model for the child: loads the child record from local storage, then
+    /// Home screen view model for the child: when online, syncs the local data with the server;
+    /// then loads the child record from local storage, then
     /// averages and time mode, and fetches challenges and gifts only when online.
     /// </summary>
     public class CHomeViewModel : BaseViewModel
@@ -26,13 +27,17 @@ namespace DalroTia.ViewModels
         private readonly IChildGift childGift;
         private readonly ISQLiteServices sQLiteServices;
         private readonly IConvertTimeServices convertTimeServices;
+        private readonly Services.IWatchDogServices watchDogServices;
+        // One sync at a time, whichever message started the load.
+        private static readonly System.Threading.SemaphoreSlim syncGate = new System.Threading.SemaphoreSlim(1, 1);
         #endregion
-        public CHomeViewModel(ICGetChild cGetChild, IChildGift childGift , ISQLiteServices sQLiteServices, IConvertTimeServices convertTimeServices)
+        public CHomeViewModel(ICGetChild cGetChild, IChildGift childGift , ISQLiteServices sQLiteServices, IConvertTimeServices convertTimeServices, Services.IWatchDogServices watchDogServices)
         {
             this.cGetChild = cGetChild;
             this.childGift = childGift;
             this.sQLiteServices = sQLiteServices;
             this.convertTimeServices = convertTimeServices;
+            this.watchDogServices = watchDogServices;
 
             // Any "CHomePage" message reloads everything and then may stack up to three popups in
             // order: fun time spent, screen time won offline, new free credit. The work runs on a
@@ -250,7 +255,7 @@ namespace DalroTia.ViewModels
         #endregion
         #region Method
         /// <summary>
-        /// Order matters here. The child record must load first, because without it the screen
+        /// Order matters here. After the online sync, the child record must load first, because without it the screen
         /// shows the empty state and stops before averages, time mode or network calls. Any
         /// exception also falls back to that empty state.
         /// </summary>
@@ -258,7 +263,30 @@ namespace DalroTia.ViewModels
         {
             try
             {
-             
+                if (Connectivity.NetworkAccess == NetworkAccess.Internet)
+                {
+                    await syncGate.WaitAsync();
+                    try
+                    {
+                        // What the device holds goes up first, so the pulled balance counts it; then the
+                        // parent's changes come down, as at activation.
+                        await watchDogServices.PushServerChildTimeWon();
+                        await watchDogServices.PushServerChildScreenLock();
+                        await watchDogServices.PushServerChildSessionResponses();
+                        await watchDogServices.UpdateLocalChildData(Settings._childIdKey);
+                        await watchDogServices.UpdateLocalChildAverages(Settings._childIdKey);
+                        await watchDogServices.UpdateLocalChildDayConfig(Settings._childIdKey);
+                        await watchDogServices.UpdateLocalChildQuestion(Settings._childIdKey);
+                    }
+                    catch (Exception ex)
+                    {
+                        ExceptionsMsgs.DisplayMsg(ex.Message, GetType().Name);
+                    }
+                    finally
+                    {
+                        syncGate.Release();
+                    }
+                }
                 ChildHome childHome = await sQLiteServices.GetChild(Settings._childIdKey);
                 if (childHome != null)
                 {

@@ -27,11 +27,11 @@ namespace DalroTia.ViewModels
         int creditQcmWon;
         public int CreditQcmWon { get => creditQcmWon; set { creditQcmWon = value; OnPropertyChanged(nameof(CreditQcmWon)); } }
 
-        // Back to the child home, which reloads the new balance.
+        // Back to the child home tab, which reloads the new balance, wherever the quiz was started.
         public ICommand ReturnHomeCommand => new Command(async () =>
         {
-            await Application.Current.MainPage.Navigation.PopAsync();
-            MessagingCenter.Send("CResultQuestion", "CHomePage");
+            await Application.Current.MainPage.Navigation.PopToRootAsync();
+            MessagingCenter.Send("0", "CHomeMainPageIndex");
         });
     }
 }

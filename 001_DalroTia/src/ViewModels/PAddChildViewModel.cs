@@ -393,8 +393,7 @@ namespace DalroTia.ViewModels
                 {
                     var child = new Child();
                     NamePhotoUpload = (ImagePath as FileImageSource).File;
-                    // AgeSelected must hold digits. Text like "9" becomes 9, while a non-numeric
-                    // string throws and is reported by the catch.
+                    // CheckInputs let only a whole number through: "9" becomes 9.
                     child.Age = Convert.ToInt32(AgeSelected);
                     child.Photo = NamePhotoUpload;
                     child.Gender = Gendre;
@@ -476,7 +475,7 @@ namespace DalroTia.ViewModels
                 IsValidFullName = false;
                 return false;
             }
-            if (AgeSelected == null)
+            if (!int.TryParse(AgeSelected, out _))
             {
                 IsValidAge = false;
                 return false;

@@ -93,6 +93,7 @@ namespace DalroTia.ViewModels
                     SchoolYearLabel = childSubjects.SchoolYearLabel;
                     StaticList.IdSchoolYear = childSubjects.IdSchoolYear;
                     ListProgram = new ObservableCollection<Program>(childSubjects.Subjects);
+                    StaticList.ListIdProgramSelected = ListProgram.Where(x => x.IsSelected).Select(x => x.Id).ToList();
                 }
             }
             catch (Exception ex)

@@ -31,5 +31,14 @@ namespace DalroTia.Views
             MessagingCenter.Send(MessageEditor.Text, "PSendLoveMessage");
             await Navigation.PopPopupAsync();
         }
+
+        /// <summary>
+        /// Each popup binds a new view model, which listens to the send message only while its popup is open.
+        /// </summary>
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Unsubscribe<string>(BindingContext, "PSendLoveMessage");
+        }
     }
 }

@@ -9,9 +9,10 @@ namespace DalroTia.Views
 {
     /// <summary>
     /// Shows the permission steps one after another, skipping those already granted, and ends on
-    /// PermissionFinishPage. A step counts as granted when its Settings flag is true; the first
-    /// four flags are refreshed by CheckAllPermessions, the last two are set by
-    /// PermissionStartViewModel (false = the device needs that step).
+    /// PermissionFinishPage once CheckAllPermessions is true. A step counts as granted when its
+    /// Settings flag is true; the first four flags are refreshed by CheckAllPermessions, and their
+    /// steps stay on screen until granted; the last two are set by PermissionStartViewModel
+    /// (false = the device needs that step).
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PermissionsPage : ContentPage
@@ -62,7 +63,10 @@ namespace DalroTia.Views
 
         async void Next_Clicked(object sender, EventArgs e)
         {
-            if (!NextStep())
+            bool allGranted = DependencyService.Get<IBlockApplications>().CheckAllPermessions();
+            if (stepIndex < 4 && !steps[stepIndex].IsGranted())
+                return;
+            if (!NextStep() && allGranted)
             {
                 await App.NavigateToPageWithLoading(new PermissionFinishPage());
             }
