@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Essentials: the device and network facts the app reads; a test may set them.
+// Stand-in for Xamarin.Essentials: the device and network facts the app reads (by default a Samsung phone on Android 11, online); a test may set them.
 using System;
 
 namespace Xamarin.Essentials
@@ -16,7 +16,7 @@ namespace Xamarin.Essentials
 
     public static class DeviceInfo
     {
-        public static string Manufacturer { get; set; } = "Google";
+        public static string Manufacturer { get; set; } = "samsung";
 
         public static Version Version { get; set; } = new Version(11, 0);
     }

@@ -182,7 +182,7 @@ namespace DalroTia.Tests
             Assert.True(Opens<MainActivity>(LastStarted, ActivityFlags.NewTask | ActivityFlags.ClearTop));
         }
 
-        /// <summary>A linked child on a Xiaomi phone with Android 10; the phone is a Google one again afterwards.</summary>
+        /// <summary>A linked child on a Xiaomi phone with Android 10; the phone is a Samsung one again afterwards.</summary>
         static void OnXiaomi10(Action test)
         {
             AppHost.FreshInstall();
@@ -194,7 +194,7 @@ namespace DalroTia.Tests
             }
             finally
             {
-                (DeviceInfo.Manufacturer, DeviceInfo.Version) = ("Google", new Version(11, 0));
+                (DeviceInfo.Manufacturer, DeviceInfo.Version) = ("samsung", new Version(11, 0));
             }
         }
 

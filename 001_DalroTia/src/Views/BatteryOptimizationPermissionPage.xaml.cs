@@ -25,7 +25,7 @@ namespace DalroTia.Views
 
         private async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
-            await App.NavigateToPopupPage(new PHelpCenterPage());
+            await App.NavigateToPageWithLoading(new PHelpCenterPage());
         }
     }
 }

@@ -24,7 +24,7 @@ namespace DalroTia.Views
 
         async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
-            await App.NavigateToPopupPage(new PHelpCenterPage());
+            await App.NavigateToPageWithLoading(new PHelpCenterPage());
         }
     }
 }

@@ -30,7 +30,7 @@ namespace DalroTia.Views
         /// </summary>
         private async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
-            await App.NavigateToPopupPage(new PHelpCenterPage());
+            await App.NavigateToPageWithLoading(new PHelpCenterPage());
         }
     }
 }

@@ -24,7 +24,7 @@ namespace DalroTia.Views
         async void TapGestureRecognizer_Tapped(System.Object sender, System.EventArgs e)
         {
             // Wired to the help label's tap gesture.
-            await App.NavigateToPopupPage(new PHelpCenterPage());
+            await App.NavigateToPageWithLoading(new PHelpCenterPage());
         }
     }
 }
