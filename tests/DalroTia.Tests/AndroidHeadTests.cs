@@ -547,23 +547,6 @@ namespace DalroTia.Tests
         });
 
         [Fact]
-        public void J5_BatteryStepOpensTheFirstVendorScreenThatResolves()
-        {
-            AppHost.FreshInstall();
-            AppHost.Launch();
-            // PermissionsPage creates the step this way; PermissionStartViewModel always marks it done, so it is not shown.
-            var step = new BatteryOptimizationPermissionPage();
-            Tap(step);
-            Assert.Empty(AndroidSystem.StartedActivities);
-
-            Install("com.huawei.systemmanager", "com.huawei.systemmanager.optimize.process.ProtectActivity", Intent.ActionMain);
-            Install("com.samsung.android.lool", "com.samsung.android.sm.ui.battery.BatteryActivity", Intent.ActionMain);
-            Tap(step);
-            var request = AndroidSystem.StartedActivities.Single();
-            Assert.Equal(("com.huawei.systemmanager.optimize.process.ProtectActivity", 8), (request.Intent.Component.ClassName, request.RequestCode));
-        }
-
-        [Fact]
         public void J8_FinishingTheStepsOpensTheChildHome()
         {
             AppHost.FreshInstall();

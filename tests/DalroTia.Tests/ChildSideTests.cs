@@ -432,27 +432,6 @@ namespace DalroTia.Tests
         }
 
         [Fact]
-        public async Task I16_I19_TheBadgesOpenThePlanetsOfASubject()
-        {
-            await ChildHome(30, AnswerOnServer);
-            // Nothing in the app opens the badge page (see the report).
-            await App.NavigateToPageWithLoading(new CBadgetPage());
-            var badges = (CGalaxyViewModel)AppHost.Shown.BindingContext;
-            await Until(() => badges.ListSubjectPlanet?.Count > 0 && badges.ChildMainPlanet != null);
-            Assert.Equal("Vénus", badges.ChildMainPlanet.ChildMainPlanet.Name);
-
-            var answered = badges.ListSubjectPlanet.Single(p => p.MaxDificulty == 2);
-            badges.SubjectBageClicked = answered;
-            var planets = (BudgetSubjectsViewModel)(await Shown<BudgetSubjectsPage>()).BindingContext;
-            // The index is set after the list: wait for it to leave the first planet.
-            await Until(() => planets.ListSubjectPlanetInfo != null && planets.IndexCurrennItem > 0);
-            Assert.Equal((5, 1), (planets.ListSubjectPlanetInfo.Count, planets.IndexCurrennItem));
-            Assert.All(planets.ListSubjectPlanetInfo, p => Assert.Equal(answered.IdSubject, p.IdSubject));
-            Run(planets.ReturnCommand);
-            await Shown<CBadgetPage>();
-        }
-
-        [Fact]
         public async Task I18_TheProfileShowsTheChildAndItsLevel()
         {
             var home = await ChildHome(30);

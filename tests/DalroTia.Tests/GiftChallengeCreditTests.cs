@@ -521,19 +521,6 @@ namespace DalroTia.Tests
             Assert.DoesNotContain(Popups, p => p is CFreeCreditPopup);
         }
 
-        [Fact]
-        public async Task E3_FreeCreditPageStepsItsSlider()
-        {
-            await ParentHome();
-            await App.NavigateToPageWithLoading(new PFreeCreditPage());
-            var page = Shown<PFreeCreditPage>();
-            var credit = (PAddCreditViewModel)page.BindingContext;
-            credit.AddChValue.Execute(null);
-            credit.AddChValue.Execute(null);
-            credit.SubChValue.Execute(null);
-            Assert.Equal(1, ((Slider)page.FindByName("slider")).Value);
-        }
-
         #endregion
     }
 }

@@ -11,7 +11,6 @@ using DalroTia.Views;
 using System.Windows.Input;
 using Xamarin.Forms;
 using System.Net;
-using System.Linq;
 
 namespace DalroTia.ViewModels
 {
@@ -45,9 +44,7 @@ namespace DalroTia.ViewModels
         /// </summary>
         public ICommand ShowDetailCommand => new Command(GlobalEraClickasync);
 
-        // The badge page's main planet opens the same detail; its logo goes back.
-        public ICommand GlobalEraClick => new Command(GlobalEraClickasync);
-        public ICommand HomePage => new Command(async () => await Application.Current.MainPage.Navigation.PopAsync());
+
 
         #endregion
         #endregion
@@ -63,50 +60,6 @@ namespace DalroTia.ViewModels
             {
                 _MainPlanets = value;
                 OnPropertyChanged(nameof(MainPlanets));
-            }
-        }
-        #endregion
-
-        #region Badges: one planet per subject, and the main planet reached
-        ObservableCollection<SubjectPlanetInfo> listSubjectPlanet;
-        public ObservableCollection<SubjectPlanetInfo> ListSubjectPlanet
-        {
-            get => listSubjectPlanet;
-            set
-            {
-                listSubjectPlanet = value;
-                OnPropertyChanged(nameof(ListSubjectPlanet));
-            }
-        }
-
-        ChildMainPlanetModel childMainPlanet;
-        public ChildMainPlanetModel ChildMainPlanet
-        {
-            get => childMainPlanet;
-            set
-            {
-                childMainPlanet = value;
-                OnPropertyChanged(nameof(ChildMainPlanet));
-            }
-        }
-
-        /// <summary>
-        /// A subject badge opens the planets of that subject (BudgetSubjectsViewModel reads
-        /// StaticList.IdSubjectEra).
-        /// </summary>
-        SubjectPlanetInfo subjectBageClicked;
-        public SubjectPlanetInfo SubjectBageClicked
-        {
-            get => subjectBageClicked;
-            set
-            {
-                subjectBageClicked = value;
-                OnPropertyChanged(nameof(SubjectBageClicked));
-                if (value != null)
-                {
-                    StaticList.IdSubjectEra = value.IdSubject;
-                    Device.BeginInvokeOnMainThread(async () => await NavigateToPageWithLoading(new BudgetSubjectsPage()));
-                }
             }
         }
         #endregion
@@ -141,12 +94,6 @@ namespace DalroTia.ViewModels
                     // The server order is kept as is here, while the detail page sorts by Order. A
                     // null cast result throws and ends up in the catch.
                     MainPlanets = new ObservableCollection<MainPlanet>(ListGlobalEra);
-                    ChildMainPlanet = new ChildMainPlanetModel { MainPlanets = ListGlobalEra, ChildMainPlanet = ListGlobalEra.Where(x => x.IsLocked).OrderBy(x => x.Order).LastOrDefault() };
-                }
-                responseMessage = await _ICBadgetServices.GetMainSubjectList(Settings._childIdKey);
-                if (responseMessage.StatusCode == HttpStatusCode.OK)
-                {
-                    ListSubjectPlanet = new ObservableCollection<SubjectPlanetInfo>(responseMessage.MyObject as List<SubjectPlanetInfo>);
                 }
             }
             catch (Exception ex)

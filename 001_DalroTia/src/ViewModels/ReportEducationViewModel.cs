@@ -213,12 +213,16 @@ namespace DalroTia.ViewModels
                 if (TaskAvarageTotal.StatusCode == HttpStatusCode.OK)
                 {
                     AverageTotal total = TaskAvarageTotal.MyObject as AverageTotal;
-                    // A null total is shown as zero.
+                    // A null total is replaced only in a local variable, so the bound AverageTotal
+                    // keeps its previous value.
                     if (total == null)
                     {
                         total = new AverageTotal { AverageValue = 0, AveragePercentage = 0 };
                     }
-                    AverageTotal = total;
+                    else
+                    {
+                        AverageTotal = total;
+                    }
                 }
 
                 // Test Achieved
@@ -252,8 +256,10 @@ namespace DalroTia.ViewModels
 
                             // Average
                             var averages = MyList.Where(x => x.Id != idChid).OrderBy(x => x.Average).ToList();
-                            // The list is empty when every entry belongs to the child.
-                            if (averages != null && averages.Count > 0)
+                            // With || the test is true whenever the list is not null, so an empty
+                            // list still reaches First() and throws; this happens when every entry
+                            // belongs to the child.
+                            if (averages != null || averages.Count > 0)
                             {
                                 // With one classmate, minimum and maximum are the same entry, so
                                 // the chart shows it twice.
