@@ -394,7 +394,7 @@ namespace DalroTia.Tests
             Until(() => toDo.HasChallengeToDo, "to-do list");
             Select<PChallengeToDoPage>(page, toDo.ListChallengeToDo[0]);
             var edit = (PEditChallengeViewModel)Shown<PEditChallengePage>().BindingContext;
-            Assert.Equal(("Ranger sa chambre", 15.0), (edit.NameChallange, edit.SliderValue));
+            Assert.Equal(("Ranger sa chambre", 15), (edit.NameChallange, edit.SliderValue));
 
             edit.NameChallange = "Ranger le salon";
             edit.SubChValue.Execute(null);
