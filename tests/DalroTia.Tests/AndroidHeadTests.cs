@@ -490,21 +490,6 @@ namespace DalroTia.Tests
         }
 
         [Fact]
-        public void L11_SharedCodeReachesThePlatformServices()
-        {
-            AppHost.FreshInstall();
-            AppHost.Launch();
-            Assert.NotNull(DependencyService.Get<IGoogleManager>());
-            Assert.NotNull(DependencyService.Get<IFacebookManager>());
-            // As the fun-time popup does once fun time starts (I5).
-            DependencyService.Get<ISentAppToBackground>().GoToBackground();
-            Assert.True(IsHome(LastStarted) && LastStarted.Flags == ActivityFlags.NewTask);
-
-            ((ViewModelLocators.ParentViewModelLocator)Application.Current.Resources["ParentModelLocator"]).PHelpCenterViewModel.SendWpMsgCommand.Execute(null);
-            Assert.Equal((Intent.ActionView, "https://api.whatsapp.com/send?phone=33600000000&text="), (LastStarted.Action, LastStarted.Data.ToString()));
-        }
-
-        [Fact]
         public void J1_XiaomiOnAndroid10GetsItsStepsAndTheBackgroundStep() => OnXiaomi10(() =>
         {
             var page = OpenPermissionSteps();

@@ -50,6 +50,16 @@ namespace DalroTia.Tests
         static void Select<TTab>(Page page, object item) where TTab : Element =>
             Tree(Tree(page).OfType<TTab>().Single()).OfType<CollectionView>().Single().SelectedItem = item;
 
+        /// <summary>Taps the view that holds the label reading <paramref name="text"/>, as a finger does.</summary>
+        static void Tap(Element root, string text)
+        {
+            Element e = Tree(root).OfType<Label>().First(l => l.Text == text);
+            while (!(e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
+                e = e.Parent;
+            foreach (var tap in ((View)e).GestureRecognizers.OfType<TapGestureRecognizer>())
+                tap.SendTapped((View)e);
+        }
+
         static T Popup<T>() where T : PopupPage
         {
             Until(() => Popups.LastOrDefault() is T, typeof(T).Name + " on top");
@@ -214,7 +224,7 @@ namespace DalroTia.Tests
         }
 
         [Fact]
-        public async Task C4_ParentEditsAGiftWithANewPhoto()
+        public async Task C4_N5_ParentEditsAGiftWithAPhotoPickedInThePopup()
         {
             int idChild = await ParentHome();
             var gift = await AddGift(idChild);
@@ -222,14 +232,16 @@ namespace DalroTia.Tests
             var sent = Vm<PGiftSentViewModel>(page);
             Until(() => sent.HasGifSent, "sent list");
             Select<PGiftSentPage>(page, sent.ListSentGift[0]);
-            var edit = (PUpdateGiftViewModel)Shown<PUpdateGiftPage>().BindingContext;
+            var editPage = Shown<PUpdateGiftPage>();
+            var edit = (PUpdateGiftViewModel)editPage.BindingContext;
             Assert.Equal(("Vélo", 30.0), (edit.NameGift, edit.SliderValue));
 
             edit.NameGift = "Vélo rouge";
             edit.AddChValue.Execute(null);
-            edit.GiftImage.Execute(null);
+            Tap(editPage, "Choisie");
             var photo = Popup<AddPhotoPopup>();
-            ((BaseViewModel)photo.BindingContext).ConfirmButton2.Execute(null);
+            Assert.Equal("Photo du cadeau", edit.PopupTitle);
+            Tap(photo, "Choisissez du galerie");
             Until(() => edit.ImagePath is StreamImageSource && Popups.Count == 0, "gallery photo shown");
             edit.AddGift.Execute(null);
 
@@ -443,7 +455,8 @@ namespace DalroTia.Tests
 
             Until(() => Toast == "La mise à jour a été effectuée" && !toValidate.HasChallengeToValidate, "validated and lists refreshed");
             Assert.Empty(Popups);
-            Assert.Equal(15, ((ChildHome)(await new GetChildServices().GetChildHomeById(idChild)).MyObject).Balance);
+            var home = (ChildHome)(await new GetChildServices().GetChildHomeById(idChild)).MyObject;
+            Assert.Equal((15, 15), (home.Balance, home.CreditWon));
         }
 
         #endregion

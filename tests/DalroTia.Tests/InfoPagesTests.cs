@@ -25,7 +25,7 @@ using static DalroTia.Tests.AppHost;
 
 namespace DalroTia.Tests
 {
-    /// <summary>Onboarding, the parent menu's help and information entries, shared popups (K, N2, N4, N5).</summary>
+    /// <summary>Onboarding, the parent menu's help and information entries, shared popups (K, N2, N4).</summary>
     public class InfoPagesTests
     {
         static async Task Until(Func<bool> condition)
@@ -202,21 +202,6 @@ namespace DalroTia.Tests
             Tap(Popups.Last(), "EvaluateMyTrip_Tapped");
             await Opened<PRatePage>();
             Assert.Equal(2, Application.Current.MainPage.Navigation.NavigationStack.Count);
-        }
-
-        [Fact]
-        public async Task N5_GiftPhotoIsPickedFromTheAddPhotoPopup()
-        {
-            await ParentHome();
-            await App.NavigateToPageWithLoading(new PUpdateGiftPage());
-            var gift = (PUpdateGiftViewModel)(await Opened<PUpdateGiftPage>()).BindingContext;
-
-            gift.GiftImage.Execute(null);
-            await Until(() => Popups.LastOrDefault() is AddPhotoPopup);
-            Assert.Equal("Photo du cadeau", gift.PopupTitle);
-
-            ((BaseViewModel)Popups.Last().BindingContext).ConfirmButton2.Execute(null);
-            await Until(() => Popups.Count == 0 && gift.ImagePath is StreamImageSource);
         }
     }
 }

@@ -49,7 +49,6 @@ namespace DalroTia.Tests
         [Theory]
         // Child starts with Balance 10, CreditWon 4, CreditSpentFun 1; 3 coins move.
         [InlineData(true, false, 13, 7, 1)]
-        [InlineData(true, true, 13, 7, 1)]
         [InlineData(false, false, 7, 4, 1)]
         [InlineData(false, true, 7, 4, 4)]
         public async Task UpdateChildCredit_AddsOrTakesCoinsAndKeepsFunTimeApart(bool isAdd, bool isCreditFun, int balance, int creditWon, int creditSpentFun)

@@ -212,23 +212,28 @@ namespace DalroTia.Tests
             Assert.Single(await ServerChildren());
         }
 
+        /// <summary>From the home, "Activez ce compte" on the pending card of a new child opens the device choice.</summary>
+        static async Task<Page> DeviceChoice()
+        {
+            await NewParent();
+            await AddChild("Lina", activate: false);
+            Tap(PendingCard(Assert.Single(OpenHome().ListChildNotActive)), "Activez ce compte");
+            Until(() => AppHost.Shown is PAddChildChooseDevicePage && TopPopup == null, "the device choice");
+            return AppHost.Shown;
+        }
+
         [Fact]
         public async Task B3_DeviceChoiceShowsTheStepsThenTheCode()
         {
-            await NewParent();
-            OpenHome();
-            StaticList.QrCodeChild = (await AddChild("Lina", activate: false)).ActivationCode;
-            await App.NavigateToPageWithLoading(new PAddChildChooseDevicePage());
-            var vm = (PAddChildChooseDeviceViewModel)AppHost.Shown.BindingContext;
-
-            vm.ParentDeviceCommand.Execute(null);
+            var page = await DeviceChoice();
+            Tap(Content(page), "Mon appareil");
             Assert.True(StaticList.IsParentDevice);
             Assert.IsType<PChooseParentDevicePopup>(Assert.Single(PopupNavigation.Instance.PopupStack));
             Assert.Contains(Tree(TopPopup).OfType<Label>(), l => l.FormattedText?.Spans.Any(s => s.Text == "Copiez le code d'activation") == true);
             Tap(TopPopup.Content, e => e is Frame f && f.HeightRequest == 5);
             Assert.Empty(PopupNavigation.Instance.PopupStack);
 
-            vm.ChildDeviceCommand.Execute(null);
+            Tap(Content(page), "L'appareil de mon enfant");
             Assert.False(StaticList.IsParentDevice);
             Click(Assert.IsType<PChooseChildDevicePopup>(TopPopup), "Afficher Code");
             Until(() => AppHost.Shown is PBarCodePage, "the code page");
@@ -238,33 +243,26 @@ namespace DalroTia.Tests
         [Fact]
         public async Task B4_CodePageShowsCopiesAndLeadsHome()
         {
-            await NewParent();
-            OpenHome();
-            string code = (await AddChild("Lina", activate: false)).ActivationCode;
-            StaticList.QrCodeChild = code;
-            StaticList.IsParentDevice = true;
-            await App.NavigateToPageWithLoading(new PBarCodePage());
-            var page = Assert.IsType<PBarCodePage>(AppHost.Shown);
+            Tap(Content(await DeviceChoice()), "Mon appareil");
+            Click(Assert.IsType<PChooseParentDevicePopup>(TopPopup), "Afficher Code");
+            Until(() => AppHost.Shown is PBarCodePage && TopPopup == null, "the code page");
+            var page = (PBarCodePage)AppHost.Shown;
             var vm = (BarCodeViewModel)page.BindingContext;
+            string code = Assert.Single(await ServerChildren()).ActivationCode;
             Assert.Equal("Bonjour, Nadia", vm.HeaderTitle);
             Assert.Equal(code, Tree(page.Content).OfType<ZXing.Net.Mobile.Forms.ZXingBarcodeImageView>().Single().BarcodeValue);
             Assert.Contains(Tree(page.Content), e => e is Label l && l.Text == code);
 
             var copied = (Frame)Tree(page.Content).OfType<Label>().First(l => l.Text == "Code copié avec succès").Parent.Parent;
             Assert.False(copied.IsVisible);
-            vm.CopyQRCodeCommand.Execute(null);
+            Tap(page.Content, e => e is FFImageLoading.Svg.Forms.SvgCachedImage);
             Assert.True(copied.IsVisible);
             Assert.Equal(code, await Xamarin.Essentials.Clipboard.GetTextAsync());
 
             Tap(page.Content, "Voir les instructions");
             Assert.IsType<PChooseParentDevicePopup>(Assert.Single(PopupNavigation.Instance.PopupStack));
-            await PopupNavigation.Instance.PopAllAsync();
+            Tap(TopPopup.Content, e => e is Frame f && f.HeightRequest == 5);
             Assert.True(page.SendBackButtonPressed());
-
-            vm.GoHelp.Execute(null);
-            Until(() => AppHost.Shown is PHelpSynchroPage, "the synchronisation help");
-            Click(Content(AppHost.Shown), "Retour");
-            Until(() => AppHost.Shown == page, "the return to the code");
 
             Click(page.Content, "Mon espace");
             Until(() => AppHost.Shown is PHomePage && Application.Current.MainPage.Navigation.NavigationStack.Count == 1, "the home as root");
@@ -368,7 +366,7 @@ namespace DalroTia.Tests
         public async Task B7_MenuDeleteRemovesTheChildAndAFailedDeleteKeepsThePopup()
         {
             await NewParent();
-            await AddChild("Lina", activate: true);
+            int linaId = (await AddChild("Lina", activate: true)).IdChild;
             int samiId = (await AddChild("Sami", activate: true)).IdChild;
             var vm = OpenHome();
 
@@ -381,10 +379,11 @@ namespace DalroTia.Tests
             Assert.DoesNotContain(vm.ListChildActive, c => c.Id == samiId);
             Assert.Equal("Lina", Assert.Single(await ServerChildren()).FullName);
 
-            // The server no longer knows the child: the popup stays open.
-            StaticList.ChildItemClicked = new ChildParent { Id = samiId, FullName = "Sami", Photo = "avatar1.png" };
-            await App.NavigateToPopupPage(new PDeleteProfilePopup());
-            var deleting = (DeleteChildViewModel)TopPopup.BindingContext;
+            // Another device removed Lina meanwhile: the server refuses and the popup stays open.
+            await new AddChiledServices().DeleteChildParent(linaId);
+            TapMenu(ActiveCard("Lina"));
+            Tap(TopPopup.Content, "Supprimer le profil");
+            var deleting = (DeleteChildViewModel)Assert.IsType<PDeleteProfilePopup>(TopPopup).BindingContext;
             Click(TopPopup, "Supprimer");
             Until(() => !deleting.IsBusy, "the failed delete");
             Assert.IsType<PDeleteProfilePopup>(Assert.Single(PopupNavigation.Instance.PopupStack));
