@@ -1,4 +1,4 @@
-// Stand-in for the backend web API: answers every ApiConfig endpoint the app's REST clients call, from an in-memory store.
+// Stand-in for the backend web API: answers the ApiConfig endpoints the app's jobs reach, from an in-memory store.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -66,7 +66,7 @@ namespace ApiServer
             MapChallenges(open, parent, store);
             MapChildDevice(open, store);
             MapReports(open, store);
-            MapReferenceData(open, parent, store);
+            MapReferenceData(open, store);
             return app;
         }
 
@@ -171,16 +171,6 @@ namespace ApiServer
                 store.Challenges.RemoveAll(c => c.ChildId == id);
                 store.Gifts.RemoveAll(g => g.ChildId == id);
                 store.DayConfigs.RemoveAll(d => d.ChildId == id);
-                return Results.Ok(true);
-            });
-            parent.MapPost("/Children/SetQRCode", (int idchild, string code) =>
-            {
-                var kid = store.Kid(idchild);
-                if (kid == null)
-                    return Fail(404, "Enfant introuvable");
-                if (string.IsNullOrWhiteSpace(code) || store.Kids.Any(k => k != kid && string.Equals(k.ActivationCode, code.Trim(), StringComparison.OrdinalIgnoreCase)))
-                    return Results.Ok(false);
-                kid.ActivationCode = code.Trim();
                 return Results.Ok(true);
             });
             parent.MapPost("/children/sendlovemessage", (LoveMessage m) =>
@@ -423,12 +413,6 @@ namespace ApiServer
                 var kid = store.Kid(idChild);
                 return kid == null ? Fail(404, "Enfant introuvable") : Results.Ok(store.ChildSubjects(kid).Select((s, i) => store.Session(kid, s, i + 1)).ToList());
             });
-            open.MapGet("/Sessions/GetRandomSession", (int idChild) =>
-            {
-                var kid = store.Kid(idChild);
-                var subjects = kid == null ? new List<int>() : store.ChildSubjects(kid);
-                return subjects.Count == 0 ? Fail(404, "Aucune session") : Results.Ok(store.Session(kid, subjects[Random.Shared.Next(subjects.Count)], 1));
-            });
             // Right answers are checked against the stored questions; the reply is the subject planet this session reached, or null.
             open.MapPost("/Sessions/SaveAnswers", (SessionResponse r) =>
             {
@@ -448,13 +432,8 @@ namespace ApiServer
                 int level = store.Level(kid.Id, subject);
                 return Results.Json(level > levelBefore ? store.SubjectPlanets(kid.Id, subject, "planets").First(p => p.MaxDificulty == level) : null);
             });
-            open.MapGet("/Children/GetCurrentMainGlobalPlanet", (int id, string path) =>
-                store.Kid(id) is Kid kid ? Results.Ok(store.CurrentMainPlanet(kid, path)) : Fail(404, "Enfant introuvable"));
             open.MapGet("/Children/GetMainPlanet", (int id, string path) =>
                 store.Kid(id) is Kid kid ? Results.Ok(store.MainPlanets(kid, path)) : Fail(404, "Enfant introuvable"));
-            open.MapGet("/sessions/GetSubjectPlanetPhotos", (int idSubject, int idChild, string path) => Results.Ok(store.SubjectPlanets(idChild, idSubject, path)));
-            open.MapGet("/sessions/GetSubjectPlanet", (int id, string path) =>
-                store.Kid(id) is Kid kid ? Results.Ok(store.ChildSubjects(kid).Select(s => store.SubjectPlanets(id, s, path).Last(p => p.IsLocked)).ToList()) : Fail(404, "Enfant introuvable"));
             open.MapPost("/TimesWon/AddTimeWon", (TimeWonIn t) =>
             {
                 var kid = store.Kid(t.ChildId);
@@ -517,7 +496,7 @@ namespace ApiServer
                 Results.Ok(store.Credits.Where(c => c.ChildId == idchild && c.Date >= Store.Since(filter)).Sum(c => c.Value)));
         }
 
-        static void MapReferenceData(RouteGroupBuilder open, RouteGroupBuilder parent, Store store)
+        static void MapReferenceData(RouteGroupBuilder open, Store store)
         {
             open.MapGet("/SchoolYears/GetAllCursusWithYears", () => Results.Ok(store.Ref.Cursus));
             open.MapPost("/Programs/GetFiltredSubjects", (SelectedPrograms s) => Results.Ok(store.Ref.Programs
@@ -525,7 +504,6 @@ namespace ApiServer
                 .Select(p => store.Node(p, new List<int>())).ToList()));
             open.MapGet("/GlobalConfigs/Get", () => Results.Ok(store.Ref.GlobalConfig));
             open.MapGet("/GlobalConfigs/GetAndroidPermission", (int idPhone) => Results.Ok(store.Ref.AndroidPermissions.Where(p => p.IdPhone == idPhone).ToList()));
-            parent.MapGet("/Frequencies/GetAll", () => Results.Ok(store.Ref.Frequencies));
         }
     }
 }

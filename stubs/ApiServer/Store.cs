@@ -14,7 +14,6 @@ namespace ApiServer
     public record CursusYear(int Id, string Label, List<SchoolYear> SchoolYears);
     /// <summary>Programs hold subjects, subjects hold chapters; a chapter has no Subjects.</summary>
     public record ProgramNode(int Id, string Name, string Photo, List<ProgramNode> Subjects);
-    public record Frequency(int Id, string Label);
     public record ModeApp(int Id, string Label, string Name);
     public record TimeConfig(int Id, string Label, string Name, TimeSpan Start, TimeSpan End);
     public record DayReference(int Id, string Label, string Name, int Order);
@@ -24,7 +23,7 @@ namespace ApiServer
     /// <summary>A question of one chapter: the right answer and the wrong ones.</summary>
     public record QuestionRef(int Id, int Chapter, string Label, string Answer, List<string> Wrong);
     public record ReferenceData(ConfigMaxValue GlobalConfig, List<CursusYear> Cursus, List<ProgramNode> Programs,
-        List<Frequency> Frequencies, List<ModeApp> Modes, List<TimeConfig> TimeConfigs, List<DayReference> DayReferences,
+        List<ModeApp> Modes, List<TimeConfig> TimeConfigs, List<DayReference> DayReferences,
         List<AndroidPermission> AndroidPermissions, List<MainPlanetRef> MainPlanets, List<SubjectPlanetRef> SubjectPlanets,
         List<QuestionRef> Questions);
     #endregion

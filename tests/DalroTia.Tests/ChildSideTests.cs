@@ -76,10 +76,9 @@ namespace DalroTia.Tests
 
         static async Task AddChallenge(int idChild, string name, int daysLeft = 2)
         {
-            var frequency = ((List<Frequency>)(await new PChallengesServices().GetListFrequency()).MyObject)[0].Id;
             await new PChallengesServices().AddChallange(new AddChallengeModel
             {
-                Name = name, Photo = "defi.png", Value = 15, ChildId = idChild, IsActivated = true, Frequency = frequency,
+                Name = name, Photo = "defi.png", Value = 15, ChildId = idChild, IsActivated = true, Frequency = 0,
                 StartDate = DateTime.UtcNow.AddDays(-3), EndDate = DateTime.UtcNow.AddDays(daysLeft)
             });
         }

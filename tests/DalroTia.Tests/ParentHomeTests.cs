@@ -411,8 +411,7 @@ namespace DalroTia.Tests
             await NewParent();
             int id = (await AddChild("Lina", activate: true)).IdChild;
             // A challenge taken by the child and a gift bought are waiting for the parent.
-            var frequency = ((List<Frequency>)(await new PChallengesServices().GetListFrequency()).MyObject)[0].Id;
-            await new PChallengesServices().AddChallange(new AddChallengeModel { Name = "Ranger", Photo = "c.png", Value = 5, ChildId = id, IsActivated = true, Frequency = frequency, StartDate = DateTime.UtcNow.AddHours(-1), EndDate = DateTime.UtcNow.AddDays(1) });
+            await new PChallengesServices().AddChallange(new AddChallengeModel { Name = "Ranger", Photo = "c.png", Value = 5, ChildId = id, IsActivated = true, Frequency = 0, StartDate = DateTime.UtcNow.AddHours(-1), EndDate = DateTime.UtcNow.AddDays(1) });
             var challenge = Assert.Single((List<Challenge>)(await new PChallengesServices().GetPToDoByIdChild(id)).MyObject);
             await new CCollectionServices().CollectChallange(new GetChallangeChild { Photo = "preuve.jpg", IdChallenge = challenge.Id });
             await new AddCreditServices().AddCredit(new Credit { ChildId = id, FrequencyId = 1, Value = 30 });
