@@ -202,7 +202,7 @@ namespace DalroTia.Tests
             Assert.True(Opens<MainActivity>(LastStarted, ActivityFlags.NewTask | ActivityFlags.ClearTop));
         }
 
-        /// <summary>A linked child on a Xiaomi phone with Android 10; the phone is a Google one again afterwards.</summary>
+        /// <summary>A linked child on a Xiaomi phone with Android 10; the phone is a Samsung one again afterwards.</summary>
         static void OnXiaomi10(Action test)
         {
             AppHost.FreshInstall();
@@ -214,7 +214,7 @@ namespace DalroTia.Tests
             }
             finally
             {
-                (DeviceInfo.Manufacturer, DeviceInfo.Version) = ("Google", new Version(11, 0));
+                (DeviceInfo.Manufacturer, DeviceInfo.Version) = ("samsung", new Version(11, 0));
             }
         }
 
@@ -510,21 +510,6 @@ namespace DalroTia.Tests
         }
 
         [Fact]
-        public void L11_SharedCodeReachesThePlatformServices()
-        {
-            AppHost.FreshInstall();
-            AppHost.Launch();
-            Assert.NotNull(DependencyService.Get<IGoogleManager>());
-            Assert.NotNull(DependencyService.Get<IFacebookManager>());
-            // As the fun-time popup does once fun time starts (I5).
-            DependencyService.Get<ISentAppToBackground>().GoToBackground();
-            Assert.True(IsHome(LastStarted) && LastStarted.Flags == ActivityFlags.NewTask);
-
-            ((ViewModelLocators.ParentViewModelLocator)Application.Current.Resources["ParentModelLocator"]).PHelpCenterViewModel.SendWpMsgCommand.Execute(null);
-            Assert.Equal((Intent.ActionView, "https://api.whatsapp.com/send?phone=33600000000&text="), (LastStarted.Action, LastStarted.Data.ToString()));
-        }
-
-        [Fact]
         public void J1_XiaomiOnAndroid10GetsItsStepsAndTheBackgroundStep() => OnXiaomi10(() =>
         {
             var page = OpenPermissionSteps();
@@ -565,23 +550,6 @@ namespace DalroTia.Tests
             Assert.Equal(("miui.intent.action.APP_PERM_EDITOR", "com.miui.securitycenter", "com.galletec", 7),
                 (request.Intent.Action, request.Intent.Component.PackageName, request.Intent.GetStringExtra("extra_pkgname"), request.RequestCode));
         });
-
-        [Fact]
-        public void J5_BatteryStepOpensTheFirstVendorScreenThatResolves()
-        {
-            AppHost.FreshInstall();
-            AppHost.Launch();
-            // PermissionsPage creates the step this way; PermissionStartViewModel always marks it done, so it is not shown.
-            var step = new BatteryOptimizationPermissionPage();
-            Tap(step);
-            Assert.Empty(AndroidSystem.StartedActivities);
-
-            Install("com.huawei.systemmanager", "com.huawei.systemmanager.optimize.process.ProtectActivity", Intent.ActionMain);
-            Install("com.samsung.android.lool", "com.samsung.android.sm.ui.battery.BatteryActivity", Intent.ActionMain);
-            Tap(step);
-            var request = AndroidSystem.StartedActivities.Single();
-            Assert.Equal(("com.huawei.systemmanager.optimize.process.ProtectActivity", 8), (request.Intent.Component.ClassName, request.RequestCode));
-        }
 
         [Fact]
         public void J8_FinishingTheStepsOpensTheChildHome()

@@ -127,7 +127,8 @@ namespace DalroTia.Tests
             var cards = Tree(((ContentPage)AppHost.Shown).Content).OfType<StackLayout>().First(s => BindableLayout.GetItemsSource(s) != null);
             TapText(cards.Children.First(c => ((ChildParent)c.BindingContext).FullName == name), "Éducation");
             var page = await Opened<PProgramConfigPage>();
-            await Until(() => ((PProgramViewModel)page.BindingContext).ListProgram != null);
+            // The boxes are laid out once the list is set.
+            await Until(() => Tree(page).OfType<CheckBox>().Count() == ((PProgramViewModel)page.BindingContext).ListProgram?.Count);
             return page;
         }
 
