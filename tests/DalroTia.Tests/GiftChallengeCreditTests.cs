@@ -31,7 +31,9 @@ namespace DalroTia.Tests
 
         static void Until(Func<bool> condition, string what)
         {
-            for (var end = DateTime.Now.AddSeconds(10); !condition() && DateTime.Now < end;)
+            // A list the app is refilling on another thread may throw while it is read: read it again.
+            bool Met() { try { return condition(); } catch (InvalidOperationException) { return false; } }
+            for (var end = DateTime.Now.AddSeconds(10); !Met() && DateTime.Now < end;)
                 Thread.Sleep(20);
             Assert.True(condition(), what);
         }
@@ -519,6 +521,7 @@ namespace DalroTia.Tests
             AppHost.GrantAllPermissions();
             AppHost.Launch();
             Until(() => StaticList.CurrentChildSession?.Id == idChild, "child home loaded");
+            await Quiet();
             await new AddCreditServices().AddCredit(new Credit { ChildId = idChild, FrequencyId = 1, Value = 7 });
             PullToRefresh(Tree(AppHost.Shown).OfType<CHomePage>().Single());
             var notice = (CFreeCreditPopupViewModel)Popup<CFreeCreditPopup>().BindingContext;

@@ -29,7 +29,9 @@ namespace DalroTia.Tests
         static async Task Until(Func<bool> condition, int seconds = 10)
         {
             var end = DateTime.Now.AddSeconds(seconds);
-            while (!condition())
+            // A list the app is refilling on another thread may throw while it is read: read it again.
+            bool Met() { try { return condition(); } catch (InvalidOperationException) { return false; } }
+            while (!Met())
             {
                 Assert.True(DateTime.Now < end, "condition not met in time");
                 await Task.Delay(50);
@@ -124,8 +126,11 @@ namespace DalroTia.Tests
         /// <summary>The "Éducation" shortcut of a child's card on the parent home: the programs, once loaded.</summary>
         static async Task<PProgramConfigPage> OpenPrograms(string name)
         {
-            var cards = Tree(((ContentPage)AppHost.Shown).Content).OfType<StackLayout>().First(s => BindableLayout.GetItemsSource(s) != null);
-            TapText(cards.Children.First(c => ((ChildParent)c.BindingContext).FullName == name), "Éducation");
+            // The cards are laid out once the list is set.
+            View card = null;
+            await Until(() => (card = Tree(((ContentPage)AppHost.Shown).Content).OfType<StackLayout>().First(s => BindableLayout.GetItemsSource(s) != null)
+                .Children.ToList().FirstOrDefault(c => ((ChildParent)c.BindingContext).FullName == name)) != null);
+            TapText(card, "Éducation");
             var page = await Opened<PProgramConfigPage>();
             // The boxes are laid out once the list is set.
             await Until(() => Tree(page).OfType<CheckBox>().Count() == ((PProgramViewModel)page.BindingContext).ListProgram?.Count);
