@@ -38,14 +38,14 @@ namespace DalroTia.Tests
             Environment.SetEnvironmentVariable("DALROTIA_API_URL", ApiUrl);
         }
 
-        /// <summary>Waits until the API stand-in has had no request for half a second: what the app started in the background is done.</summary>
-        public static async System.Threading.Tasks.Task Quiet()
+        /// <summary>Waits until the API stand-in has had no request for 300 ms: what the app started in the background is done.</summary>
+        public static void Quiet()
         {
             int count;
             do
             {
                 count = Requests.Count;
-                await System.Threading.Tasks.Task.Delay(500);
+                System.Threading.Thread.Sleep(300);
             }
             while (Requests.Count != count);
         }
@@ -53,6 +53,8 @@ namespace DalroTia.Tests
         /// <summary>A new settings file and database: the state of a fresh install.</summary>
         public static void FreshInstall()
         {
+            // What the app of the previous test still does (a home reload that ends in a popup) ends first.
+            Quiet();
             Environment.SetEnvironmentVariable("XDG_DATA_HOME",
                 Path.Combine(Path.GetTempPath(), "dalrotia-tests", Guid.NewGuid().ToString("N")));
             // Past the onboarding slides of the first launch (K1), whose test sets the flag back.
@@ -102,9 +104,12 @@ namespace DalroTia.Tests
         }
 
         /// <summary>Taps the nearest view with a tap recognizer at or above the label that reads <paramref name="text"/>.</summary>
-        public static void TapText(Element root, string text)
+        public static void TapText(Element root, string text) => Tap(root, x => x is Label l && l.Text == text);
+
+        /// <summary>Taps the nearest view with a tap recognizer at or above the first element that matches.</summary>
+        public static void Tap(Element root, Func<Element, bool> match)
         {
-            var e = Tree(root).First(x => x is Label l && l.Text == text);
+            var e = Tree(root).First(match);
             while (!(e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
                 e = e.Parent;
             foreach (var tap in ((View)e).GestureRecognizers.OfType<TapGestureRecognizer>().ToList())

@@ -103,10 +103,9 @@ namespace DalroTia.Tests
         /// <summary>The role choice page of a fresh install with an emptied local database.</summary>
         static async Task<ParentChildChoicePage> FreshChoice()
         {
-            // Reloads an earlier test left running (home, profile) finish before the database is emptied,
-            // and its view models, which listen to the same messages, are collected: only once the new
-            // app has replaced the old one, whose pages still hold them.
-            await Quiet();
+            // Reloads an earlier test left running (home, profile) finish (FreshInstall waits for them) before
+            // the database is emptied, and its view models, which listen to the same messages, are collected:
+            // only once the new app has replaced the old one, whose pages still hold them.
             AppHost.FreshInstall();
             var page = (ParentChildChoicePage)AppHost.Launch();
             GC.Collect();
@@ -142,7 +141,7 @@ namespace DalroTia.Tests
             var home = Model<CHomeViewModel>();
             // CurrentTime is the last field GetInfo sets before the online lists.
             await Until(() => home.ChildParent?.Id == child.IdChild && home.CurrentTime != null);
-            await Quiet();
+            Quiet();
             return home;
         }
 

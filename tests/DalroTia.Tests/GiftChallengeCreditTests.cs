@@ -521,7 +521,7 @@ namespace DalroTia.Tests
             AppHost.GrantAllPermissions();
             AppHost.Launch();
             Until(() => StaticList.CurrentChildSession?.Id == idChild, "child home loaded");
-            await Quiet();
+            Quiet();
             await new AddCreditServices().AddCredit(new Credit { ChildId = idChild, FrequencyId = 1, Value = 7 });
             PullToRefresh(Tree(AppHost.Shown).OfType<CHomePage>().Single());
             var notice = (CFreeCreditPopupViewModel)Popup<CFreeCreditPopup>().BindingContext;

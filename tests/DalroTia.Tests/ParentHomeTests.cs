@@ -87,18 +87,6 @@ namespace DalroTia.Tests
 
         static PopupPage TopPopup => PopupNavigation.Instance.PopupStack.LastOrDefault();
 
-        /// <summary>Taps the nearest view with a tap recognizer at or above the first element that matches.</summary>
-        static void Tap(Element root, Func<Element, bool> match)
-        {
-            var e = Tree(root).First(match);
-            while (!(e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
-                e = e.Parent;
-            foreach (var tap in ((View)e).GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
-                tap.SendTapped((View)e);
-        }
-
-        static void Tap(Element root, string text) => Tap(root, e => e is Label l && l.Text == text);
-
         /// <summary>The active child's card as the home's bindable layout built it.</summary>
         static View ActiveCard(string name)
         {
@@ -212,7 +200,7 @@ namespace DalroTia.Tests
 
             // Every field filled, then the age emptied: the age is flagged.
             var page = AppHost.Shown;
-            Tap(page, "La championne !");
+            TapText(page, "La championne !");
             Tree(page).OfType<Entry>().Single(e => e.Placeholder == "Son âge").Text = "";
             Click(page, "Continuer");
             Assert.False(vm.IsValidAge);
@@ -225,7 +213,7 @@ namespace DalroTia.Tests
         {
             await NewParent();
             await AddChild("Lina", activate: false);
-            Tap(PendingCard(Assert.Single(OpenHome().ListChildNotActive)), "Activez ce compte");
+            TapText(PendingCard(Assert.Single(OpenHome().ListChildNotActive)), "Activez ce compte");
             Until(() => AppHost.Shown is PAddChildChooseDevicePage && TopPopup == null, "the device choice");
             return AppHost.Shown;
         }
@@ -234,14 +222,14 @@ namespace DalroTia.Tests
         public async Task B3_DeviceChoiceShowsTheStepsThenTheCode()
         {
             var page = await DeviceChoice();
-            Tap(Content(page), "Mon appareil");
+            TapText(Content(page), "Mon appareil");
             Assert.True(StaticList.IsParentDevice);
             Assert.IsType<PChooseParentDevicePopup>(Assert.Single(PopupNavigation.Instance.PopupStack));
             Assert.Contains(Tree(TopPopup).OfType<Label>(), l => l.FormattedText?.Spans.Any(s => s.Text == "Copiez le code d'activation") == true);
             Tap(TopPopup.Content, e => e is Frame f && f.HeightRequest == 5);
             Assert.Empty(PopupNavigation.Instance.PopupStack);
 
-            Tap(Content(page), "L'appareil de mon enfant");
+            TapText(Content(page), "L'appareil de mon enfant");
             Assert.False(StaticList.IsParentDevice);
             Click(Assert.IsType<PChooseChildDevicePopup>(TopPopup), "Afficher Code");
             Until(() => AppHost.Shown is PBarCodePage, "the code page");
@@ -251,7 +239,7 @@ namespace DalroTia.Tests
         [Fact]
         public async Task B4_CodePageShowsCopiesAndLeadsHome()
         {
-            Tap(Content(await DeviceChoice()), "Mon appareil");
+            TapText(Content(await DeviceChoice()), "Mon appareil");
             Click(Assert.IsType<PChooseParentDevicePopup>(TopPopup), "Afficher Code");
             Until(() => AppHost.Shown is PBarCodePage && TopPopup == null, "the code page");
             var page = (PBarCodePage)AppHost.Shown;
@@ -267,7 +255,7 @@ namespace DalroTia.Tests
             Assert.True(copied.IsVisible);
             Assert.Equal(code, await Xamarin.Essentials.Clipboard.GetTextAsync());
 
-            Tap(page.Content, "Voir les instructions");
+            TapText(page.Content, "Voir les instructions");
             Assert.IsType<PChooseParentDevicePopup>(Assert.Single(PopupNavigation.Instance.PopupStack));
             Tap(TopPopup.Content, e => e is Frame f && f.HeightRequest == 5);
             Assert.True(page.SendBackButtonPressed());
@@ -286,7 +274,7 @@ namespace DalroTia.Tests
             StaticList.IsParentDevice = false;
             StaticList.NavigationFromHome = false;
 
-            Tap(PendingCard(pending), "Activez ce compte");
+            TapText(PendingCard(pending), "Activez ce compte");
             Until(() => AppHost.Shown is PAddChildChooseDevicePage, "the device choice");
             Assert.Equal(added.ActivationCode, StaticList.QrCodeChild);
             Assert.True(StaticList.IsParentDevice && StaticList.NavigationFromHome);
@@ -299,7 +287,7 @@ namespace DalroTia.Tests
             int id = (await AddChild("Lina", activate: true)).IdChild;
             var home = OpenHome();
             TapMenu(ActiveCard("Lina"));
-            Tap(Assert.IsType<PMenuChildPopup>(TopPopup).Content, "Editer profil");
+            TapText(Assert.IsType<PMenuChildPopup>(TopPopup).Content, "Editer profil");
             Until(() => AppHost.Shown is PEditChildPage, "the edit page");
             var vm = (PEditChildViewModel)AppHost.Shown.BindingContext;
             Until(() => vm.SchoolYearSelected != null, "the prefilled form");
@@ -341,7 +329,7 @@ namespace DalroTia.Tests
 
             await Back();
             home.MenuChildCommand.Execute(new ChildParent { Id = 0, FullName = "", Photo = "" });
-            Tap(TopPopup.Content, "Editer profil");
+            TapText(TopPopup.Content, "Editer profil");
             Assert.Empty(PopupNavigation.Instance.PopupStack);
             Assert.IsType<PHomePage>(AppHost.Shown);
         }
@@ -379,7 +367,7 @@ namespace DalroTia.Tests
             var vm = OpenHome();
 
             TapMenu(ActiveCard("Sami"));
-            Tap(TopPopup.Content, "Supprimer le profil");
+            TapText(TopPopup.Content, "Supprimer le profil");
             var popup = Assert.IsType<PDeleteProfilePopup>(Assert.Single(PopupNavigation.Instance.PopupStack));
             Assert.Contains(Tree(popup), e => e is Label l && l.Text == "Voulez-vous supprimer le profil de Sami ?");
             Click(popup, "Supprimer");
@@ -390,7 +378,7 @@ namespace DalroTia.Tests
             // Another device removed Lina meanwhile: the server refuses and the popup stays open.
             await new AddChiledServices().DeleteChildParent(linaId);
             TapMenu(ActiveCard("Lina"));
-            Tap(TopPopup.Content, "Supprimer le profil");
+            TapText(TopPopup.Content, "Supprimer le profil");
             var deleting = (DeleteChildViewModel)Assert.IsType<PDeleteProfilePopup>(TopPopup).BindingContext;
             Click(TopPopup, "Supprimer");
             Until(() => !deleting.IsBusy, "the failed delete");
@@ -406,12 +394,12 @@ namespace DalroTia.Tests
             // Two popups closed with Back before the one that sends.
             for (int i = 0; i < 2; i++)
             {
-                Tap(ActiveCard("Lina"), "Envoyez un mot d'amour");
+                TapText(ActiveCard("Lina"), "Envoyez un mot d'amour");
                 await PopupNavigation.Instance.PopAsync();
             }
             int Sent() => Requests.Count(path => path == "/children/sendlovemessage");
             int before = Sent();
-            Tap(ActiveCard("Lina"), "Envoyez un mot d'amour");
+            TapText(ActiveCard("Lina"), "Envoyez un mot d'amour");
             var popup = Assert.IsType<PSendLoveMessagePopup>(TopPopup);
             Assert.Equal(id, StaticList.PChildClickedId);
             Tree(popup).OfType<Editor>().Single().Text = "Bravo ma grande";
@@ -446,7 +434,7 @@ namespace DalroTia.Tests
             foreach (var (label, pageType) in shortcuts)
             {
                 StaticList.PChildClickedId = 0;
-                Tap(card, label);
+                TapText(card, label);
                 Until(() => AppHost.Shown.GetType() == pageType, label);
                 Assert.Equal(id, StaticList.PChildClickedId);
                 await Back();
@@ -467,19 +455,19 @@ namespace DalroTia.Tests
             {
                 TapMenu(card);
                 Assert.Equal(id, StaticList.ChildItemClicked.Id);
-                Tap(TopPopup.Content, label);
+                TapText(TopPopup.Content, label);
                 Until(opened, label);
                 await Back();
             }
 
             // Menu items ignore a child without id.
             home.MenuChildCommand.Execute(new ChildParent { Id = 0, FullName = "", Photo = "" });
-            Tap(TopPopup.Content, "Gestion plages horaires");
+            TapText(TopPopup.Content, "Gestion plages horaires");
             Assert.IsType<PMenuChildPopup>(TopPopup);
             await PopupNavigation.Instance.PopAllAsync();
 
             TapMenu(card);
-            Tap(TopPopup.Content, "Basculer vers le profil enfant");
+            TapText(TopPopup.Content, "Basculer vers le profil enfant");
             Until(() => AppHost.Shown is PermissionStartPage, "the child side");
             Assert.Equal(id, Settings._childIdKey);
         }
@@ -503,7 +491,7 @@ namespace DalroTia.Tests
             foreach (var (label, opened) in items)
             {
                 TapIcon(AppHost.Shown, "hamburgerMenu.png");
-                Tap(Assert.IsType<PMenuParentPopup>(TopPopup).Content, label);
+                TapText(Assert.IsType<PMenuParentPopup>(TopPopup).Content, label);
                 Until(opened, label);
                 if (!(AppHost.Shown is PHomePage))
                     await Back();
@@ -511,7 +499,7 @@ namespace DalroTia.Tests
             }
 
             TapIcon(AppHost.Shown, "hamburgerMenu.png");
-            Tap(TopPopup.Content, "Déconnexion");
+            TapText(TopPopup.Content, "Déconnexion");
             Until(() => AppHost.Shown is ParentChildChoicePage, "the role choice");
             Assert.Equal(0, Settings._codeIdParentKey);
             Assert.Empty(PopupNavigation.Instance.PopupStack);

@@ -463,9 +463,11 @@ namespace DalroTia.Tests
             Settings._childIdKey = id;
             StaticList.PChildClickedId = 0;
             AppHost.GrantAllPermissions();
-            var home = (CHomeViewModel)Descendants(Assert.IsType<CHomeMainPage>(AppHost.Launch())).OfType<CHomePage>().Single().BindingContext;
+            var main = Assert.IsType<CHomeMainPage>(AppHost.Launch());
+            CHomePage home = null;
+            await Until(() => (home = Descendants(main).OfType<CHomePage>().Single()) != null);
 
-            home.ViewAllReportCommand.Execute(null);
+            Click(home, "Mon rapport");
 
             await Opened<MainReportPage>();
             var weekly = ReportView<PEducationWeeklyViewModel>("EducationWeeklyView");
