@@ -370,6 +370,8 @@ namespace DalroTia.Droid
         }
         private async Task<bool> UpdateChildSold()
         {
+            // No home sync pulls the balance between the time record and the credit spent.
+            await StaticList.SyncGate.WaitAsync();
             try
             {
                 // The used time is end minus start. For example, a start of 10:00 and an end of
@@ -407,6 +409,10 @@ namespace DalroTia.Droid
                 // Exceptions are swallowed, and _IsUpdatedTimeWon is not reset on this path, so no
                 // further recording is tried until something else clears the flag.
                 return false;
+            }
+            finally
+            {
+                StaticList.SyncGate.Release();
             }
         }
 

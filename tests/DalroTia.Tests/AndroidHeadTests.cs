@@ -35,8 +35,8 @@ namespace DalroTia.Tests
 {
     public class AndroidHeadTests
     {
-        const string Game = "com.game";
-        const string GameActivity = "com.game.MainActivity";
+        internal const string Game = "com.game";
+        internal const string GameActivity = "com.game.MainActivity";
         const string Installer = "com.google.android.packageinstaller";
 
         #region Helpers
@@ -61,7 +61,7 @@ namespace DalroTia.Tests
         /// A phone with a game, the store, settings, dialer, SMS, camera and gallery apps and this app; the system then
         /// binds the accessibility service the user enabled.
         /// </summary>
-        static AccessibilityUninstallService ConnectService()
+        internal static AccessibilityUninstallService ConnectService()
         {
             foreach (var package in new[] { Game, "com.android.vending", "com.android.settings", "com.android.dialer",
                                             "com.android.messaging", "com.android.camera", "com.android.gallery", "com.galletec" })
@@ -104,7 +104,7 @@ namespace DalroTia.Tests
             Settings._C1 = 2;
         }
 
-        static void Event(AccessibilityUninstallService service, string package, string className) =>
+        internal static void Event(AccessibilityUninstallService service, string package, string className) =>
             service.OnAccessibilityEvent(new AccessibilityEvent { EventType = EventTypes.WindowStateChanged, PackageName = package, ClassName = className });
 
         static AView Shown(int idInside) => AndroidSystem.WindowViews.SingleOrDefault(v => v.FindViewById(idInside) != null);

@@ -36,6 +36,14 @@ namespace DalroTia.Tests
             Assert.True(condition(), what);
         }
 
+        /// <summary>Runs a step on the device's data while no sync rewrites it, as the app's own writers do.</summary>
+        static async Task Gated(Func<Task> step)
+        {
+            await StaticList.SyncGate.WaitAsync();
+            try { await step(); }
+            finally { StaticList.SyncGate.Release(); }
+        }
+
         static async Task<T> Shown<T>() where T : Page
         {
             await Until(() => AppHost.Shown is T, typeof(T).Name);
@@ -141,7 +149,6 @@ namespace DalroTia.Tests
             var home = Model<CHomeViewModel>();
             // CurrentTime is the last field GetInfo sets before the online lists.
             await Until(() => home.ChildParent?.Id == child.IdChild && home.CurrentTime != null);
-            Quiet();
             return home;
         }
 
@@ -163,10 +170,13 @@ namespace DalroTia.Tests
         public async Task I2_M3_M4_TheActivationCodeLinksTheDeviceAndPullsItsData()
         {
             await ChildHome();
-            Assert.Equal("Lina", (await Sqlite.GetChild(Id)).FullName);
             Assert.True(Settings._IsChildSession);
-            Assert.Equal(20, (await Sqlite.GetChildQuestionsSession(await Sqlite.ChooseChildSession())).Count);
-            Assert.Equal(21, (await Sqlite.GetChildTimesConfig()).Count);
+            await Gated(async () =>
+            {
+                Assert.Equal("Lina", (await Sqlite.GetChild(Id)).FullName);
+                Assert.Equal(20, (await Sqlite.GetChildQuestionsSession(await Sqlite.ChooseChildSession())).Count);
+                Assert.Equal(21, (await Sqlite.GetChildTimesConfig()).Count);
+            });
         }
 
         [Fact]
@@ -223,8 +233,7 @@ namespace DalroTia.Tests
         [Fact]
         public async Task I5_CreditBecomesFunTimeAndTheAppGoesToTheBackground()
         {
-            var home = await ChildHome(30);
-            Settings._ModeApp = "Holiday";
+            var home = await ChildHome(30, id => new ModeServices().UpdateChildlModeApp(id, 3));
             Run(home.SwitchStatusCommand);
             var funTime = await Popup<CFunTimePopup, CFunTimePopupViewModel>();
             Assert.Equal(45, funTime.FunTimeConvert.TimeMinutes); // 30 credits: 15 minutes, times 3 on holiday
@@ -243,26 +252,33 @@ namespace DalroTia.Tests
         [Fact]
         public async Task I6_I7_TheHomeWelcomesBackAfterFunTimeAndRewardsTheScreenOff()
         {
-            var home = await ChildHome();
-            // What the Android head leaves after fun time, and after 30 minutes with the screen off (one coin per _CoOffline minutes).
-            Settings._CoinsSpend = 12;
-            Settings._TimeSpend = 20;
-            int coins = (int)(30 / Settings._CoOffline);
-            await Sqlite.InsertChildScreenLock(new OfflineCredit { ChildId = Id, CoinsWon = coins, TimeOffLine = 30, DateCreated = DateTime.Now });
-            await Sqlite.UpdateChildCredit(Id, coins, true);
-            Settings._CoinsWonOffLine = coins;
-            Settings._TimeOffLine = 30;
-            MessagingCenter.Send("FromScreenLock", "CHomePage");
-
-            var off = await Popup<CScrenOffLinePopup, CScrenOffLinePopupViewModel>();
-            Assert.Equal((30, coins), (off.TimeMinutes, off.CreditWon));
-            Assert.Equal(coins, home.ChildParent.Balance);
+            // 38 credits won in a quiz; on holiday (coefficient 3), 30 minutes of fun time cost 20 of them.
+            var home = await ChildHome(0, async id => { await AnswerOnServer(id); await new ModeServices().UpdateChildlModeApp(id, 3); });
+            var service = AndroidHeadTests.ConnectService();
+            // The fun time the home started (I5) ended a minute ago; the next restricted app records it.
+            var end = DateTime.Now.AddMinutes(-1);
+            Settings._DateStartUseApps = end.AddMinutes(-30).ToString();
+            Settings._DateEndUseApps = end.ToString();
+            Settings._StatusInitSwitch = true;
+            AndroidHeadTests.Event(service, AndroidHeadTests.Game, AndroidHeadTests.GameActivity);
             var back = await Popup<CFunTimeHomePopup, CFunTimeGoBackPopupViewModel>();
-            Assert.Equal((12, 20), (back.CreditSpent, back.TimeSpent));
+            Assert.Equal((20, 30), (back.CreditSpent, back.TimeSpent));
 
-            foreach (var popup in Popups.Where(p => p is CScrenOffLinePopup || p is CFunTimeHomePopup).Reverse().ToList())
-                Tree(popup).OfType<Button>().First(b => b.Text == "Merci").SendClicked();
-            await Until(() => !Popups.Any(p => p is CScrenOffLinePopup || p is CFunTimeHomePopup));
+            // 30 minutes with the screen off: one credit per _CoOffline (3) minutes.
+            Android.App.AndroidSystem.Broadcast(new Android.Content.Intent(Android.Content.Intent.ActionScreenOff));
+            Android.OS.Looper.MainLooper.RunFor(30 * 60000);
+            Android.App.AndroidSystem.Broadcast(new Android.Content.Intent(Android.Content.Intent.ActionScreenOn));
+            var off = await Popup<CScrenOffLinePopup, CScrenOffLinePopupViewModel>();
+            Assert.Equal((30, 10), (off.TimeMinutes, off.CreditWon));
+            await Until(() => home.ChildParent.Balance == 28);
+            Assert.Equal(28, (await ServerHome()).Balance);
+
+            // The child closes them from the top; "Merci" resets what they showed.
+            while (Popups.LastOrDefault() is PopupPage top && (top is CScrenOffLinePopup || top is CFunTimeHomePopup))
+            {
+                Click(top, "Merci");
+                await Until(() => Popups.LastOrDefault() != top);
+            }
             Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { Settings._CoinsSpend, Settings._TimeSpend, Settings._CoinsWonOffLine, Settings._TimeOffLine });
         }
 
@@ -290,7 +306,6 @@ namespace DalroTia.Tests
             Assert.Same(challenge, collect.ChallengeToDo);
             Permissions.RequestAnswer = PermissionStatus.Denied;
             Run(collect.TakePhotoCommand);
-            await Task.Delay(300);
             Permissions.RequestAnswer = PermissionStatus.Granted;
             Permissions.Reset();
             Assert.False(collect.IsValidPhoto);
@@ -307,7 +322,6 @@ namespace DalroTia.Tests
             // Once taken, a tap opens nothing.
             await Until(() => received.ListChallengeReceived.Single().Taken);
             Run(received.SelectChallengeCommand, received.ListChallengeReceived.Single());
-            await Task.Delay(300);
             Assert.IsType<CMainChallengePage>(AppHost.Shown);
         }
 
@@ -401,32 +415,46 @@ namespace DalroTia.Tests
         public async Task I14_I15_M7_AQuizSessionIsAnsweredCreditedAndSent()
         {
             var home = await ChildHome();
-            int sessions = await Sqlite.GetChildSessionsCount();
-            Run(home.QuestionCommand);
-            var quiz = (CQuestionViewModel)(await Shown<CQuestionsPage>()).BindingContext;
+            CQuestionViewModel quiz = null;
+            // Tapped while no sync is rewriting the sessions.
+            await Gated(async () =>
+            {
+                Run(home.QuestionCommand);
+                quiz = (CQuestionViewModel)(await Shown<CQuestionsPage>()).BindingContext;
+            });
+            int played = StaticList.SessionId;
             Assert.Equal("Question 1/20", quiz.QuestionNumberText);
             for (int i = 0; i < 20; i++)
+            {
+                // A home load (a screen-off reward, say) runs while the quiz ends.
+                if (i == 19)
+                    MessagingCenter.Send("FromScreenLock", "CHomePage");
                 Run(quiz.AnswerCommand, quiz.CurrentQuestion.Propositions.First(p => p.IsCorrect == (i > 0)));
+            }
 
             var result = Model<CResultQuestionViewModel>();
             await Until(() => quiz.IsFinished && result.CreditQcmWon == 38 && result.NbrCorrectQuestions == 19);
-            // The answers go to the server, which tells the subject planet won (M7).
+            // The answers go to the server once, which tells the subject planet won (M7).
             var planet = await Popup<PlanetQuestionPopUp, PlanetQuestionViewModel>();
             await Until(() => planet.SubjectPlanetInfo?.MaxDificulty == 2);
             Assert.Equal(38, (await ServerHome()).Balance);
+            Assert.Equal(20, Assert.Single(ApiServer.ApiHost.Store.Sessions, s => s.ChildId == Id).Total);
             Assert.Empty(await Sqlite.GetChildResponsesSession());
-            Assert.Equal(sessions - 1, await Sqlite.GetChildSessionsCount());
+            Assert.Empty(await Sqlite.GetChildQuestionsSession(played));
 
             Run(planet.ClosePopUp);
             Run(result.ReturnHomeCommand);
             await Until(() => AppHost.Shown is CHomeMainPage && home.ChildParent.Balance == 38);
 
             // No session left on the device: the home and the galaxy say so.
-            await Sqlite.DeleteAllChildSessions();
-            Run(home.QuestionCommand);
-            await Until(() => Toast == "Merci de réessayer dans 5 secondes, nous n'avons pas de sessions de quizz disponibes pour l'instant");
-            Run(Model<CGalaxyViewModel>().ExplorerCommand);
-            await Until(() => Toast == "Nous n'avons pas de sessions de quizz disponibles pour l'instant");
+            await Gated(async () =>
+            {
+                await Sqlite.DeleteAllChildSessions();
+                Run(home.QuestionCommand);
+                await Until(() => Toast == "Merci de réessayer dans 5 secondes, nous n'avons pas de sessions de quizz disponibes pour l'instant");
+                Run(Model<CGalaxyViewModel>().ExplorerCommand);
+                await Until(() => Toast == "Nous n'avons pas de sessions de quizz disponibles pour l'instant");
+            });
             Assert.IsType<CHomeMainPage>(AppHost.Shown);
         }
 
@@ -439,9 +467,13 @@ namespace DalroTia.Tests
             var planets = (View)Tree(main).OfType<CGalaxyView>().Single().Content;
             var map = Tree(planets).OfType<Grid>().First(g => g.GestureRecognizers.Count > 0);
             map.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(map);
-            Click(await Shown<CGalaxyDetailView>(), "Explorer");
-
-            var quiz = await Shown<CQuestionsPage>();
+            var detail = await Shown<CGalaxyDetailView>();
+            Page quiz = null;
+            await Gated(async () =>
+            {
+                Click(detail, "Explorer");
+                quiz = await Shown<CQuestionsPage>();
+            });
             for (int i = 0; i < 20; i++)
                 Click(quiz, Tree(quiz).OfType<Button>().First(b => b.CommandParameter is Proposition).Text);
             await Until(() => ((CQuestionViewModel)quiz.BindingContext).IsFinished);
@@ -470,8 +502,11 @@ namespace DalroTia.Tests
         {
             await ChildHome(30);
             int id = Id;
-            await Sqlite.InsertChildTimeWon(new TimeWonChild { ChildId = id, CreditSpent = 10, DateCreated = DateTime.Now, TimeWon = TimeSpan.FromMinutes(5) });
-            await Sqlite.InsertChildScreenLock(new OfflineCredit { ChildId = id, CoinsWon = 4, TimeOffLine = 12, DateCreated = DateTime.Now });
+            await Gated(async () =>
+            {
+                await Sqlite.InsertChildTimeWon(new TimeWonChild { ChildId = id, CreditSpent = 10, DateCreated = DateTime.Now, TimeWon = TimeSpan.FromMinutes(5) });
+                await Sqlite.InsertChildScreenLock(new OfflineCredit { ChildId = id, CoinsWon = 4, TimeOffLine = 12, DateCreated = DateTime.Now });
+            });
             Settings._StatusInitSwitch = true;
             Settings._DateStartUseApps = DateTime.Now.ToString();
             string alert = null;
@@ -499,6 +534,8 @@ namespace DalroTia.Tests
                 Assert.Equal(id, Id);
 
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
+                // A pull-to-refresh of the home runs while the logout pushes and wipes.
+                PullToRefresh(Tree(AppHost.Shown).OfType<CHomePage>().Single());
                 Run(pin.DoneClick);
                 await Shown<ParentChildChoicePage>();
             }
@@ -512,6 +549,7 @@ namespace DalroTia.Tests
             Assert.Null(await Sqlite.GetChild(id));
             Assert.Empty(await Sqlite.GetChildTimeWon());
             Assert.Empty(await Sqlite.GetChildScreenLock());
+            Assert.Empty(await Sqlite.GetChildTimesConfig());
             Assert.Equal(0, await Sqlite.GetChildSessionsCount());
             Settings._childIdKey = id;
             var server = await ServerHome();
@@ -523,8 +561,12 @@ namespace DalroTia.Tests
         {
             var home = await ChildHome(10);
             int id = Id;
-            Assert.Empty(await Sqlite.GetChildAverages());
-            var slot = (await Sqlite.GetChildTimesConfig()).First();
+            DayConfig slot = null;
+            await Gated(async () =>
+            {
+                Assert.Empty(await Sqlite.GetChildAverages());
+                slot = (await Sqlite.GetChildTimesConfig()).First();
+            });
 
             // After the link: a session answered elsewhere, then the parent's credit, mode, time slot and quiz subject.
             await AnswerOnServer(id);
@@ -534,18 +576,24 @@ namespace DalroTia.Tests
             { new DayConfigUpdate { Id = slot.Id, StartTime = new TimeSpan(7, 15, 0), EndTime = new TimeSpan(7, 45, 0), IsActivate = true } });
             await new StaticDataServices().PostListSubjects(new ConfigSubjects { IdChild = id, SubjectIds = { 100 } });
             // On the device: fun time spent here, and rows the server refuses.
-            await Sqlite.InsertChildTimeWon(new TimeWonChild { ChildId = id, CreditSpent = 3, DateCreated = DateTime.Now, TimeWon = TimeSpan.FromMinutes(2) });
-            await Sqlite.InsertChildTimeWon(new TimeWonChild { ChildId = -1, CreditSpent = 3, DateCreated = DateTime.Now, TimeWon = TimeSpan.FromMinutes(2) });
-            await Sqlite.InsertChildScreenLock(new OfflineCredit { ChildId = -1, CoinsWon = 4, TimeOffLine = 12, DateCreated = DateTime.Now });
+            await Gated(async () =>
+            {
+                await Sqlite.InsertChildTimeWon(new TimeWonChild { ChildId = id, CreditSpent = 3, DateCreated = DateTime.Now, TimeWon = TimeSpan.FromMinutes(2) });
+                await Sqlite.InsertChildTimeWon(new TimeWonChild { ChildId = -1, CreditSpent = 3, DateCreated = DateTime.Now, TimeWon = TimeSpan.FromMinutes(2) });
+                await Sqlite.InsertChildScreenLock(new OfflineCredit { ChildId = -1, CoinsWon = 4, TimeOffLine = 12, DateCreated = DateTime.Now });
+            });
 
             PullToRefresh(Tree(AppHost.Shown).OfType<CHomePage>().Single());
             await Until(() => home.ChildParent.Balance == 50 && Settings._ModeApp == "Holiday");
             Assert.Equal(50, (await ServerHome()).Balance);
-            Assert.Equal((95, 95.0), (Assert.Single(await Sqlite.GetChildAverages()).Average, Settings._AverageTotal));
-            Assert.Equal(new TimeSpan(7, 15, 0), (await Sqlite.GetChildTimesConfig()).Single(d => d.Id == slot.Id).StartTime);
-            Assert.Equal(1, await Sqlite.GetChildSessionsCount());
-            Assert.Equal(-1, Assert.Single(await Sqlite.GetChildTimeWon()).ChildId);
-            Assert.Single(await Sqlite.GetChildScreenLock());
+            await Gated(async () =>
+            {
+                Assert.Equal((95, 95.0), (Assert.Single(await Sqlite.GetChildAverages()).Average, Settings._AverageTotal));
+                Assert.Equal(new TimeSpan(7, 15, 0), (await Sqlite.GetChildTimesConfig()).Single(d => d.Id == slot.Id).StartTime);
+                Assert.Equal(1, await Sqlite.GetChildSessionsCount());
+                Assert.Equal(-1, Assert.Single(await Sqlite.GetChildTimeWon()).ChildId);
+                Assert.Single(await Sqlite.GetChildScreenLock());
+            });
             await Assert.ThrowsAnyAsync<Exception>(() => ServiceLocator.Current.GetInstance<IWatchDogServices>().UpdateLocalChildData(-1));
         }
     }

@@ -471,8 +471,7 @@ namespace DalroTia.Tests
 
             await Opened<MainReportPage>();
             var weekly = ReportView<PEducationWeeklyViewModel>("EducationWeeklyView");
-            await Until(() => weekly.TestAchievedCount == 1);
-            Assert.Equal("EducationWeeklyView", Sections());
+            await Until(() => weekly.TestAchievedCount == 1 && Sections() == "EducationWeeklyView");
         }
 
         [Fact]

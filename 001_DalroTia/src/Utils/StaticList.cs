@@ -91,5 +91,11 @@ namespace DalroTia.Utils
         /// Only code in this assembly can assign it, while any caller can read it.
         /// </summary>
         public static FunTimeConvertMessage FunTimeConvert { get; internal set; }
+
+        /// <summary>
+        /// Taken by everything that rewrites the child's local data against the server (the home sync, a
+        /// finished quiz, the logout, the screen-off reward and the fun-time record), one at a time.
+        /// </summary>
+        public static readonly System.Threading.SemaphoreSlim SyncGate = new System.Threading.SemaphoreSlim(1, 1);
     }
 }

@@ -28,8 +28,6 @@ namespace DalroTia.ViewModels
         private readonly ISQLiteServices sQLiteServices;
         private readonly IConvertTimeServices convertTimeServices;
         private readonly Services.IWatchDogServices watchDogServices;
-        // One sync at a time, whichever message started the load.
-        private static readonly System.Threading.SemaphoreSlim syncGate = new System.Threading.SemaphoreSlim(1, 1);
         #endregion
         public CHomeViewModel(ICGetChild cGetChild, IChildGift childGift , ISQLiteServices sQLiteServices, IConvertTimeServices convertTimeServices, Services.IWatchDogServices watchDogServices)
         {
@@ -265,7 +263,7 @@ namespace DalroTia.ViewModels
             {
                 if (Connectivity.NetworkAccess == NetworkAccess.Internet)
                 {
-                    await syncGate.WaitAsync();
+                    await StaticList.SyncGate.WaitAsync();
                     try
                     {
                         // What the device holds goes up first, so the pulled balance counts it; then the
@@ -284,7 +282,7 @@ namespace DalroTia.ViewModels
                     }
                     finally
                     {
-                        syncGate.Release();
+                        StaticList.SyncGate.Release();
                     }
                 }
                 ChildHome childHome = await sQLiteServices.GetChild(Settings._childIdKey);

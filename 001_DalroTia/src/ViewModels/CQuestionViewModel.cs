@@ -128,31 +128,40 @@ namespace DalroTia.ViewModels
                 MessagingCenter.Send("CQuestionViewModel", "CResultQuestionViewModel");
                 IsFinished = true;
 
-                await sQLiteServices.InsertChildResponsesSession(new SessionResponseChild
+                // From the saved answers to the end of their push, no home sync reads or clears them.
+                SubjectPlanetInfo planet = null;
+                await StaticList.SyncGate.WaitAsync();
+                try
                 {
-                    IdChild = Settings._childIdKey,
-                    IdSession = StaticList.SessionId,
-                    IdSubject = idSubject,
-                    DateCreation = DateTime.Now,
-                    Answers = answers
-                });
-                if (credit > 0)
-                {
-                    await sQLiteServices.UpdateChildCredit(Settings._childIdKey, credit, true);
-                    StaticList.ChildBalance += credit;
-                }
-                // A session is played once, so it leaves the device with its questions.
-                await sQLiteServices.DeleteChildSessionsWithQuestions(StaticList.SessionId);
-
-                // When online the answers go to the server at once; a planet won is shown.
-                if (Connectivity.NetworkAccess == NetworkAccess.Internet)
-                {
-                    SubjectPlanetInfo planet = await watchDogServices.PushServerChildSessionResponses();
-                    if (planet != null)
+                    await sQLiteServices.InsertChildResponsesSession(new SessionResponseChild
                     {
-                        StaticList.subjectPlanetInfo = planet;
-                        await NavigateToPopupPage(new Views.PopUpAnimation.PlanetQuestionPopUp());
+                        IdChild = Settings._childIdKey,
+                        IdSession = StaticList.SessionId,
+                        IdSubject = idSubject,
+                        DateCreation = DateTime.Now,
+                        Answers = answers
+                    });
+                    if (credit > 0)
+                    {
+                        await sQLiteServices.UpdateChildCredit(Settings._childIdKey, credit, true);
+                        StaticList.ChildBalance += credit;
                     }
+                    // A session is played once, so it leaves the device with its questions.
+                    await sQLiteServices.DeleteChildSessionsWithQuestions(StaticList.SessionId);
+
+                    // When online the answers go to the server at once.
+                    if (Connectivity.NetworkAccess == NetworkAccess.Internet)
+                        planet = await watchDogServices.PushServerChildSessionResponses();
+                }
+                finally
+                {
+                    StaticList.SyncGate.Release();
+                }
+                // A planet won is shown.
+                if (planet != null)
+                {
+                    StaticList.subjectPlanetInfo = planet;
+                    await NavigateToPopupPage(new Views.PopUpAnimation.PlanetQuestionPopUp());
                 }
             }
             catch (Exception ex)

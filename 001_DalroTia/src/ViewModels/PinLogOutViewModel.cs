@@ -110,20 +110,29 @@ namespace DalroTia.ViewModels
                             Settings._StatusInitSwitch = false;
                         }
 
-                        //Push pending dat to server
-                        await watchDog.PushServerChildTimeWon();
-                        await watchDog.PushServerChildScreenLock();
-                        await watchDog.PushServerChildSessionResponses();
+                        // No home sync runs between the first push and the end of the wipe.
+                        await StaticList.SyncGate.WaitAsync();
+                        try
+                        {
+                            //Push pending dat to server
+                            await watchDog.PushServerChildTimeWon();
+                            await watchDog.PushServerChildScreenLock();
+                            await watchDog.PushServerChildSessionResponses();
 
 
-                        //Stop Service
-                        Settings._IsChildSession = false;
-                        Settings._childIdKey = 0;
-                        DependencyService.Get<IBlockApplications>().StopServiceRunning();
+                            //Stop Service
+                            Settings._IsChildSession = false;
+                            Settings._childIdKey = 0;
+                            DependencyService.Get<IBlockApplications>().StopServiceRunning();
 
 
-                        //Drop Database 
-                        await watchDog.DropDatabase();
+                            //Drop Database 
+                            await watchDog.DropDatabase();
+                        }
+                        finally
+                        {
+                            StaticList.SyncGate.Release();
+                        }
                         if (Settings._codeIdParentKey == 0)
                         {
                             await App.NavigateToRootWithLoading(new ParentChildChoicePage(), false);

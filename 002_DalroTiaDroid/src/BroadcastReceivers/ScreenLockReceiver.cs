@@ -48,13 +48,22 @@ namespace DalroTia.Droid.BroadcastReceivers
                 };
                 var sqliteServices = ServiceLocator.Current.GetInstance<ISQLiteServices>();
                 // The credit and the home popup change only once the row is stored, so the
-                // server push (PushServerChildScreenLock) matches what the child was given.
-                if (await sqliteServices.InsertChildScreenLock(offlineCredit) > 0)
+                // server push (PushServerChildScreenLock) matches what the child was given; no
+                // home sync pulls the balance between the row and the credit.
+                await StaticList.SyncGate.WaitAsync();
+                try
                 {
-                    await sqliteServices.UpdateChildCredit(Settings._childIdKey, coins, true);
-                    Settings._CoinsWonOffLine = coins;
-                    Settings._TimeOffLine = minutes;
-                    MessagingCenter.Send<string>("FromScreenLock", "CHomePage");
+                    if (await sqliteServices.InsertChildScreenLock(offlineCredit) > 0)
+                    {
+                        await sqliteServices.UpdateChildCredit(Settings._childIdKey, coins, true);
+                        Settings._CoinsWonOffLine = coins;
+                        Settings._TimeOffLine = minutes;
+                        MessagingCenter.Send<string>("FromScreenLock", "CHomePage");
+                    }
+                }
+                finally
+                {
+                    StaticList.SyncGate.Release();
                 }
             }
             catch (Exception ex)
