@@ -272,11 +272,11 @@ namespace DalroTia.Tests
             Assert.IsType<PUpdateGiftPage>(AppHost.Shown);
             Assert.Equal("Vélo", (await List<Gift>(Gifts.GetGotWonByIdChild(idChild))).Single().Name);
 
-            // Once the list knows it is taken, selecting it opens nothing.
-            await AppHost.Shown.Navigation.PopAsync();
+            // The header's back arrow returns to the gifts; once the list knows it is taken, selecting it opens nothing.
+            TapIcon(AppHost.Shown, "returnArrow.png");
+            Shown<PMainGiftPage>();
             listed.Taken = true;
             sent.GifSelected = listed;
-            Thread.Sleep(300);
             Assert.IsType<PMainGiftPage>(AppHost.Shown);
         }
 
@@ -419,6 +419,11 @@ namespace DalroTia.Tests
             var stored = Assert.Single(await List<Challenge>(Challenges.GetPToDoByIdChild(idChild)));
             Assert.Equal(("Ranger le salon", 14, DateTime.Today.AddDays(6)), (stored.Name, stored.Value, stored.EndDate.Date));
             Until(() => toDo.ListChallengeToDo[0].Name == "Ranger le salon", "to-do list refreshed");
+
+            // Opened again, the editor's back arrow returns to the challenges.
+            Select<PChallengeToDoPage>(page, toDo.ListChallengeToDo[0]);
+            TapIcon(Shown<PEditChallengePage>(), "returnArrow.png");
+            Shown<PMainChallengePage>();
         }
 
         [Fact]
