@@ -79,6 +79,10 @@ namespace DalroTia.Tests
 
         public static Page Launch()
         {
+            // The app it replaces is gone, as its process would be: its home no longer reloads (and pushes popups) on a message.
+            if (Application.Current?.MainPage != null)
+                foreach (var home in Tree(Application.Current.MainPage).Select(e => e.BindingContext).OfType<DalroTia.ViewModels.CHomeViewModel>())
+                    MessagingCenter.Unsubscribe<string>(home, "CHomePage");
             new Instrumentation().CallActivityOnCreate(new MainActivity(), null);
             return Shown;
         }

@@ -405,7 +405,8 @@ namespace DalroTia.Tests
             var page = OpenChallenges(idChild);
             var toDo = Vm<PChallengeToDoViewModel>(page);
             Until(() => toDo.HasChallengeToDo, "to-do list");
-            Select<PChallengeToDoPage>(page, toDo.ListChallengeToDo[0]);
+            var listed = toDo.ListChallengeToDo[0];
+            Select<PChallengeToDoPage>(page, listed);
             var edit = (PEditChallengeViewModel)Shown<PEditChallengePage>().BindingContext;
             Assert.Equal(("Ranger sa chambre", 15), (edit.NameChallange, edit.SliderValue));
 
@@ -418,7 +419,8 @@ namespace DalroTia.Tests
             Assert.Equal("La mise à jour a été effectuée", Toast);
             var stored = Assert.Single(await List<Challenge>(Challenges.GetPToDoByIdChild(idChild)));
             Assert.Equal(("Ranger le salon", 14, DateTime.Today.AddDays(6)), (stored.Name, stored.Value, stored.EndDate.Date));
-            Until(() => toDo.ListChallengeToDo[0].Name == "Ranger le salon", "to-do list refreshed");
+            // The editor renamed the listed item itself: wait for the list read again.
+            Until(() => toDo.ListChallengeToDo[0] != listed && toDo.ListChallengeToDo[0].Name == "Ranger le salon", "to-do list refreshed");
 
             // Opened again, the editor's back arrow returns to the challenges.
             Select<PChallengeToDoPage>(page, toDo.ListChallengeToDo[0]);
