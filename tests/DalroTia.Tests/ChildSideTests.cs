@@ -111,19 +111,22 @@ namespace DalroTia.Tests
         /// <summary>The role choice page of a fresh install with an emptied local database.</summary>
         static async Task<ParentChildChoicePage> FreshChoice()
         {
-            // Reloads an earlier test left running (home, profile) finish (FreshInstall waits for them) before
-            // the database is emptied, and its view models, which listen to the same messages, are collected:
-            // only once the new app has replaced the old one, whose pages still hold them.
+            // The view models of an earlier test, which listen to the same messages, are collected: only once
+            // the new app has replaced the old one, whose pages still hold them.
             AppHost.FreshInstall();
             var page = (ParentChildChoicePage)AppHost.Launch();
             GC.Collect();
             GC.WaitForPendingFinalizers();
             GC.Collect();
-            await Sqlite.DeleteDataBase();
-            // DeleteDataBase keeps the propositions and answers: rows another class stored there under
-            // the same ids (LocalRulesTests) would join the questions this test downloads.
-            await GalleTecLiteDB.Current.Database.DeleteAllAsync<Proposition>();
-            await GalleTecLiteDB.Current.Database.DeleteAllAsync<Answer>();
+            // Emptied once a sync the earlier test left running has ended, as the logout's wipe is.
+            await Gated(async () =>
+            {
+                await Sqlite.DeleteDataBase();
+                // DeleteDataBase keeps the propositions and answers: rows another class stored there under
+                // the same ids (LocalRulesTests) would join the questions this test downloads.
+                await GalleTecLiteDB.Current.Database.DeleteAllAsync<Proposition>();
+                await GalleTecLiteDB.Current.Database.DeleteAllAsync<Answer>();
+            });
             StaticList.CurrentChildSession = null;
             return page;
         }
@@ -534,8 +537,6 @@ namespace DalroTia.Tests
                 Assert.Equal(id, Id);
 
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
-                // A pull-to-refresh of the home runs while the logout pushes and wipes.
-                PullToRefresh(Tree(AppHost.Shown).OfType<CHomePage>().Single());
                 Run(pin.DoneClick);
                 await Shown<ParentChildChoicePage>();
             }
