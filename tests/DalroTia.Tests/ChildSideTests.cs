@@ -418,13 +418,15 @@ namespace DalroTia.Tests
         public async Task I14_I15_M7_AQuizSessionIsAnsweredCreditedAndSent()
         {
             var home = await ChildHome();
-            CQuestionViewModel quiz = null;
+            var homePage = Tree(AppHost.Shown).OfType<CHomePage>().Single();
+            CQuestionsPage page = null;
             // Tapped while no sync is rewriting the sessions.
             await Gated(async () =>
             {
-                Run(home.QuestionCommand);
-                quiz = (CQuestionViewModel)(await Shown<CQuestionsPage>()).BindingContext;
+                Click(homePage, "Quiz");
+                page = await Shown<CQuestionsPage>();
             });
+            var quiz = (CQuestionViewModel)page.BindingContext;
             int played = StaticList.SessionId;
             Assert.Equal("Question 1/20", quiz.QuestionNumberText);
             for (int i = 0; i < 20; i++)
@@ -432,7 +434,7 @@ namespace DalroTia.Tests
                 // A home load (a screen-off reward, say) runs while the quiz ends.
                 if (i == 19)
                     MessagingCenter.Send("FromScreenLock", "CHomePage");
-                Run(quiz.AnswerCommand, quiz.CurrentQuestion.Propositions.First(p => p.IsCorrect == (i > 0)));
+                ((IButtonController)Tree(page).OfType<Button>().First(b => b.CommandParameter is Proposition p && p.IsCorrect == (i > 0))).SendClicked();
             }
 
             var result = Model<CResultQuestionViewModel>();
@@ -445,17 +447,17 @@ namespace DalroTia.Tests
             Assert.Empty(await Sqlite.GetChildResponsesSession());
             Assert.Empty(await Sqlite.GetChildQuestionsSession(played));
 
-            Run(planet.ClosePopUp);
-            Run(result.ReturnHomeCommand);
+            Click(Popups.OfType<PlanetQuestionPopUp>().Single(), "Ok");
+            Click(page, "Retour à l'accueil");
             await Until(() => AppHost.Shown is CHomeMainPage && home.ChildParent.Balance == 38);
 
             // No session left on the device: the home and the galaxy say so.
             await Gated(async () =>
             {
                 await Sqlite.DeleteAllChildSessions();
-                Run(home.QuestionCommand);
+                Click(homePage, "Quiz");
                 await Until(() => Toast == "Merci de réessayer dans 5 secondes, nous n'avons pas de sessions de quizz disponibes pour l'instant");
-                Run(Model<CGalaxyViewModel>().ExplorerCommand);
+                Click(Tree(AppHost.Shown).OfType<CGalaxyView>().Single(), "Explorer");
                 await Until(() => Toast == "Nous n'avons pas de sessions de quizz disponibles pour l'instant");
             });
             Assert.IsType<CHomeMainPage>(AppHost.Shown);
