@@ -522,24 +522,19 @@ namespace DalroTia.Tests
             });
             try
             {
-                ((CHomeMainViewModel)AppHost.Shown.BindingContext).SelectedViewModelIndex = 3;
-                Run(Model<CProfileViewModel>().LogOut);
-                var pin = await Popup<PinLogOutChildPopUp, PinLogOutViewModel>();
-                foreach (var digit in "1235")
-                    Run(pin.PinClick, digit.ToString());
-                Run(pin.DoneClick);
+                var pin = await LogOutPin("1235");
                 await Until(() => Toast == "Error Code Error Pin");
-                Run(pin.DeleteClick);
-                Run(pin.PinClick, "4");
-                Assert.True(pin.IsVisibleOk);
+                Click(pin, "←");
+                Click(pin, "4");
+                Assert.True(((PinLogOutViewModel)pin.BindingContext).IsVisibleOk);
 
                 Connectivity.NetworkAccess = NetworkAccess.None;
-                Run(pin.DoneClick);
+                Click(pin, "✓");
                 await Until(() => alert == "You don't have connection");
                 Assert.Equal(id, Id);
 
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
-                Run(pin.DoneClick);
+                Click(pin, "✓");
                 await Shown<ParentChildChoicePage>();
             }
             finally
@@ -549,15 +544,56 @@ namespace DalroTia.Tests
             }
             Assert.False(Settings._IsChildSession || Settings._StatusInitSwitch);
             Assert.Equal(0, Id);
-            Assert.Null(await Sqlite.GetChild(id));
-            Assert.Empty(await Sqlite.GetChildTimeWon());
-            Assert.Empty(await Sqlite.GetChildScreenLock());
-            Assert.Empty(await Sqlite.GetChildTimesConfig());
-            Assert.Equal(0, await Sqlite.GetChildSessionsCount());
+            await Wiped();
             Settings._childIdKey = id;
             var server = await ServerHome();
             Assert.Equal((24, 34, 10), (server.Balance, server.CreditWon, server.CreditSpentFun));
         }
+
+        [Fact]
+        public async Task I20_M8_ALogoutDuringAHomeLoadWaitsForItAndAScreenOnAfterItStoresNothing()
+        {
+            await ChildHome(30);
+            int id = Id;
+            // A screen-off reward kept from an offline moment, then 31 minutes with the screen off.
+            await Gated(() => Sqlite.InsertChildScreenLock(new OfflineCredit { ChildId = id, CoinsWon = 4, TimeOffLine = 12, DateCreated = DateTime.Now }));
+            AndroidHeadTests.ConnectService();
+            Android.App.AndroidSystem.Broadcast(new Android.Content.Intent(Android.Content.Intent.ActionScreenOff));
+            Android.OS.Looper.MainLooper.RunFor(31 * 60000);
+
+            // A home load runs while the parent opens the profile and confirms the PIN; the screen comes on right after.
+            PullToRefresh(Tree(AppHost.Shown).OfType<CHomePage>().Single());
+            await LogOutPin("1234");
+            Android.App.AndroidSystem.Broadcast(new Android.Content.Intent(Android.Content.Intent.ActionScreenOn));
+            await Shown<ParentChildChoicePage>();
+            await Wiped();
+            Settings._childIdKey = id;
+            Assert.Equal(34, (await ServerHome()).Balance);
+        }
+
+        /// <summary>The profile tab's logout, with the PIN typed and confirmed on the popup's pad.</summary>
+        static async Task<PinLogOutChildPopUp> LogOutPin(string digits)
+        {
+            var main = AppHost.Shown;
+            Tap(main, e => e is Sharpnado.Presentation.Forms.CustomViews.Tabs.UnderlinedTabItem t && t.Label == "Profil");
+            Click(main, "Déconnexion");
+            await Popup<PinLogOutChildPopUp, PinLogOutViewModel>();
+            var pin = Popups.OfType<PinLogOutChildPopUp>().Single();
+            foreach (var digit in digits)
+                Click(pin, digit.ToString());
+            Click(pin, "✓");
+            return pin;
+        }
+
+        /// <summary>Every table the logout's DeleteDataBase empties is empty.</summary>
+        static Task Wiped() => Gated(async () =>
+        {
+            var db = GalleTecLiteDB.Current.Database;
+            Assert.Equal(new int[10], new[] { await db.Table<ChildHome>().CountAsync(), await db.Table<AveragePrograms>().CountAsync(),
+                await db.Table<DayConfig>().CountAsync(), await db.Table<TimeConfig>().CountAsync(), await db.Table<DayReference>().CountAsync(),
+                await db.Table<TimeWonChild>().CountAsync(), await db.Table<OfflineCredit>().CountAsync(), await db.Table<Question>().CountAsync(),
+                await db.Table<Session>().CountAsync(), await db.Table<SessionResponseChild>().CountAsync() });
+        });
 
         [Fact]
         public async Task M1_M6_TheHomeRefreshSendsWhatTheDeviceHoldsThenPullsTheParentsChanges()

@@ -117,23 +117,32 @@ namespace DalroTia.ViewModels
                 Level = ChildParent.Level;
                 SchoolYear = ChildParent.SchoolYear;
                 DigitalWellness = ChildParent.DigitalWellness;
-                // Uses the same conversion as the home screen, but with false as the second
-                // argument. A null result leaves FunTimeWon unchanged. For example, 45 minutes
-                // shows as 00:45:00.
-                FunTimeConvertMessage funTimeConvert = await convertTimeServices.CalculateTimeMinutes(ChildParent.Balance,false);
-                if(funTimeConvert != null)
+                // The reads wait for a sync or a logout's wipe of the local data to end.
+                await StaticList.SyncGate.WaitAsync();
+                try
                 {
-                    FunTimeWon = TimeSpan.FromMinutes(funTimeConvert.TimeMinutes);
-                }
+                    // Uses the same conversion as the home screen, but with false as the second
+                    // argument. A null result leaves FunTimeWon unchanged. For example, 45 minutes
+                    // shows as 00:45:00.
+                    FunTimeConvertMessage funTimeConvert = await convertTimeServices.CalculateTimeMinutes(ChildParent.Balance,false);
+                    if(funTimeConvert != null)
+                    {
+                        FunTimeWon = TimeSpan.FromMinutes(funTimeConvert.TimeMinutes);
+                    }
 
-                DayConfigDatetime dayConfigDatetime = await convertTimeServices.GetTimeConfigCoef();
-                if (dayConfigDatetime != null)
-                {
-                    CurrentTime = dayConfigDatetime.Timeconfig.Name;
+                    DayConfigDatetime dayConfigDatetime = await convertTimeServices.GetTimeConfigCoef();
+                    if (dayConfigDatetime != null)
+                    {
+                        CurrentTime = dayConfigDatetime.Timeconfig.Name;
+                    }
+                    else
+                    {
+                        CurrentTime = "Temps normal";
+                    }
                 }
-                else
+                finally
                 {
-                    CurrentTime = "Temps normal";
+                    StaticList.SyncGate.Release();
                 }
             }
         }

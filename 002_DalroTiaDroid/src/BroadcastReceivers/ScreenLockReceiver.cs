@@ -31,7 +31,7 @@ namespace DalroTia.Droid.BroadcastReceivers
 
                 // Screen on and user present both follow a screen-off; the first of them closes
                 // the offline period.
-                if (screenOffTime == null || !Settings._IsChildSession)
+                if (screenOffTime == null)
                     return;
                 var minutes = (int)((SystemClock.ElapsedRealtime() - screenOffTime.Value) / 60000);
                 screenOffTime = null;
@@ -39,20 +39,23 @@ namespace DalroTia.Droid.BroadcastReceivers
                 if (coins <= 0)
                     return;
 
-                var offlineCredit = new OfflineCredit()
-                {
-                    ChildId = Settings._childIdKey,
-                    CoinsWon = coins,
-                    TimeOffLine = minutes,
-                    DateCreated = DateTime.Now
-                };
                 var sqliteServices = ServiceLocator.Current.GetInstance<ISQLiteServices>();
                 // The credit and the home popup change only once the row is stored, so the
                 // server push (PushServerChildScreenLock) matches what the child was given; no
-                // home sync pulls the balance between the row and the credit.
+                // home sync pulls the balance between the row and the credit. A logout queued
+                // before it has ended the session, and nothing is stored.
                 await StaticList.SyncGate.WaitAsync();
                 try
                 {
+                    if (!Settings._IsChildSession)
+                        return;
+                    var offlineCredit = new OfflineCredit()
+                    {
+                        ChildId = Settings._childIdKey,
+                        CoinsWon = coins,
+                        TimeOffLine = minutes,
+                        DateCreated = DateTime.Now
+                    };
                     if (await sqliteServices.InsertChildScreenLock(offlineCredit) > 0)
                     {
                         await sqliteServices.UpdateChildCredit(Settings._childIdKey, coins, true);
