@@ -468,7 +468,7 @@ namespace DalroTia.Tests
         {
             await ChildHome();
             var main = AppHost.Shown;
-            main.FindByName<Sharpnado.Presentation.Forms.CustomViews.Tabs.TabHostView>("TabHost").SelectedIndex = 1;
+            Tap(main, e => e is Sharpnado.Presentation.Forms.CustomViews.Tabs.UnderlinedTabItem t && t.Label == "Galaxie");
             var planets = (View)Tree(main).OfType<CGalaxyView>().Single().Content;
             var map = Tree(planets).OfType<Grid>().First(g => g.GestureRecognizers.Count > 0);
             map.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(map);
@@ -492,13 +492,14 @@ namespace DalroTia.Tests
         {
             var home = await ChildHome(30);
             var profile = Model<CProfileViewModel>();
-            Run(home.OpenProfileCommand);
+            // The avatar on the home.
+            Tap(Tree(AppHost.Shown).OfType<CHomePage>().Single(), e => e is Frame);
             Assert.Equal(3, ((CHomeMainViewModel)AppHost.Shown.BindingContext).SelectedViewModelIndex);
             await Until(() => profile.FullName == "Lina" && profile.CurrentTime != null);
             Assert.Equal((30, "10", "Débutant"), (profile.CreditWon, profile.DigitalWellness, profile.Level));
             Assert.False(string.IsNullOrEmpty(profile.SchoolYear));
 
-            Run(home.ShowLevelCommand);
+            TapText(Tree(AppHost.Shown).OfType<CHomePage>().Single(), "Niveau Débutant");
             Assert.Same(StaticList.CurrentChildSession, await Popup<CLevelPopup, ChildHome>());
         }
 

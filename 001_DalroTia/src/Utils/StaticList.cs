@@ -94,7 +94,8 @@ namespace DalroTia.Utils
 
         /// <summary>
         /// Taken by everything that rewrites the child's local data against the server (the home sync, a
-        /// finished quiz, the logout, the screen-off reward and the fun-time record), one at a time.
+        /// finished quiz, the logout, the screen-off reward and the fun-time record), one at a time. The
+        /// profile's reads of the time slots wait on it too.
         /// </summary>
         public static readonly System.Threading.SemaphoreSlim SyncGate = new System.Threading.SemaphoreSlim(1, 1);
     }
