@@ -96,7 +96,8 @@ namespace DalroTia.Droid
                 return StartCommandResult.Sticky;
             }
 
-            var notification = new Notification.Builder(ApplicationContext, "default")
+            // The builder with a channel ID exists only from API 26 on, like the channel itself.
+            var notification = (((int)Android.OS.Build.VERSION.SdkInt) >= 26 ? new Notification.Builder(ApplicationContext, "default") : new Notification.Builder(ApplicationContext))
                 .SetContentTitle("All Application are blocked with GalleTec")
                 .SetContentText("Try to have coins")
                 .SetSmallIcon(SmallIcon)

@@ -265,9 +265,16 @@ namespace Android.App
         {
             readonly Notification _notification = new Notification();
 
+            /// <summary>From API 26 on: below it the device has no such constructor.</summary>
             public Builder(Context context, string channelId)
             {
+                if ((int)Android.OS.Build.VERSION.SdkInt < 26)
+                    throw new MissingMethodException("Notification.Builder(Context, String)");
                 _notification.ChannelId = channelId;
+            }
+
+            public Builder(Context context)
+            {
             }
 
             public Builder SetContentTitle(string title)

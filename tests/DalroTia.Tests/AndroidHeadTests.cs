@@ -426,6 +426,13 @@ namespace DalroTia.Tests
             DependencyService.Get<IBlockApplications>().StopServiceRunning();
             Assert.Empty(AndroidSystem.RunningServices);
             Assert.Single(AndroidSystem.SentBroadcasts);
+
+            // On Android 7.1 (API 25), which has no notification channels, the child home starts it in the foreground too.
+            Build.VERSION.SdkInt = (BuildVersionCodes)25;
+            Assert.IsType<CHomeMainPage>(AppHost.Launch());
+            Assert.IsType<BackgroundService>(Assert.Single(AndroidSystem.RunningServices.Values));
+            notification = AndroidSystem.ForegroundNotifications[1];
+            Assert.Equal((null, "All Application are blocked with GalleTec"), (notification.ChannelId, notification.ContentTitle));
         }
 
         [Fact]
