@@ -210,7 +210,7 @@ namespace DalroTia.Droid
                                             // The flag is set before the await so that events
                                             // arriving while the insert runs do not record the
                                             // same used time twice. UpdateChildSold clears it
-                                            // again only when the insert reports no rows.
+                                            // again only when the time record is not stored.
                                             if (!Settings._IsUpdatedTimeWon)
                                             {
                                                 Settings._IsUpdatedTimeWon = true;
@@ -372,6 +372,7 @@ namespace DalroTia.Droid
         {
             // No home sync pulls the balance between the time record and the credit spent.
             await StaticList.SyncGate.WaitAsync();
+            int result = 0;
             try
             {
                 // The used time is end minus start. For example, a start of 10:00 and an end of
@@ -386,7 +387,7 @@ namespace DalroTia.Droid
                     DateCreated = DateTime.Now,
                     TimeWon = totaltimeuseapp
                 };
-                var result = await ServiceLocator.Current.GetInstance<ISQLiteServices>().InsertChildTimeWon(timeWonChild);
+                result = await ServiceLocator.Current.GetInstance<ISQLiteServices>().InsertChildTimeWon(timeWonChild);
                 // Credit, counters and the page refresh change only after the time record has been
                 // stored. A failed insert leaves them as they were and allows the next block to
                 // try again.
@@ -406,8 +407,10 @@ namespace DalroTia.Droid
             }
             catch (Exception)
             {
-                // Exceptions are swallowed, and _IsUpdatedTimeWon is not reset on this path, so no
-                // further recording is tried until something else clears the flag.
+                // A failure before the time record is stored allows the next block to try again,
+                // as a failed insert does.
+                if (result <= 0)
+                    Settings._IsUpdatedTimeWon = false;
                 return false;
             }
             finally
