@@ -45,9 +45,9 @@ namespace DalroTia.Droid
             }
 
 
-            // The rest runs only when a new element is first attached, not when the element is
-            // swapped or detached.
-            if (e.OldElement != null || e.NewElement == null)
+            // The rest runs whenever an element is attached, first or in place of another, not when
+            // the element is detached.
+            if (e.NewElement == null)
                 return;
 
 
