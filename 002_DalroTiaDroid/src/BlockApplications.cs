@@ -46,7 +46,8 @@ namespace DalroTia.Droid
 
                 // Polls every 500 ms until the overlay permission is granted, then brings
                 // MainActivity back to the front. The field keeps only the most recent poll, so a
-                // later request replaces it.
+                // later request stops the earlier one and replaces it.
+                handler.RemoveCallbacks(runnable);
                 runnable = new Java.Lang.Runnable(() =>
                 {
                     if (CheckPermissionServices.checkOverlayPermission())
@@ -90,6 +91,7 @@ namespace DalroTia.Droid
 
                 // Same polling loop as for the overlay permission, but waiting for usage-data
                 // access.
+                handler.RemoveCallbacks(runnable);
                 runnable = new Java.Lang.Runnable(() =>
                 {
                     if (CheckPermissionServices.checkUsageDataPermission())
@@ -136,6 +138,7 @@ namespace DalroTia.Droid
                 ((Android.App.Activity)MainActivity.CurrentActivity).StartActivityForResult(intent, REQUEST_CODE_DEVICEADMIN);
 
                 // Same polling loop, waiting until DeviceAdmin is an active device administrator.
+                handler.RemoveCallbacks(runnable);
                 runnable = new Java.Lang.Runnable(() =>
                 {
                     if (CheckPermissionServices.checkDeviceAdminPermission())
@@ -191,6 +194,7 @@ namespace DalroTia.Droid
 
                 // Same polling loop, waiting until AccessibilityUninstallService appears in the
                 // enabled accessibility services.
+                handler.RemoveCallbacks(runnable);
                 runnable = new Java.Lang.Runnable(() =>
                 {
                     if (CheckPermissionServices.checkAccessibilityPermission())
