@@ -420,9 +420,10 @@ namespace DalroTia.Tests
             var home = await ChildHome();
             var homePage = Tree(AppHost.Shown).OfType<CHomePage>().Single();
             CQuestionsPage page = null;
-            // Tapped while no sync is rewriting the sessions.
+            // Tapped while no sync is rewriting the sessions, with answers kept from before that the server refuses.
             await Gated(async () =>
             {
+                await Sqlite.InsertChildResponsesSession(new SessionResponseChild { IdChild = -1, DateCreation = DateTime.Now, Answers = new List<Answer>() });
                 Click(homePage, "Quiz");
                 page = await Shown<CQuestionsPage>();
             });
@@ -444,7 +445,8 @@ namespace DalroTia.Tests
             await Until(() => planet.SubjectPlanetInfo?.MaxDificulty == 2);
             Assert.Equal(38, (await ServerHome()).Balance);
             Assert.Equal(20, Assert.Single(ApiServer.ApiHost.Store.Sessions, s => s.ChildId == Id).Total);
-            Assert.Empty(await Sqlite.GetChildResponsesSession());
+            // The refused answers stay on the device to be sent again; the sent ones are gone.
+            Assert.Equal(-1, Assert.Single(await Sqlite.GetChildResponsesSession()).IdChild);
             Assert.Empty(await Sqlite.GetChildQuestionsSession(played));
 
             Click(Popups.OfType<PlanetQuestionPopUp>().Single(), "Ok");

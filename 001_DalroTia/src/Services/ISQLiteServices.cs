@@ -43,6 +43,7 @@ namespace DalroTia.Services
         Task<int> InsertChildScreenLock(OfflineCredit offlineCredit);
         Task<int> DeleteChildTimeWon(TimeWonChild timeWon);
         Task<int> DeleteChildScreenLock(OfflineCredit screenOff);
+        Task<int> DeleteChildResponsesSession(SessionResponseChild sessionResponse);
         Task<int> DeleteAllChildSessions();
         /// <summary>
         /// Takes one session id, unlike DeleteAllChildSessions, which takes none.

@@ -448,6 +448,16 @@ namespace DalroTia.Services
         }
 
         /// <summary>
+        /// Delete Child Responses Session in Sqlite DataBase
+        /// </summary>
+        /// <returns></returns>
+        public async Task<int> DeleteChildResponsesSession(SessionResponseChild sessionResponse)
+        {
+            var ret = await responseSQLiteRepository.Delete(sessionResponse);
+            return ret;
+        }
+
+        /// <summary>
         /// Delete All Sessions items
         /// </summary>
         /// <returns></returns>

@@ -229,11 +229,11 @@ namespace DalroTia.Services
                     {
                         planetlist.Add(planet);
                     }
+                    // Only a session the server took leaves the device; a failed one is sent again
+                    // next time.
+                    await sQLiteServices.DeleteChildResponsesSession(session);
                 }
             }
-
-            // Cleared whatever each post returned, so answers from failed posts are not retried.
-            await sQLiteServices.DropTableResponsesSession();
 
             // Sorting is ascending, so Last gives the highest MaxDificulty; with equal values, the
             // one sent last wins.
