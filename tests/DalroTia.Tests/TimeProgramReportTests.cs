@@ -277,6 +277,19 @@ namespace DalroTia.Tests
             // Holiday: the mode coefficient applies whatever the slot (tier 1: 50 / C1 2 = 25, times CoffHoliday 3).
             Settings._ModeApp = "Holiday";
             Assert.Equal(75, (await convert.CalculateTimeMinutes(50)).TimeMinutes);
+
+            // Yesterday's bedtime, from 21:00 until 20 minutes from now, still runs: its rate applies and its end caps AutoPilot.
+            var yesterday = new DayReference { Id = 1, Label = DateTime.Now.AddDays(-1).DayOfWeek.ToString(), Name = "Hier", Order = 1 };
+            await sqlite.InsertOrUpdateTimesConfig(new List<DayConfig> { new DayConfig
+            {
+                Id = 1, ChildId = 3, IsActivate = true, StartTime = new TimeSpan(21, 0, 0), EndTime = end, DayReferenceId = 1, DayReference = yesterday,
+                TimeconfigId = 1, Timeconfig = new TimeConfig { Id = 1, Label = "BedTime", Name = "Temps de sommeil" }
+            } });
+            Assert.Equal("BedTime", (await convert.GetTimeConfigCoef())?.Timeconfig.Label);
+            Settings._ModeApp = "AutoPilot";
+            capped = await convert.CalculateTimeMinutes(500);
+            Assert.InRange(capped.TimeMinutes, 0, 20);
+            Assert.Contains("jusqu’au prochain changement de mode", capped.BodyMsg);
             // The database is the process's one: the slot must not reach later tests.
             await sqlite.DeleteDataBase();
         }

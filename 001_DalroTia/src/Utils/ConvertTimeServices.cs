@@ -237,8 +237,8 @@ namespace DalroTia.Utils
             }
         }
         /// <summary>
-        /// Returns the first active slot of today that contains the current time, or null when none
-        /// does.
+        /// Returns the first active slot of today, or yesterday's bedtime still running after
+        /// midnight, that contains the current time, or null when none does.
         /// </summary>
         public async Task<DayConfigDatetime> GetTimeConfigCoef()
         {
@@ -246,19 +246,21 @@ namespace DalroTia.Utils
             var daynow = DateTime.Now;
             var response = await sQLiteServices.GetChildTimesConfig();
             var actuelday = DateTime.Now.DayOfWeek.ToString();
-            foreach (var item in response.Where(x => x.DayReference.Label == actuelday).ToList())
+            var yesterday = DateTime.Now.AddDays(-1).DayOfWeek.ToString();
+            foreach (var item in response.Where(x => x.DayReference.Label == actuelday || (x.DayReference.Label == yesterday && x.Timeconfig.Label.Equals("BedTime"))).ToList())
             {
                 // BedTime ends on the following day, so its end date is moved to tomorrow to make
-                // the range span midnight.
+                // the range span midnight; yesterday's bedtime runs from yesterday to today.
                 if (item.Timeconfig.Label.Equals("BedTime"))
                 {
-                    var tomorrowdate = DateTime.Now.AddDays(1);
+                    var startdate = item.DayReference.Label == actuelday ? daynow : daynow.AddDays(-1);
+                    var tomorrowdate = startdate.AddDays(1);
                     var newitem = new DayConfigDatetime()
                     {
                         ChildId = item.ChildId,
                         DayReference = item.DayReference,
                         DayReferenceId = item.DayReferenceId,
-                        StartTime = new DateTime(daynow.Year, daynow.Month, daynow.Day, item.StartTime.Hours, item.StartTime.Minutes, item.StartTime.Seconds, DateTimeKind.Utc),
+                        StartTime = new DateTime(startdate.Year, startdate.Month, startdate.Day, item.StartTime.Hours, item.StartTime.Minutes, item.StartTime.Seconds, DateTimeKind.Utc),
                         EndTime = new DateTime(tomorrowdate.Year, tomorrowdate.Month, tomorrowdate.Day, item.EndTime.Hours, item.EndTime.Minutes, item.EndTime.Seconds, DateTimeKind.Utc),
                         ExpanderProp = item.ExpanderProp,
                         Id = item.Id,
@@ -286,7 +288,7 @@ namespace DalroTia.Utils
                     listdayconfig.Add(newitem);
                 }                
             }
-            return listdayconfig.FirstOrDefault(x => (x.DayReference.Label == actuelday && x.StartTime < DateTime.Now && x.EndTime > DateTime.Now && x.IsActivate));
+            return listdayconfig.FirstOrDefault(x => (x.StartTime < DateTime.Now && x.EndTime > DateTime.Now && x.IsActivate));
         }
         /// <summary>
         /// Returns today's earliest active slot that starts after now, or null.
