@@ -415,6 +415,8 @@ namespace DalroTia.Tests
             int id = await ParentWithChild();
             double average = (await AnswerASession(id)).Average;
             await AnswerASession(await AddChild("Sami", 0));
+            // Two classmates, so the chart's lowest and highest are two children.
+            await AddChild("Yanis", 0);
             await OpenReport(await Home(id), id);
             var weekly = ReportView<PEducationWeeklyViewModel>("EducationWeeklyView");
 

@@ -146,7 +146,7 @@ namespace DalroTia.ViewModels
 
                         List<AverageComparison> other = averageComparison.Where(x => x.Id != idChid).OrderBy(x => x.Average).ToList();
 
-                        if (other != null || other.Count > 0)
+                        if (other != null && other.Count > 0)
                         {
                             var first = other.First();
                             var last = other.Last();
@@ -160,15 +160,19 @@ namespace DalroTia.ViewModels
                             entries.Add(entryFirst);
                             averageComparisons.Add(first);
 
-                            Entry entryLast = new Entry(last.Average)
+                            // With one other child, first and last are the same entry, so it is shown once.
+                            if (other.Count > 1)
                             {
-                                Label = last.Name,
-                                ValueLabel = last.Average + "%",
-                                TextColor = SKColor.Parse("#18b8ff"),
-                                Color = SKColor.Parse("#18b8ff")
-                            };
-                            entries.Add(entryLast);
-                            averageComparisons.Add(last);
+                                Entry entryLast = new Entry(last.Average)
+                                {
+                                    Label = last.Name,
+                                    ValueLabel = last.Average + "%",
+                                    TextColor = SKColor.Parse("#18b8ff"),
+                                    Color = SKColor.Parse("#18b8ff")
+                                };
+                                entries.Add(entryLast);
+                                averageComparisons.Add(last);
+                            }
                         }
 
                         var actuel = averageComparison.FirstOrDefault(x => x.Id == idChid);

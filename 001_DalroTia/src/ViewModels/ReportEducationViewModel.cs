@@ -213,11 +213,10 @@ namespace DalroTia.ViewModels
                 if (TaskAvarageTotal.StatusCode == HttpStatusCode.OK)
                 {
                     AverageTotal total = TaskAvarageTotal.MyObject as AverageTotal;
-                    // A null total is replaced only in a local variable, so the bound AverageTotal
-                    // keeps its previous value.
+                    // A null total is shown as zero.
                     if (total == null)
                     {
-                        total = new AverageTotal { AverageValue = 0, AveragePercentage = 0 };
+                        AverageTotal = new AverageTotal { AverageValue = 0, AveragePercentage = 0 };
                     }
                     else
                     {
@@ -256,13 +255,11 @@ namespace DalroTia.ViewModels
 
                             // Average
                             var averages = MyList.Where(x => x.Id != idChid).OrderBy(x => x.Average).ToList();
-                            // With || the test is true whenever the list is not null, so an empty
-                            // list still reaches First() and throws; this happens when every entry
-                            // belongs to the child.
-                            if (averages != null || averages.Count > 0)
+                            // The list is empty when every entry belongs to the child.
+                            if (averages != null && averages.Count > 0)
                             {
                                 // With one classmate, minimum and maximum are the same entry, so
-                                // the chart shows it twice.
+                                // it is shown once.
                                 var minAver = averages.First();
                                 var maxAver = averages.Last();
 
@@ -278,15 +275,18 @@ namespace DalroTia.ViewModels
                                 models.Add(minAver);
 
                                 // School Year Max Average
-                                var max = new Entry(maxAver.Average)
+                                if (averages.Count > 1)
                                 {
-                                    Label = maxAver.Name,
-                                    ValueLabel = maxAver.Average.ToString() + "%",
-                                    TextColor = SKColor.Parse("#18b8ff"),
-                                    Color = SKColor.Parse("#18b8ff"),
-                                };
-                                entries.Add(max);
-                                models.Add(maxAver);
+                                    var max = new Entry(maxAver.Average)
+                                    {
+                                        Label = maxAver.Name,
+                                        ValueLabel = maxAver.Average.ToString() + "%",
+                                        TextColor = SKColor.Parse("#18b8ff"),
+                                        Color = SKColor.Parse("#18b8ff"),
+                                    };
+                                    entries.Add(max);
+                                    models.Add(maxAver);
+                                }
                             }
 
                             // My Average
