@@ -30,13 +30,20 @@ namespace DalroTia.Tests
             var api = ApiServer.ApiHost.Create(new[] { "--urls", "http://127.0.0.1:0" });
             api.Use(async (context, next) =>
             {
-                Requests.Enqueue(context.Request.Path.Value.ToLowerInvariant());
-                await next();
+                var path = context.Request.Path.Value.ToLowerInvariant();
+                Requests.Enqueue(path);
+                if (CutOff?.Invoke(path) == true)
+                    context.Abort();
+                else
+                    await next();
             });
             api.StartAsync().Wait();
             ApiUrl = api.Urls.First();
             Environment.SetEnvironmentVariable("DALROTIA_API_URL", ApiUrl);
         }
+
+        /// <summary>A request whose path (lower case) it accepts gets no answer, its connection cut as a lost network does.</summary>
+        public static Func<string, bool> CutOff;
 
         /// <summary>Waits until the API stand-in has had no request for 300 ms: what the app started in the background is done.</summary>
         public static void Quiet()
@@ -59,6 +66,7 @@ namespace DalroTia.Tests
                 Path.Combine(Path.GetTempPath(), "dalrotia-tests", Guid.NewGuid().ToString("N")));
             // Past the onboarding slides of the first launch (K1), whose test sets the flag back.
             DalroTia.Utils.Settings._IsFirstLaunch = false;
+            CutOff = null;
             AndroidSystem.Reset();
             Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.Internet;
             if (Application.Current != null)

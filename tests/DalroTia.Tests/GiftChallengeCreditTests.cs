@@ -221,6 +221,11 @@ namespace DalroTia.Tests
             Refused("Merci d’indiquer l’échéance", () => { });
             add.AddChValue.Execute(null);
             Assert.Equal(1000, add.SliderValue);
+            // The network drops while the gift is sent: the parent is told.
+            add.SelectedDate = DateTime.Today.AddDays(10);
+            CutOff = path => path == "/gifts/addgift";
+            Refused("Un problème est survenu, merci de réessayer", () => CutOff = null);
+            Assert.Empty(Popups);
             Assert.Empty(await List<Gift>(Gifts.GetSentReceivedByIdChild(idChild)));
         }
 
@@ -394,6 +399,11 @@ namespace DalroTia.Tests
             Refused("Merci d’indiquer l’échéance", () => { });
             add.AddChValue.Execute(null);
             Assert.Equal(20, add.SliderValue);
+            // The network drops while the challenge is sent: the parent is told.
+            add.SelectedDate = DateTime.Today.AddDays(5);
+            CutOff = path => path == "/challenges/addchallenge";
+            Refused("Un problème est survenu, merci de réessayer", () => CutOff = null);
+            Assert.Empty(Popups);
             Assert.Empty(await List<Challenge>(Challenges.GetPToDoByIdChild(idChild)));
         }
 

@@ -370,9 +370,9 @@ namespace DalroTia.ViewModels
             }
             catch (Exception)
             {
-
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
             }
-            // Reached on success, on validation failure and after a swallowed exception, so the
+            // Reached on success, on validation failure and after an exception, so the
             // IsBusy guard never stays stuck.
             IsBusy = false;
         }

@@ -369,8 +369,9 @@ namespace DalroTia.ViewModels
             }
             catch (Exception ex)
             {
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
             }
-            // Also reached after an exception, because the catch swallows it.
+            // Also reached after an exception, because the catch does not rethrow it.
             IsBusy = false;
         }
         private async void AddGiftasync()
