@@ -190,6 +190,8 @@ namespace DalroTia.Tests
             add.AvatarSelected = add.ListImageChallenge[0];
             add.SelectedValue = add.ListValues[1];
             add.SelectedDate = DateTime.Today.AddDays(10);
+            // Today, already marked, tapped again: the range keeps both ends.
+            add.SelectedDate = DateTime.Today;
             add.AddGift.Execute(null);
 
             var done = Popup<SingleButtonPopup>();
@@ -367,6 +369,8 @@ namespace DalroTia.Tests
             add.SelectValueCommand.Execute(add.ListValues[1]);
             add.SelectedFrequencyValue = add.ListFrequencies[1];
             add.SelectedDate = DateTime.Today.AddDays(5);
+            // Today, already marked, tapped again: the range keeps both ends.
+            add.SelectedDate = DateTime.Today;
             add.AddChallange.Execute(null);
 
             var done = Popup<SingleButtonPopup>();

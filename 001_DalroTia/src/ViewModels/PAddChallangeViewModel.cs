@@ -291,6 +291,9 @@ namespace DalroTia.ViewModels
         }
         private async void UpdateListEvents()
         {
+            // A date already held stays as it is: adding it again would throw on the duplicate key.
+            if (Events.ContainsKey(SelectedDate))
+                return;
             // Once two dates exist, the first one is kept and the last key is swapped for the new
             // pick, so a range never grows past two days.
             if (Events.Count == 2)

@@ -284,13 +284,15 @@ namespace DalroTia.ViewModels
         /// <summary>
         /// Events holds at most two days, the range ends. With two held, the second is replaced by
         /// the new pick: today plus the 10th, then picking the 12th, gives today plus the 12th.
-        /// Adding a date already held throws on the duplicate key, and the exception is shown by
-        /// the catch below.
+        /// A date already held is left as it is, since adding it again would throw on the
+        /// duplicate key.
         /// </summary>
         private async void UpdateListEvents()
         {
             try
             {
+                if (Events.ContainsKey(SelectedDate))
+                    return;
                 if (Events.Count == 2)
                 {
                     Events.Remove(Events.Last().Key);
