@@ -79,6 +79,8 @@ namespace DalroTia.ViewModels
         {
             try
             {
+                PopupTitle = val.Title;
+                PopupText = val.Text;
                 IsSingleButton = val.IsSingleButton;
                 ConfirmPressedCommand = val.ConfirmCommand;
                 CancelPressedCommand = val.CancelCommand;
