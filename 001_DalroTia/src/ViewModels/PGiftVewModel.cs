@@ -73,6 +73,7 @@ namespace DalroTia.ViewModels
             }
             catch (Exception)
             {
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
             }
         }
         public ICommand AddNewGift
@@ -116,11 +117,18 @@ namespace DalroTia.ViewModels
         /// </summary>
         private async void ValidateGiftDoneAsync(int obj)
         {
-            var data = await _IAddGiftServices.ValidateGift(obj);
-            if (data.StatusCode == HttpStatusCode.OK)
+            try
             {
-                MessagingCenter.Send<string>("From ValidateGift", "PGiftPage");
-                ClosePopUp();
+                var data = await _IAddGiftServices.ValidateGift(obj);
+                if (data.StatusCode == HttpStatusCode.OK)
+                {
+                    MessagingCenter.Send<string>("From ValidateGift", "PGiftPage");
+                    ClosePopUp();
+                }
+            }
+            catch (Exception)
+            {
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
             }
         }
         public bool HasGifSent
