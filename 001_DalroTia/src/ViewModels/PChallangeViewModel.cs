@@ -83,7 +83,10 @@ namespace DalroTia.ViewModels
                     ClosePopUp();
                 }
             }
-            catch (Exception ex) { }
+            catch (Exception ex)
+            {
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
+            }
         }
 
        
