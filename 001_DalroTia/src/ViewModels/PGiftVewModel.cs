@@ -258,10 +258,9 @@ namespace DalroTia.ViewModels
                 {
                     List<Gift> listGift = data.MyObject as List<Gift>;
 
-                    // The bool sent is hasGiftSent from the previous load, since it is updated
-                    // only afterwards.
+                    // Passes the count as the sender and whether this load has gifts.
                     MessagingCenter.Send<string, bool>(listGift.Count.ToString(),
-                        "PMainGiftViewModel_Sent", hasGiftSent);
+                        "PMainGiftViewModel_Sent", listGift.Count > 0);
 
                     if (listGift.Count > 0)
                     {
@@ -282,7 +281,7 @@ namespace DalroTia.ViewModels
                     List<Gift> listGift = dataWon.MyObject as List<Gift>;
 
                     MessagingCenter.Send<string, bool>(listGift.Count.ToString(),
-                        "PMainGiftViewModel_Got", hasGiftGot);
+                        "PMainGiftViewModel_Got", listGift.Count > 0);
 
                     if (listGift.Count > 0)
                     {
