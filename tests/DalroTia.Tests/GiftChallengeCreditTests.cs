@@ -190,6 +190,8 @@ namespace DalroTia.Tests
             add.AvatarSelected = add.ListImageChallenge[0];
             add.SelectedValue = add.ListValues[1];
             add.SelectedDate = DateTime.Today.AddDays(10);
+            // Today, already marked, tapped again: the range keeps both ends.
+            add.SelectedDate = DateTime.Today;
             add.AddGift.Execute(null);
 
             var done = Popup<SingleButtonPopup>();
@@ -221,6 +223,11 @@ namespace DalroTia.Tests
             Refused("Merci d’indiquer l’échéance", () => { });
             add.AddChValue.Execute(null);
             Assert.Equal(1000, add.SliderValue);
+            // The network drops while the gift is sent: the parent is told.
+            add.SelectedDate = DateTime.Today.AddDays(10);
+            CutOff = path => path == "/gifts/addgift";
+            Refused("Un problème est survenu, merci de réessayer", () => CutOff = null);
+            Assert.Empty(Popups);
             Assert.Empty(await List<Gift>(Gifts.GetSentReceivedByIdChild(idChild)));
         }
 
@@ -362,6 +369,8 @@ namespace DalroTia.Tests
             add.SelectValueCommand.Execute(add.ListValues[1]);
             add.SelectedFrequencyValue = add.ListFrequencies[1];
             add.SelectedDate = DateTime.Today.AddDays(5);
+            // Today, already marked, tapped again: the range keeps both ends.
+            add.SelectedDate = DateTime.Today;
             add.AddChallange.Execute(null);
 
             var done = Popup<SingleButtonPopup>();
@@ -394,6 +403,11 @@ namespace DalroTia.Tests
             Refused("Merci d’indiquer l’échéance", () => { });
             add.AddChValue.Execute(null);
             Assert.Equal(20, add.SliderValue);
+            // The network drops while the challenge is sent: the parent is told.
+            add.SelectedDate = DateTime.Today.AddDays(5);
+            CutOff = path => path == "/challenges/addchallenge";
+            Refused("Un problème est survenu, merci de réessayer", () => CutOff = null);
+            Assert.Empty(Popups);
             Assert.Empty(await List<Challenge>(Challenges.GetPToDoByIdChild(idChild)));
         }
 

@@ -291,6 +291,9 @@ namespace DalroTia.ViewModels
         }
         private async void UpdateListEvents()
         {
+            // A date already held stays as it is: adding it again would throw on the duplicate key.
+            if (Events.ContainsKey(SelectedDate))
+                return;
             // Once two dates exist, the first one is kept and the last key is swapped for the new
             // pick, so a range never grows past two days.
             if (Events.Count == 2)
@@ -370,9 +373,9 @@ namespace DalroTia.ViewModels
             }
             catch (Exception)
             {
-
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
             }
-            // Reached on success, on validation failure and after a swallowed exception, so the
+            // Reached on success, on validation failure and after an exception, so the
             // IsBusy guard never stays stuck.
             IsBusy = false;
         }

@@ -73,6 +73,7 @@ namespace DalroTia.ViewModels
             }
             catch (Exception)
             {
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
             }
         }
         public ICommand AddNewGift
@@ -116,11 +117,18 @@ namespace DalroTia.ViewModels
         /// </summary>
         private async void ValidateGiftDoneAsync(int obj)
         {
-            var data = await _IAddGiftServices.ValidateGift(obj);
-            if (data.StatusCode == HttpStatusCode.OK)
+            try
             {
-                MessagingCenter.Send<string>("From ValidateGift", "PGiftPage");
-                ClosePopUp();
+                var data = await _IAddGiftServices.ValidateGift(obj);
+                if (data.StatusCode == HttpStatusCode.OK)
+                {
+                    MessagingCenter.Send<string>("From ValidateGift", "PGiftPage");
+                    ClosePopUp();
+                }
+            }
+            catch (Exception)
+            {
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
             }
         }
         public bool HasGifSent
@@ -250,10 +258,9 @@ namespace DalroTia.ViewModels
                 {
                     List<Gift> listGift = data.MyObject as List<Gift>;
 
-                    // The bool sent is hasGiftSent from the previous load, since it is updated
-                    // only afterwards.
+                    // Passes the count as the sender and whether this load has gifts.
                     MessagingCenter.Send<string, bool>(listGift.Count.ToString(),
-                        "PMainGiftViewModel_Sent", hasGiftSent);
+                        "PMainGiftViewModel_Sent", listGift.Count > 0);
 
                     if (listGift.Count > 0)
                     {
@@ -274,7 +281,7 @@ namespace DalroTia.ViewModels
                     List<Gift> listGift = dataWon.MyObject as List<Gift>;
 
                     MessagingCenter.Send<string, bool>(listGift.Count.ToString(),
-                        "PMainGiftViewModel_Got", hasGiftGot);
+                        "PMainGiftViewModel_Got", listGift.Count > 0);
 
                     if (listGift.Count > 0)
                     {
