@@ -58,7 +58,7 @@ namespace DalroTia.ViewModels
             }
             catch (Exception)
             {
-
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
             }
         }
 

@@ -75,12 +75,19 @@ namespace DalroTia.ViewModels
 
         private async void ValidateGiftDoneAsync(int obj)
         {
-            ResponseMessageObject R = await addGiftServices.ValidateGift(obj);
-
-            if (R.StatusCode == HttpStatusCode.OK)
+            try
             {
-                MessagingCenter.Send<string>("From ValidateGift", "PGiftGotPage");
-                ClosePopUp();
+                ResponseMessageObject R = await addGiftServices.ValidateGift(obj);
+
+                if (R.StatusCode == HttpStatusCode.OK)
+                {
+                    MessagingCenter.Send<string>("From ValidateGift", "PGiftGotPage");
+                    ClosePopUp();
+                }
+            }
+            catch (Exception)
+            {
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
             }
         }
 
