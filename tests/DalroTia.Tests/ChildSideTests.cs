@@ -326,6 +326,22 @@ namespace DalroTia.Tests
             await Until(() => received.ListChallengeReceived.Single().Taken);
             Run(received.SelectChallengeCommand, received.ListChallengeReceived.Single());
             Assert.IsType<CMainChallengePage>(AppHost.Shown);
+
+            // A challenge the parent removes while the child sends its proof is not shown as sent.
+            await AddChallenge(Id, "Faire ses devoirs");
+            PullToRefresh(Tree(AppHost.Shown).OfType<CChallengeReceivedPage>().Single());
+            await Until(() => received.ListChallengeReceived.Count == 2);
+            var removed = received.ListChallengeReceived.Single(c => c.Name == "Faire ses devoirs");
+            Run(received.SelectChallengeCommand, removed);
+            collect = (CCollectChallangeViewModel)(await Shown<CCollectChallengePage>()).BindingContext;
+            Run(collect.PickPhotoCommand);
+            await Until(() => collect.IsValidPhoto);
+            await new PChallengesServices().RemoveChallange(removed.Id);
+            Run(collect.ConfirmChallengeCommand);
+            await Until(() => !collect.IsBusy);
+            Assert.Empty(Popups);
+            TapIcon(AppHost.Shown, "returnArrow.png");
+            await Shown<CMainChallengePage>();
         }
 
         /// <summary>Opens the gifts from the home; returns the received tab once its list has loaded.</summary>

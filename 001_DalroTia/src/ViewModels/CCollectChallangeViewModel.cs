@@ -215,11 +215,9 @@ namespace DalroTia.ViewModels
                             IdChallenge = ChallengeToDo.Id
                         };
 
-                        // The result of this call is discarded; the check below tests the upload
-                        // response again, not this one.
-                        _ = await _ICCollectServices.CollectChallange(GetChallangeChild);
+                        var ResponseCollect = await _ICCollectServices.CollectChallange(GetChallangeChild);
 
-                        if (ResponseUpload.StatusCode == HttpStatusCode.OK)
+                        if (ResponseCollect.StatusCode == HttpStatusCode.OK)
                         {
                             // These messages let the challenge list and home pages refresh after a
                             // submission.

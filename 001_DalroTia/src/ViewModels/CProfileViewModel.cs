@@ -140,6 +140,10 @@ namespace DalroTia.ViewModels
                         CurrentTime = "Temps normal";
                     }
                 }
+                catch (Exception ex)
+                {
+                    ExceptionsMsgs.DisplayMsg(ex.Message, GetType().Name);
+                }
                 finally
                 {
                     StaticList.SyncGate.Release();
