@@ -342,6 +342,11 @@ namespace DalroTia.Tests
             Assert.Empty(Popups);
             TapIcon(AppHost.Shown, "returnArrow.png");
             await Shown<CMainChallengePage>();
+
+            // Once the parent validates the last one, the received tab is empty.
+            await new PChallengesServices().ValidateChallengeByParent(challenge.Id);
+            PullToRefresh(Tree(AppHost.Shown).OfType<CChallengeReceivedPage>().Single());
+            await Until(() => !received.HasChallengeReceived && received.ListChallengeReceived.Count == 0);
         }
 
         /// <summary>Opens the gifts from the home; returns the received tab once its list has loaded.</summary>
@@ -412,6 +417,11 @@ namespace DalroTia.Tests
             Assert.Equal(("10 galletecs épargnés", "Bravo! Tes efforts vont payer "), (received.PopupTitle, received.PopupBody));
             Assert.Equal((20, 20), (StaticList.ChildBalance, (await ServerHome()).Balance));
             await Until(() => received.ListGiftReceived.Single().WalletValue == 10);
+
+            // Bought with what is saved, the last gift leaves the home.
+            await Until(() => home.LastGift?.Name == "Livre");
+            received.BuyGiftasync(livre.Id);
+            await Until(() => home.LastGift == null && home.ListGiftKid.Count == 0);
         }
 
         [Fact]
@@ -639,8 +649,10 @@ namespace DalroTia.Tests
                 await Sqlite.InsertChildScreenLock(new OfflineCredit { ChildId = -1, CoinsWon = 4, TimeOffLine = 12, DateCreated = DateTime.Now });
             });
 
+            Assert.True(home.StackData); // no quiz result yet
             PullToRefresh(Tree(AppHost.Shown).OfType<CHomePage>().Single());
             await Until(() => home.ChildParent.Balance == 50 && Settings._ModeApp == "Holiday");
+            await Until(() => !home.StackData && home.ProgressValueText == "95");
             Assert.Equal(50, (await ServerHome()).Balance);
             await Gated(async () =>
             {

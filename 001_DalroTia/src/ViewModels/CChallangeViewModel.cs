@@ -154,12 +154,16 @@ namespace DalroTia.ViewModels
                 if (responseCReceived.StatusCode == HttpStatusCode.OK)
                 {
                     List<Challenge> ListChallengeReceivedResponse = responseCReceived.MyObject as List<Challenge>;
-                    // An empty result leaves the previous collection and flag in place, so
-                    // HasChallengeReceived is never set back to false here.
+                    // An empty result clears the collection and the flag.
                     if (ListChallengeReceivedResponse.Count > 0)
                     {
                         ListChallengeReceived = new ObservableCollection<Challenge>(ListChallengeReceivedResponse);
                         HasChallengeReceived = true;
+                    }
+                    else
+                    {
+                        ListChallengeReceived = new ObservableCollection<Challenge>();
+                        HasChallengeReceived = false;
                     }
                 }
 

@@ -120,13 +120,18 @@ namespace DalroTia.ViewModels
                 {
                     List<Challenge> ListChallengeReceivedResponse = response.MyObject as List<Challenge>;
 
-                    // An empty or non-OK result keeps the previous items and leaves
-                    // HasChallengeReceived as it was.
+                    // A non-OK result keeps the previous items and leaves HasChallengeReceived as
+                    // it was; an empty one clears them.
                     if (ListChallengeReceivedResponse.Count > 0)
                     {
                         ListChallengeReceived = new ObservableCollection<Challenge>(ListChallengeReceivedResponse);
                         HasChallengeReceived = true;
                     }                   
+                    else
+                    {
+                        ListChallengeReceived = new ObservableCollection<Challenge>();
+                        HasChallengeReceived = false;
+                    }
 
                 }
             }

@@ -58,8 +58,8 @@ namespace DalroTia.ViewModels
                     }
                     // The free credit popup shows only for a non-zero credit id that differs from
                     // the last id the child saw. This runs after GetInfo, so ChildParent is
-                    // already the freshly loaded record.
-                    if (!string.IsNullOrEmpty(ChildParent.LastFreeCredit) && ChildParent.LastFreeCreditId != 0 
+                    // already the freshly loaded record, if one is stored.
+                    if (ChildParent != null && !string.IsNullOrEmpty(ChildParent.LastFreeCredit) && ChildParent.LastFreeCreditId != 0 
                         && ChildParent.LastFreeCreditId != Settings._LastFreeCreditSeenId)
                     {
                         await NavigateToPopupPage(new Views.BottomPopup.CFreeCreditPopup());
@@ -349,6 +349,7 @@ namespace DalroTia.ViewModels
                 {
                     ProgressValue = Convert.ToDouble(avgTotal) / 100;
                     ProgressValueText = (Convert.ToInt16(avgTotal)).ToString();
+                    StackData = false;
                 }
                 else
                 {
@@ -413,7 +414,7 @@ namespace DalroTia.ViewModels
         }
         /// <summary>
         /// Keeps gifts not taken whose end date is today or later, soonest first. LastGift becomes
-        /// the gift that ends soonest.
+        /// the gift that ends soonest, or null when none is left.
         /// </summary>
         private async void GetGifts()
         {
@@ -428,6 +429,11 @@ namespace DalroTia.ViewModels
                     ObservableCollection<GiftChild> Col = new ObservableCollection<GiftChild>(GiftChild);
                     ListGiftKid = Col;
                     LastGift = GiftChild.FirstOrDefault();
+                }
+                else
+                {
+                    ListGiftKid = new ObservableCollection<GiftChild>();
+                    LastGift = null;
                 }
             }
         }
