@@ -326,6 +326,27 @@ namespace DalroTia.Tests
             await Until(() => received.ListChallengeReceived.Single().Taken);
             Run(received.SelectChallengeCommand, received.ListChallengeReceived.Single());
             Assert.IsType<CMainChallengePage>(AppHost.Shown);
+
+            // A challenge the parent removes while the child sends its proof is not shown as sent.
+            await AddChallenge(Id, "Faire ses devoirs");
+            PullToRefresh(Tree(AppHost.Shown).OfType<CChallengeReceivedPage>().Single());
+            await Until(() => received.ListChallengeReceived.Count == 2);
+            var removed = received.ListChallengeReceived.Single(c => c.Name == "Faire ses devoirs");
+            Run(received.SelectChallengeCommand, removed);
+            collect = (CCollectChallangeViewModel)(await Shown<CCollectChallengePage>()).BindingContext;
+            Run(collect.PickPhotoCommand);
+            await Until(() => collect.IsValidPhoto);
+            await new PChallengesServices().RemoveChallange(removed.Id);
+            Run(collect.ConfirmChallengeCommand);
+            await Until(() => !collect.IsBusy);
+            Assert.Empty(Popups);
+            TapIcon(AppHost.Shown, "returnArrow.png");
+            await Shown<CMainChallengePage>();
+
+            // Once the parent validates the last one, the received tab is empty.
+            await new PChallengesServices().ValidateChallengeByParent(challenge.Id);
+            PullToRefresh(Tree(AppHost.Shown).OfType<CChallengeReceivedPage>().Single());
+            await Until(() => !received.HasChallengeReceived && received.ListChallengeReceived.Count == 0);
         }
 
         /// <summary>Opens the gifts from the home; returns the received tab once its list has loaded.</summary>
@@ -396,6 +417,11 @@ namespace DalroTia.Tests
             Assert.Equal(("10 galletecs épargnés", "Bravo! Tes efforts vont payer "), (received.PopupTitle, received.PopupBody));
             Assert.Equal((20, 20), (StaticList.ChildBalance, (await ServerHome()).Balance));
             await Until(() => received.ListGiftReceived.Single().WalletValue == 10);
+
+            // Bought with what is saved, the last gift leaves the home.
+            await Until(() => home.LastGift?.Name == "Livre");
+            received.BuyGiftasync(livre.Id);
+            await Until(() => home.LastGift == null && home.ListGiftKid.Count == 0);
         }
 
         [Fact]
@@ -625,8 +651,10 @@ namespace DalroTia.Tests
                 await Sqlite.InsertChildScreenLock(new OfflineCredit { ChildId = -1, CoinsWon = 4, TimeOffLine = 12, DateCreated = DateTime.Now });
             });
 
+            Assert.True(home.StackData); // no quiz result yet
             PullToRefresh(Tree(AppHost.Shown).OfType<CHomePage>().Single());
             await Until(() => home.ChildParent.Balance == 50 && Settings._ModeApp == "Holiday");
+            await Until(() => !home.StackData && home.ProgressValueText == "95");
             Assert.Equal(50, (await ServerHome()).Balance);
             await Gated(async () =>
             {
