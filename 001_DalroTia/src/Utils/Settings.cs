@@ -188,11 +188,11 @@ namespace DalroTia.Utils
         }
 
         /// <summary>
-        /// The literal 3 is converted to the double 3.0, so an unset value reads as 3.0.
+        /// An unset value reads as 3.0.
         /// </summary>
         public static double _CoOffline
         {
-            get => Appsettings.GetValueOrDefault(nameof(CoOffline), 3);
+            get => Appsettings.GetValueOrDefault(nameof(CoOffline), 3d);
             set => Appsettings.AddOrUpdateValue(nameof(CoOffline), value);
         }
 
