@@ -25,12 +25,20 @@ namespace DalroTia.Tests
         /// <summary>The path of each request the API stand-in received, lower case.</summary>
         public static readonly System.Collections.Concurrent.ConcurrentQueue<string> Requests = new System.Collections.Concurrent.ConcurrentQueue<string>();
 
+        /// <summary>While set, the API stand-in drops each request unanswered, as a server out of reach does.</summary>
+        public static volatile bool Unreachable;
+
         static AppHost()
         {
             var api = ApiServer.ApiHost.Create(new[] { "--urls", "http://127.0.0.1:0" });
             api.Use(async (context, next) =>
             {
                 Requests.Enqueue(context.Request.Path.Value.ToLowerInvariant());
+                if (Unreachable)
+                {
+                    context.Abort();
+                    return;
+                }
                 await next();
             });
             api.StartAsync().Wait();
@@ -61,6 +69,7 @@ namespace DalroTia.Tests
             DalroTia.Utils.Settings._IsFirstLaunch = false;
             AndroidSystem.Reset();
             Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.Internet;
+            Unreachable = false;
             if (Application.Current != null)
                 PopupNavigation.Instance.PopAllAsync().Wait();
         }

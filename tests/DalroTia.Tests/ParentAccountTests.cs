@@ -194,6 +194,15 @@ namespace DalroTia.Tests
             Run(SignUpForm(page, "Nadia", email, Password, Password).ManualRegistration);
             Until(() => Toast == "Le compte existe déjà, merci de vous connecter sur l'onglet Déjà Membre");
             Assert.Same(page, AppHost.Shown);
+
+            // The server out of reach.
+            form = SignUpForm(page, "Nadia", NewEmail(), Password, Password);
+            Until(() => !form.IsBusy);
+            Unreachable = true;
+            Run(form.ManualRegistration);
+            Until(() => Toast == "Un prblème est survenu, merci de réessayer une autre méthode");
+            Unreachable = false;
+            Assert.Same(page, AppHost.Shown);
         }
 
         [Fact]

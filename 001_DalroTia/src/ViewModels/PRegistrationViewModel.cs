@@ -366,6 +366,7 @@ namespace DalroTia.ViewModels
             }
             catch (Exception)
             {
+                App.ShowCustomToast("Un prblème est survenu, merci de réessayer une autre méthode", Color.White, Color.Red);
             }
         }
         #endregion
