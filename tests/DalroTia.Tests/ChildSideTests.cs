@@ -534,13 +534,21 @@ namespace DalroTia.Tests
                 await Until(() => alert == "You don't have connection");
                 Assert.Equal(id, Id);
 
+                // Online, but the server out of reach.
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
+                AppHost.Unreachable = true;
+                Click(pin, "✓");
+                await Until(() => Toast == "Un prblème est survenu, merci de réessayer" && !((PinLogOutViewModel)pin.BindingContext).IsBusy);
+                Assert.Equal(id, Id);
+
+                AppHost.Unreachable = false;
                 Click(pin, "✓");
                 await Shown<ParentChildChoicePage>();
             }
             finally
             {
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
+                AppHost.Unreachable = false;
                 MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Page.AlertSignalName);
             }
             Assert.False(Settings._IsChildSession || Settings._StatusInitSwitch);

@@ -149,6 +149,7 @@ namespace DalroTia.ViewModels
                 }
                 catch (Exception ex)
                 {
+                    App.ShowCustomToast("Un prblème est survenu, merci de réessayer", Color.White, Color.Red);
                 }
             }
 
