@@ -9,6 +9,7 @@ using System;
 using System.Text.RegularExpressions;
 using System.Linq;
 using System.Net;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -313,7 +314,7 @@ namespace DalroTia.ViewModels
                     PEmail = EmailText;
                     PPassword = PasswordText;
 
-                    CreateParentProfile(true);
+                    await CreateParentProfile(true);
                 }
             }
             catch (Exception ex)
@@ -324,7 +325,7 @@ namespace DalroTia.ViewModels
         }
 
         ///create new parent
-        private async void CreateParentProfile(bool isManual = false)
+        private async Task CreateParentProfile(bool isManual = false)
         {
             try
             {
