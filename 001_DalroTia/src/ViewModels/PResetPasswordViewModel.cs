@@ -121,6 +121,7 @@ namespace DalroTia.ViewModels
             }
             catch (Exception)
             {
+                App.ShowCustomToast("Un prblème est survenu, merci de réessayer", Color.White, Color.Red);
             }
 
             IsBusy = false;
