@@ -510,12 +510,18 @@ namespace DalroTia.Tests
         }
 
         [Fact]
-        public void J1_XiaomiOnAndroid10GetsItsStepsAndTheBackgroundStep() => OnXiaomi10(() =>
+        public void J1_XiaomiOnAndroid10GetsItsStepsAndTheBackgroundStep_OtherPhonesStart() => OnXiaomi10(() =>
         {
             var page = OpenPermissionSteps();
             Assert.Equal(10, StaticList.AndroidPermissions.Count);
             Assert.All(StaticList.AndroidPermissions, p => Assert.StartsWith("xiaomi_", p.Photo));
             Assert.Equal((false, true), (Settings._PermessionRunningBackground, Settings._PermessionBatteryOptimization));
+            Assert.IsType<OverlayPermissionPage>(Step(page));
+
+            // A maker without steps of its own.
+            DeviceInfo.Manufacturer = "Google";
+            page = OpenPermissionSteps();
+            Assert.Equal((true, true), (Settings._PermessionRunningBackground, Settings._PermessionBatteryOptimization));
             Assert.IsType<OverlayPermissionPage>(Step(page));
         });
 

@@ -69,8 +69,8 @@ namespace DalroTia.ViewModels
                         Settings._PermessionRunningBackground = false;
                     }
                 }
-                IsEnabledBtn = true;
             }
+            IsEnabledBtn = true;
 
 
         }
