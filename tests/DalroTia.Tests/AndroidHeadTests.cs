@@ -523,6 +523,15 @@ namespace DalroTia.Tests
             page = OpenPermissionSteps();
             Assert.Equal((true, true), (Settings._PermessionRunningBackground, Settings._PermessionBatteryOptimization));
             Assert.IsType<OverlayPermissionPage>(Step(page));
+
+            // A Samsung with the server out of reach.
+            DeviceInfo.Manufacturer = "samsung";
+            Xamarin.CommunityToolkit.Extensions.VisualElementExtension.LastToast = null;
+            AppHost.Unreachable = true;
+            page = OpenPermissionSteps();
+            WaitFor(() => AppHost.Toast == "Un prblème est survenu, merci de réessayer");
+            Assert.IsType<OverlayPermissionPage>(Step(page));
+            AppHost.Unreachable = false;
         });
 
         [Fact]

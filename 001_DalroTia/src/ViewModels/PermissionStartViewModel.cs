@@ -49,17 +49,24 @@ namespace DalroTia.ViewModels
 
             if (Enum.TryParse(DeviceInfo.Manufacturer.ToLower(), out AndroidPhoneEnum deviceEnum))
             {
-                var response = await staticDataServices.GetAndroidPermissionConfig((int)deviceEnum);
-                if (response.StatusCode == HttpStatusCode.OK)
+                try
                 {
-                    var permisson = response.MyObject as List<AndroidPermission>;
-                    if (permisson != null)
+                    var response = await staticDataServices.GetAndroidPermissionConfig((int)deviceEnum);
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
-                        if (permisson.Count > 0)
+                        var permisson = response.MyObject as List<AndroidPermission>;
+                        if (permisson != null)
                         {
-                            StaticList.AndroidPermissions = permisson;
+                            if (permisson.Count > 0)
+                            {
+                                StaticList.AndroidPermissions = permisson;
+                            }
                         }
                     }
+                }
+                catch (Exception)
+                {
+                    App.ShowCustomToast("Un prblème est survenu, merci de réessayer", Color.White, Color.Red);
                 }
 
                 if (deviceEnum == AndroidPhoneEnum.xiaomi)
