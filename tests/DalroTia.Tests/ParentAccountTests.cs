@@ -401,6 +401,13 @@ namespace DalroTia.Tests
             Run(ask.SendCodeCommand);
             Until(() => Toast == "Merci d’utiliser l’adresse mail lié à votre profil");
             Assert.IsType<PForgotPasswordPage>(Popups.Last());
+
+            // The server out of reach.
+            Unreachable = true;
+            Run(ask.SendCodeCommand);
+            Until(() => Toast == "Un prblème est survenu, merci de réessayer");
+            Unreachable = false;
+            Assert.IsType<PForgotPasswordPage>(Popups.Last());
         }
 
         [Fact]

@@ -45,46 +45,60 @@ namespace DalroTia.ViewModels
     public ICommand SendCodeCommand => new Command<object>(SendCommandAsync);
         private async void SendCommandAsync(object obj)
         {
-            if (CheckEmail(EmailText))
+            try
             {
-                var response = await parentServices.ForgotPasswordParent(EmailText);
-                if (response.StatusCode == HttpStatusCode.OK)
+                if (CheckEmail(EmailText))
                 {
-                    VerificationCode = string.Empty;
-                    StaticList.PasswordVerificationEmail = EmailText;
-                    StaticList.PasswordVerificationCode = response.MyObject.ToString();
-                    await NavigateToPopupPage(new PForgotPasswordCodePage());
+                    var response = await parentServices.ForgotPasswordParent(EmailText);
+                    if (response.StatusCode == HttpStatusCode.OK)
+                    {
+                        VerificationCode = string.Empty;
+                        StaticList.PasswordVerificationEmail = EmailText;
+                        StaticList.PasswordVerificationCode = response.MyObject.ToString();
+                        await NavigateToPopupPage(new PForgotPasswordCodePage());
+                    }
+                    else if (response.StatusCode == HttpStatusCode.BadRequest)
+                    {
+                        App.ShowCustomToast("Merci d’utiliser l’adresse mail lié à votre profil", Color.White, Color.Red);
+                    }
                 }
-                else if (response.StatusCode == HttpStatusCode.BadRequest)
+                else
                 {
-                    App.ShowCustomToast("Merci d’utiliser l’adresse mail lié à votre profil", Color.White, Color.Red);
+                    App.ShowCustomToast("Merci de saisir une adresse mail valide", Color.White, Color.Red);
                 }
             }
-            else
+            catch (Exception)
             {
-                App.ShowCustomToast("Merci de saisir une adresse mail valide", Color.White, Color.Red);
+                App.ShowCustomToast("Un prblème est survenu, merci de réessayer", Color.White, Color.Red);
             }
         }
         public ICommand SendBackCodeCommand => new Command<object>(SendBackCommandAsync);
         private async void SendBackCommandAsync(object obj)
         {
-            if (CheckEmail(EmailText))
+            try
             {
-                var response = await parentServices.ForgotPasswordParent(EmailText);
-                if (response.StatusCode == HttpStatusCode.OK)
+                if (CheckEmail(EmailText))
                 {
-                    VerificationCode = string.Empty;
-                    StaticList.PasswordVerificationEmail = EmailText;
-                    StaticList.PasswordVerificationCode = response.MyObject.ToString();
+                    var response = await parentServices.ForgotPasswordParent(EmailText);
+                    if (response.StatusCode == HttpStatusCode.OK)
+                    {
+                        VerificationCode = string.Empty;
+                        StaticList.PasswordVerificationEmail = EmailText;
+                        StaticList.PasswordVerificationCode = response.MyObject.ToString();
+                    }
+                    else if (response.StatusCode == HttpStatusCode.BadRequest)
+                    {
+                        App.ShowCustomToast("Merci d’utiliser l’adresse mail lié à votre profil", Color.White, Color.Red);
+                    }
                 }
-                else if (response.StatusCode == HttpStatusCode.BadRequest)
+                else
                 {
-                    App.ShowCustomToast("Merci d’utiliser l’adresse mail lié à votre profil", Color.White, Color.Red);
+                    App.ShowCustomToast("Merci de saisir une adresse mail valide", Color.White, Color.Red);
                 }
             }
-            else
+            catch (Exception)
             {
-                App.ShowCustomToast("Merci de saisir une adresse mail valide", Color.White, Color.Red);
+                App.ShowCustomToast("Un prblème est survenu, merci de réessayer", Color.White, Color.Red);
             }
         }
         public ICommand DoneCommand => new Command<object>(DoneAsync);
