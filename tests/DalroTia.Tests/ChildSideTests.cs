@@ -562,13 +562,21 @@ namespace DalroTia.Tests
                 await Until(() => alert == "You don't have connection");
                 Assert.Equal(id, Id);
 
+                // Online, but the server out of reach.
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
+                AppHost.CutOff = path => true;
+                Click(pin, "✓");
+                await Until(() => Toast == "Un problème est survenu, merci de réessayer" && !((PinLogOutViewModel)pin.BindingContext).IsBusy);
+                Assert.Equal(id, Id);
+
+                AppHost.CutOff = null;
                 Click(pin, "✓");
                 await Shown<ParentChildChoicePage>();
             }
             finally
             {
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
+                AppHost.CutOff = null;
                 MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Page.AlertSignalName);
             }
             Assert.False(Settings._IsChildSession || Settings._StatusInitSwitch);

@@ -194,6 +194,15 @@ namespace DalroTia.Tests
             Run(SignUpForm(page, "Nadia", email, Password, Password).ManualRegistration);
             Until(() => Toast == "Le compte existe déjà, merci de vous connecter sur l'onglet Déjà Membre");
             Assert.Same(page, AppHost.Shown);
+
+            // The server out of reach.
+            form = SignUpForm(page, "Nadia", NewEmail(), Password, Password);
+            Until(() => !form.IsBusy);
+            CutOff = path => true;
+            Run(form.ManualRegistration);
+            Until(() => Toast == "Un prblème est survenu, merci de réessayer une autre méthode");
+            CutOff = null;
+            Assert.Same(page, AppHost.Shown);
         }
 
         [Fact]
@@ -391,6 +400,13 @@ namespace DalroTia.Tests
             ask.EmailText = NewEmail();
             Run(ask.SendCodeCommand);
             Until(() => Toast == "Merci d’utiliser l’adresse mail lié à votre profil");
+            Assert.IsType<PForgotPasswordPage>(Popups.Last());
+
+            // The server out of reach.
+            CutOff = path => true;
+            Run(ask.SendCodeCommand);
+            Until(() => Toast == "Un problème est survenu, merci de réessayer");
+            CutOff = null;
             Assert.IsType<PForgotPasswordPage>(Popups.Last());
         }
 

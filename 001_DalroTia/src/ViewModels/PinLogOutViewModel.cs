@@ -149,6 +149,7 @@ namespace DalroTia.ViewModels
                 }
                 catch (Exception ex)
                 {
+                    App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
                 }
             }
 
