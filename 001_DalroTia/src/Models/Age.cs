@@ -36,8 +36,8 @@ namespace DalroTia.Models
         {
             return new ObservableCollection<Age>
             {
-                new Age(){Label="6 year",Value=1},
-                new Age(){Label="7 years",Value=2},
+                new Age(){Label="6 year",Value=6},
+                new Age(){Label="7 years",Value=7},
                 new Age(){Label="8 years",Value=8},
                 new Age(){Label="9 year",Value=9},
                 new Age(){Label="10 years",Value=10},
