@@ -157,9 +157,16 @@ namespace DalroTia.Tests
             vm.AvatarSelected = vm.AvatarsList[2];
             vm.FullNameChild = "Lina";
             vm.AgeSelected = "9";
-            vm.CursusSelected = vm.CursusList[0];
-            vm.SchoolYearSelected = vm.SchoolYearsList[1];
+            vm.CursusSelected = vm.CursusList[1];
+            vm.SchoolYearSelected = vm.SchoolYearsList[0];
             vm.GirlGender.Execute(null);
+            // Another cursus drops the year picked in the first: nothing is sent until one of its years is picked.
+            vm.CursusSelected = vm.CursusList[0];
+            vm.AddChild.Execute(null);
+            Assert.False(vm.IsValidSchoolYear);
+            Assert.IsType<PAddChildPage>(AppHost.Shown);
+            Assert.Empty(await ServerChildren());
+            vm.SchoolYearSelected = vm.SchoolYearsList[1];
             vm.AddChild.Execute(null);
 
             Until(() => AppHost.Shown is PAddChildChooseDevicePage, "the device choice");
@@ -297,12 +304,19 @@ namespace DalroTia.Tests
             vm.AgeSelected = "10";
             vm.AvatarSelected = vm.AvatarsList[4];
             vm.BoyGender.Execute(null);
+            // Another cursus drops her school year: nothing is saved until one of its years is picked.
+            vm.CursusSelected = vm.CursusList[1];
+            vm.UpdateChildCommand.Execute(null);
+            Assert.False(vm.IsValidSchoolYear);
+            Assert.IsType<PEditChildPage>(AppHost.Shown);
+            Assert.Equal("Lina", Assert.Single(await ServerChildren()).FullName);
+            vm.SchoolYearSelected = vm.SchoolYearsList[2];
             vm.UpdateChildCommand.Execute(null);
 
             Until(() => AppHost.Shown is PHomePage, "the return to the home");
             Until(() => home.ListChildActive.Single().FullName == "Lina B", "the refreshed home");
             var kid = Assert.Single(await ServerChildren());
-            Assert.Equal((id, "Lina B", 10, "Boy", "avatar5.png"), (kid.Id, kid.FullName, kid.Age, kid.Gender, kid.Photo));
+            Assert.Equal((id, "Lina B", 10, "Boy", "avatar5.png", vm.CursusList[1].SchoolYears[2].Id), (kid.Id, kid.FullName, kid.Age, kid.Gender, kid.Photo, kid.SchoolYear));
         }
 
         [Fact]

@@ -120,6 +120,8 @@ namespace DalroTia.ViewModels
                     // The school-year list must be rebuilt from the new cursus before
                     // highlighting. Otherwise the old years would remain selectable.
                     ListCursusClicked();
+                    if (SchoolYearSelected != null && !SchoolYearsList.Contains(SchoolYearSelected))
+                        SchoolYearSelected = null;
                     ChangeColorCursus();
                 }
             }
@@ -450,8 +452,11 @@ namespace DalroTia.ViewModels
                 resetColor.Backgrouncolor = "#FFFFFF";
                 resetColor.Textcolor = "#6C6C6C";
             }
-            SchoolYearSelected.Backgrouncolor = "#18B8FF";
-            SchoolYearSelected.Textcolor = "#FFFFFF";
+            if (SchoolYearSelected != null)
+            {
+                SchoolYearSelected.Backgrouncolor = "#18B8FF";
+                SchoolYearSelected.Textcolor = "#FFFFFF";
+            }
         }
         private void AvatarClicked()
         {

@@ -113,6 +113,8 @@ namespace DalroTia.ViewModels
                     _CursusSelected = value;
                     IsValidCursus = true;
                     ListCursusClicked();
+                    if (SchoolYearSelected != null && !SchoolYearsList.Contains(SchoolYearSelected))
+                        SchoolYearSelected = null;
                     ChangeColorCursus();
                 }
             }
@@ -418,8 +420,11 @@ namespace DalroTia.ViewModels
                 item.Backgrouncolor = "#FFFFFF";
                 item.Textcolor = "#6C6C6C";
             }
-            SchoolYearSelected.Backgrouncolor = "#18B8FF";
-            SchoolYearSelected.Textcolor = "#FFFFFF";
+            if (SchoolYearSelected != null)
+            {
+                SchoolYearSelected.Backgrouncolor = "#18B8FF";
+                SchoolYearSelected.Textcolor = "#FFFFFF";
+            }
         }
 
         void AvatarClicked()
