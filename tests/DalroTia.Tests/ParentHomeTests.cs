@@ -317,6 +317,23 @@ namespace DalroTia.Tests
             Until(() => home.ListChildActive.Single().FullName == "Lina B", "the refreshed home");
             var kid = Assert.Single(await ServerChildren());
             Assert.Equal((id, "Lina B", 10, "Boy", "avatar5.png", vm.CursusList[1].SchoolYears[2].Id), (kid.Id, kid.FullName, kid.Age, kid.Gender, kid.Photo, kid.SchoolYear));
+
+            // A photo stored as a web address (as an uploaded one is) stays when only the age changes.
+            string photo = AppHost.ApiUrl + "/Files/photos/lina.png";
+            ApiServer.ApiHost.Store.Kid(id).Photo = photo;
+            home.GetListChild.Execute(null);
+            Until(() => home.ListChildActive.Single().Photo == photo, "the reloaded home");
+            TapMenu(ActiveCard("Lina B"));
+            TapText(Assert.IsType<PMenuChildPopup>(TopPopup).Content, "Editer profil");
+            Until(() => AppHost.Shown is PEditChildPage, "the edit page");
+            vm = (PEditChildViewModel)AppHost.Shown.BindingContext;
+            Until(() => vm.SchoolYearSelected != null, "the prefilled form");
+            vm.AgeSelected = "11";
+            vm.UpdateChildCommand.Execute(null);
+
+            Until(() => AppHost.Shown is PHomePage, "the return to the home");
+            kid = Assert.Single(await ServerChildren());
+            Assert.Equal((11, photo), (kid.Age, kid.Photo));
         }
 
         [Fact]

@@ -473,7 +473,7 @@ namespace DalroTia.ViewModels
             {
                 if (CheckInputs())
                 {
-                    NamePhotoUpload = (ImagePath as FileImageSource).File;
+                    NamePhotoUpload = (ImagePath as FileImageSource)?.File ?? child.Photo;
 
                     ChildUpdate childUpdate = new ChildUpdate
                     {
