@@ -314,8 +314,13 @@ namespace DalroTia.Tests
             subjects.SubjectSelected(new Frame { BindingContext = subject }, EventArgs.Empty);
             var chosen = (PSelectedSubjectViewModel)(await Opened<PSelectedSubjectPage>()).BindingContext;
             await Until(() => chosen.ProgramSubject == subject);
+            subject.Subjects[0].IsSelected = true;
+            Click(AppHost.Shown, "Save");
+            Assert.Equal(new[] { subject.Subjects[0].Id }, StaticList.configSubjects.SubjectIds);
+            // Deselected and saved again: it is no longer chosen.
+            subject.Subjects[0].IsSelected = false;
             subject.Subjects[1].IsSelected = true;
-            chosen.SaveHome.Execute(null);
+            Click(AppHost.Shown, "Home");
 
             await Opened<PSubjectPage>();
             Assert.Equal(new[] { subject.Subjects[1].Id }, StaticList.configSubjects.SubjectIds);

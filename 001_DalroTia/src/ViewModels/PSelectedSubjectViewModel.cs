@@ -66,6 +66,7 @@ namespace DalroTia.ViewModels
             //Query
             StaticList.configSubjects.IdChild = StaticList.PChildClickedId;
             StaticList.configSubjects.IdSchoolYear = StaticList.IdSchoolYear;
+            StaticList.configSubjects.SubjectIds.RemoveAll(id => ProgramSubject.Subjects.Any(x => x.Id == id));
             StaticList.configSubjects.SubjectIds.AddRange(ProgramSubject.Subjects.Where(x => x.IsSelected == true).Distinct().Select(y => y.Id).ToList());
 
 
@@ -78,6 +79,7 @@ namespace DalroTia.ViewModels
             //Query
             StaticList.configSubjects.IdChild = StaticList.PChildClickedId;
             StaticList.configSubjects.IdSchoolYear = StaticList.IdSchoolYear;
+            StaticList.configSubjects.SubjectIds.RemoveAll(id => ProgramSubject.Subjects.Any(x => x.Id == id));
             StaticList.configSubjects.SubjectIds.AddRange(ProgramSubject.Subjects.Where(x => x.IsSelected == true).Distinct().Select(y => y.Id).ToList());
 
         }
