@@ -25,12 +25,20 @@ namespace DalroTia.Tests
         /// <summary>The path of each request the API stand-in received, lower case.</summary>
         public static readonly System.Collections.Concurrent.ConcurrentQueue<string> Requests = new System.Collections.Concurrent.ConcurrentQueue<string>();
 
+        /// <summary>Paths (lower case) whose requests get no answer, the connection dropped as a lost network drops it.</summary>
+        public static readonly System.Collections.Concurrent.ConcurrentDictionary<string, bool> Dropped = new System.Collections.Concurrent.ConcurrentDictionary<string, bool>();
+
         static AppHost()
         {
             var api = ApiServer.ApiHost.Create(new[] { "--urls", "http://127.0.0.1:0" });
             api.Use(async (context, next) =>
             {
                 Requests.Enqueue(context.Request.Path.Value.ToLowerInvariant());
+                if (Dropped.ContainsKey(context.Request.Path.Value.ToLowerInvariant()))
+                {
+                    context.Abort();
+                    return;
+                }
                 await next();
             });
             api.StartAsync().Wait();

@@ -184,6 +184,20 @@ namespace DalroTia.Tests
             var account = ApiServer.ApiHost.Store.Accounts.Single(a => a.Id == Settings._codeIdParentKey);
             await Until(() => account.PushToken == CrossFirebasePushNotification.Current.Token);
             Assert.Contains("all", CrossFirebasePushNotification.Current.SubscribedTopics);
+
+            // Reopened with the token's request lost on the way: the home still loads and the app goes on.
+            AppHost.Dropped["/users/subscribefirebase"] = true;
+            try
+            {
+                int sent = Requests.Count(r => r == "/users/subscribefirebase");
+                var home = (PHomeViewModel)Assert.IsType<PHomePage>(AppHost.Launch()).BindingContext;
+                await Until(() => Requests.Count(r => r == "/users/subscribefirebase") > sent && home.HeaderTitle == "Bonjour Nadia");
+                AppHost.Quiet();
+            }
+            finally
+            {
+                AppHost.Dropped.Clear();
+            }
         }
 
         [Fact]

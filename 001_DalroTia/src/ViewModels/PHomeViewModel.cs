@@ -401,13 +401,19 @@ namespace DalroTia.ViewModels
 
         public async void SubscribeFirebase()
         {
-
-            CrossFirebasePushNotification.Current.Subscribe("all");
-            var token = CrossFirebasePushNotification.Current.Token;
-            var response = await parentServices.SubscribeFirebaseParent(Settings._codeIdParentKey, token);
-            if (response.StatusCode == HttpStatusCode.OK)
+            try
             {
+                CrossFirebasePushNotification.Current.Subscribe("all");
+                var token = CrossFirebasePushNotification.Current.Token;
+                var response = await parentServices.SubscribeFirebaseParent(Settings._codeIdParentKey, token);
+                if (response.StatusCode == HttpStatusCode.OK)
+                {
 
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionsMsgs.DisplayMsg(ex.Message, GetType().Name);
             }
         }
         private async void GetListChildrefresh(object obj)
