@@ -31,8 +31,10 @@ namespace DalroTia.Tests
             api.Use(async (context, next) =>
             {
                 var path = context.Request.Path.Value.ToLowerInvariant();
+                // Decided before the request is counted, so a test that waits for the count sees it cut.
+                bool cut = CutOff?.Invoke(path) == true;
                 Requests.Enqueue(path);
-                if (CutOff?.Invoke(path) == true)
+                if (cut)
                     context.Abort();
                 else
                     await next();
