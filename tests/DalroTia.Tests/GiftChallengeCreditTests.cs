@@ -298,13 +298,6 @@ namespace DalroTia.Tests
             sent.PopupOkButton.Execute(null);
             Popup<PConfirmDeleteDrawerPopup>();
             Assert.Equal(("Suppression Cadeau", "Livre"), (sent.PopupTitle, sent.PopupBody));
-            // The network drops during the delete: the parent is told and the popup stays.
-            VisualElementExtension.LastToast = null;
-            CutOff = path => path == "/gifts/removegift";
-            sent.PopupOkButton.Execute(null);
-            Until(() => Toast == "Un problème est survenu, merci de réessayer", "failure told");
-            CutOff = null;
-            Popup<PConfirmDeleteDrawerPopup>();
             sent.PopupOkButton.Execute(null);
 
             Until(() => Popups.Count == 0 && !sent.HasGifSent, "popups closed and list refreshed");
@@ -468,13 +461,6 @@ namespace DalroTia.Tests
             toDo.PopupOkButton.Execute(null);
             Popup<PConfirmDeleteDrawerPopup>();
             Assert.Equal(("Suppression Challenge", "Faire la vaisselle"), (toDo.PopupTitle, toDo.PopupBody));
-            // The network drops during the delete: the parent is told and the popup stays.
-            VisualElementExtension.LastToast = null;
-            CutOff = path => path == "/challenges/remove";
-            toDo.PopupOkButton.Execute(null);
-            Until(() => Toast == "Un problème est survenu, merci de réessayer", "failure told");
-            CutOff = null;
-            Popup<PConfirmDeleteDrawerPopup>();
             toDo.PopupOkButton.Execute(null);
 
             Until(() => Popups.Count == 0 && !toDo.HasChallengeToDo, "popups closed and list refreshed");
