@@ -36,8 +36,8 @@ namespace DalroTia.ViewModels
         public ICommand ExplorerCommand => new Command(ExplorerPageasync);
 
         /// <summary>
-        /// Opens the quiz page only for a session that has either no question list or exactly 20
-        /// questions; any other count shows the "no session" toast.
+        /// Opens the quiz page only for a session that has exactly 20 questions; no question list or
+        /// any other count shows the "no session" toast.
         /// </summary>
         async void ExplorerPageasync(object obj)
         {
@@ -46,9 +46,7 @@ namespace DalroTia.ViewModels
             if (sessionId != 0)
             {
                 List<Question> QuestionsSession = await sQLiteServices.GetChildQuestionsSession(sessionId);
-                // A null list is let through and stored as null, so the quiz page must cope with
-                // null as well as a 20-item list.
-                if (QuestionsSession == null || QuestionsSession.Count == 20)
+                if (QuestionsSession != null && QuestionsSession.Count == 20)
                 {
                     // The session id and questions are handed to the quiz page through static
                     // fields, so they must be set before navigating.

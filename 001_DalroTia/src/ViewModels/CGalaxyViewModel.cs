@@ -108,9 +108,9 @@ namespace DalroTia.ViewModels
             if (sessionId != 0)
             {
                 List<Question> QuestionsSession = await sQLiteServices.GetChildQuestionsSession(sessionId);
-                // Same rule as on the detail page: a null list or exactly 20 questions opens the
-                // quiz, any other count shows the toast.
-                if (QuestionsSession == null || QuestionsSession.Count == 20)
+                // Same rule as on the detail page: exactly 20 questions open the quiz; no list or
+                // any other count shows the toast.
+                if (QuestionsSession != null && QuestionsSession.Count == 20)
                 {
                     StaticList.SessionId = sessionId;
                     StaticList.QuestionsSession = QuestionsSession;

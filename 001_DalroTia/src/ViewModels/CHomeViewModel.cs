@@ -455,8 +455,8 @@ namespace DalroTia.ViewModels
             await NavigateToPageWithLoading(new Views.CMainChallengePage());
         }
         /// <summary>
-        /// A quiz starts only when a session exists and holds exactly 20 questions. A null question
-        /// list is also let through. Any other count shows the retry toast.
+        /// A quiz starts only when a session exists and holds exactly 20 questions. No question list
+        /// or any other count shows the retry toast.
         /// </summary>
         private async void Questionsasync(object obj)
         {
@@ -464,7 +464,7 @@ namespace DalroTia.ViewModels
             if (sessionId != 0)
             {
                 List<Question> questions = await sQLiteServices.GetChildQuestionsSession(sessionId);
-                if (questions == null || questions.Count == 20)
+                if (questions != null && questions.Count == 20)
                 {
                     StaticList.SessionId = sessionId;
                     StaticList.QuestionsSession = questions;
