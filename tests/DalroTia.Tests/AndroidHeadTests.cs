@@ -531,10 +531,10 @@ namespace DalroTia.Tests
             Assert.Equal((true, true), (Settings._PermessionRunningBackground, Settings._PermessionBatteryOptimization));
             Assert.IsType<OverlayPermissionPage>(Step(page));
 
-            // A Samsung with the server out of reach.
+            // A Samsung whose config request is cut on the way.
             DeviceInfo.Manufacturer = "samsung";
             Xamarin.CommunityToolkit.Extensions.VisualElementExtension.LastToast = null;
-            AppHost.CutOff = path => true;
+            AppHost.CutOff = path => path == "/globalconfigs/getandroidpermission";
             page = OpenPermissionSteps();
             WaitFor(() => AppHost.Toast == "Un problème est survenu, merci de réessayer");
             Assert.IsType<OverlayPermissionPage>(Step(page));

@@ -215,6 +215,21 @@ namespace DalroTia.Tests
             Assert.Equal("95", home.ProgressValueText);
             await Until(() => home.ListChallengeKid.Count == 1 && home.LastGift?.Name == "Livre");
             Assert.Equal("Ranger sa chambre", home.ListChallengeKid[0].Name);
+
+            // A refresh whose challenge and gift requests are cut on the way keeps what the home shows.
+            bool Cut(string path) => path == "/challenges/getchildchallenges" || path == "/gifts/getchildgifts";
+            int sent = Requests.Count(Cut);
+            CutOff = Cut;
+            try
+            {
+                PullToRefresh(Tree(AppHost.Shown).OfType<CHomePage>().Single());
+                await Until(() => Requests.Count(Cut) == sent + 2);
+            }
+            finally
+            {
+                CutOff = null;
+            }
+            Assert.Equal("Livre", home.LastGift?.Name);
         }
 
         [Fact]
@@ -562,9 +577,9 @@ namespace DalroTia.Tests
                 await Until(() => alert == "You don't have connection");
                 Assert.Equal(id, Id);
 
-                // Online, but the server out of reach.
+                // Online, but the first push is cut on the way.
                 Connectivity.NetworkAccess = NetworkAccess.Internet;
-                AppHost.CutOff = path => true;
+                AppHost.CutOff = path => path == "/timeswon/addtimewon";
                 Click(pin, "✓");
                 await Until(() => Toast == "Un problème est survenu, merci de réessayer" && !((PinLogOutViewModel)pin.BindingContext).IsBusy);
                 Assert.Equal(id, Id);

@@ -195,10 +195,10 @@ namespace DalroTia.Tests
             Until(() => Toast == "Le compte existe déjà, merci de vous connecter sur l'onglet Déjà Membre");
             Assert.Same(page, AppHost.Shown);
 
-            // The server out of reach.
+            // The request cut on the way.
             form = SignUpForm(page, "Nadia", NewEmail(), Password, Password);
             Until(() => !form.IsBusy);
-            CutOff = path => true;
+            CutOff = path => path == "/users/register";
             Run(form.ManualRegistration);
             Until(() => Toast == "Un prblème est survenu, merci de réessayer une autre méthode");
             CutOff = null;
@@ -402,8 +402,8 @@ namespace DalroTia.Tests
             Until(() => Toast == "Merci d’utiliser l’adresse mail lié à votre profil");
             Assert.IsType<PForgotPasswordPage>(Popups.Last());
 
-            // The server out of reach.
-            CutOff = path => true;
+            // The request cut on the way.
+            CutOff = path => path == "/users/forgotpassword";
             Run(ask.SendCodeCommand);
             Until(() => Toast == "Un problème est survenu, merci de réessayer");
             CutOff = null;

@@ -398,18 +398,25 @@ namespace DalroTia.ViewModels
         /// </summary>
         private async void GetChallenges()
         {
-            ResponseMessageObject response = await cGetChild.GetListChallangeChild(Settings._childIdKey);
-            if (response.StatusCode == HttpStatusCode.OK)
+            try
             {
-                List<Challenge> challenges = response.MyObject as List<Challenge>;
-                if (challenges.Count != 0)
+                ResponseMessageObject response = await cGetChild.GetListChallangeChild(Settings._childIdKey);
+                if (response.StatusCode == HttpStatusCode.OK)
                 {
-                    ObservableCollection<Challenge> Col = new ObservableCollection<Challenge>(challenges
-                                                                    .Where(x => (x.Taken == false) && (x.EndDate > DateTime.Now))
-                                                                    .OrderBy(x => x.EndDate)
-                                                                    .Take(3));
-                    ListChallengeKid = Col;
+                    List<Challenge> challenges = response.MyObject as List<Challenge>;
+                    if (challenges.Count != 0)
+                    {
+                        ObservableCollection<Challenge> Col = new ObservableCollection<Challenge>(challenges
+                                                                        .Where(x => (x.Taken == false) && (x.EndDate > DateTime.Now))
+                                                                        .OrderBy(x => x.EndDate)
+                                                                        .Take(3));
+                        ListChallengeKid = Col;
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                ExceptionsMsgs.DisplayMsg(ex.Message, GetType().Name);
             }
         }
         /// <summary>
@@ -418,23 +425,30 @@ namespace DalroTia.ViewModels
         /// </summary>
         private async void GetGifts()
         {
-            ResponseMessageObject response = await childGift.GetListGift(Settings._childIdKey);
-            if (response.StatusCode == HttpStatusCode.OK)
+            try
             {
-                List<GiftChild> GiftChild = (response.MyObject as List<GiftChild>)
-                                                            .Where(x => x.EndDate >= DateTime.Today && x.Taken == false)
-                                                            .OrderBy(x => x.EndDate).ToList();
-                if (GiftChild.Count > 0)
+                ResponseMessageObject response = await childGift.GetListGift(Settings._childIdKey);
+                if (response.StatusCode == HttpStatusCode.OK)
                 {
-                    ObservableCollection<GiftChild> Col = new ObservableCollection<GiftChild>(GiftChild);
-                    ListGiftKid = Col;
-                    LastGift = GiftChild.FirstOrDefault();
+                    List<GiftChild> GiftChild = (response.MyObject as List<GiftChild>)
+                                                                .Where(x => x.EndDate >= DateTime.Today && x.Taken == false)
+                                                                .OrderBy(x => x.EndDate).ToList();
+                    if (GiftChild.Count > 0)
+                    {
+                        ObservableCollection<GiftChild> Col = new ObservableCollection<GiftChild>(GiftChild);
+                        ListGiftKid = Col;
+                        LastGift = GiftChild.FirstOrDefault();
+                    }
+                    else
+                    {
+                        ListGiftKid = new ObservableCollection<GiftChild>();
+                        LastGift = null;
+                    }
                 }
-                else
-                {
-                    ListGiftKid = new ObservableCollection<GiftChild>();
-                    LastGift = null;
-                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionsMsgs.DisplayMsg(ex.Message, GetType().Name);
             }
         }
         private async void GetGlobalPlanet()
