@@ -348,11 +348,12 @@ namespace DalroTia.Tests
             await Until(() => received.ListChallengeReceived.Count == 2);
             var removed = received.ListChallengeReceived.Single(c => c.Name == "Faire ses devoirs");
             Run(received.SelectChallengeCommand, removed);
-            collect = (CCollectChallangeViewModel)(await Shown<CCollectChallengePage>()).BindingContext;
-            Run(collect.PickPhotoCommand);
+            var collectPage = await Shown<CCollectChallengePage>();
+            collect = (CCollectChallangeViewModel)collectPage.BindingContext;
+            Tap(Tree(collectPage).OfType<Label>().First(l => l.Text == "Choisir à partir de la galerie").Parent, e => e is Frame);
             await Until(() => collect.IsValidPhoto);
             await new PChallengesServices().RemoveChallange(removed.Id);
-            Run(collect.ConfirmChallengeCommand);
+            Click(collectPage, "Envoyer");
             await Until(() => !collect.IsBusy);
             Assert.Empty(Popups);
             TapIcon(AppHost.Shown, "returnArrow.png");
@@ -435,7 +436,9 @@ namespace DalroTia.Tests
 
             // Bought with what is saved, the last gift leaves the home.
             await Until(() => home.LastGift?.Name == "Livre");
-            received.BuyGiftasync(livre.Id);
+            Click(Popups.Last(), "Merci");
+            await Until(() => Popups.Count == 0);
+            Run(received.BuyGift, livre.Id);
             await Until(() => home.LastGift == null && home.ListGiftKid.Count == 0);
         }
 

@@ -319,7 +319,7 @@ namespace DalroTia.Tests
             // The network drops during the confirmation: the parent is told and the popup stays.
             VisualElementExtension.LastToast = null;
             CutOff = path => path == "/gifts/validate";
-            got.PopupOkButton.Execute(null);
+            Click(Popup<SingleButtonPopup>(), "Merci");
             Until(() => Toast == "Un problème est survenu, merci de réessayer", "failure told");
             CutOff = null;
             Popup<SingleButtonPopup>();

@@ -199,7 +199,7 @@ namespace DalroTia.Tests
             form = SignUpForm(page, "Nadia", NewEmail(), Password, Password);
             Until(() => !form.IsBusy);
             CutOff = path => path == "/users/register";
-            Run(form.ManualRegistration);
+            Click(page, "Confirmer");
             Until(() => Toast == "Un prblème est survenu, merci de réessayer une autre méthode");
             CutOff = null;
             Assert.Same(page, AppHost.Shown);
@@ -404,7 +404,7 @@ namespace DalroTia.Tests
 
             // The request cut on the way.
             CutOff = path => path == "/users/forgotpassword";
-            Run(ask.SendCodeCommand);
+            Click(Popups.Last(), "Envoyer le code");
             Until(() => Toast == "Un problème est survenu, merci de réessayer");
             CutOff = null;
             Assert.IsType<PForgotPasswordPage>(Popups.Last());
