@@ -436,8 +436,6 @@ namespace DalroTia.Tests
 
             // Bought with what is saved, the last gift leaves the home.
             await Until(() => home.LastGift?.Name == "Livre");
-            Click(Popups.Last(), "Merci");
-            await Until(() => Popups.Count == 0);
             Run(received.BuyGift, livre.Id);
             await Until(() => home.LastGift == null && home.ListGiftKid.Count == 0);
         }
