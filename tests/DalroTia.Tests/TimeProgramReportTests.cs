@@ -100,7 +100,7 @@ namespace DalroTia.Tests
             var menu = PopupNavigation.Instance.PopupStack.Last();
             typeof(PMenuChildPopup).GetMethod("ManagementTime_Tapped", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { menu, EventArgs.Empty });
             var vm = (PTimeConfigViewModel)(await Opened<PTimeConfigPage>()).BindingContext;
-            await Until(() => vm.ListDayWorkConfig != null && vm.ListDayFunConfig != null && vm.ListDayBedConfig != null);
+            await Until(() => vm.ListDayWorkConfig.Count > 0 && vm.ListDayFunConfig.Count > 0 && vm.ListDayBedConfig.Count > 0);
             return vm;
         }
 

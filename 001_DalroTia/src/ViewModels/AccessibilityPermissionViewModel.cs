@@ -31,7 +31,7 @@ namespace DalroTia.ViewModels
 
 
                 AndroidPermissions = new ObservableCollection<AndroidPermission>(SortListAndroidPermissions);
-                IsVisibleStandard = false;
+                IsVisibleStandard = AndroidPermissions.Count == 0;
             }
             else
             {

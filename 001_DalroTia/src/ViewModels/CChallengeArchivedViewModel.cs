@@ -98,13 +98,17 @@ namespace DalroTia.ViewModels
                 {
                     List<Challenge> ListChallengeArchiveResponse = response.MyObject as List<Challenge>;
 
-                    // An empty or non-OK result keeps the previous items and leaves
-                    // HasChallengeArchive as it was.
+                    // A non-OK result keeps the previous items and leaves HasChallengeArchive as it was.
                     if (ListChallengeArchiveResponse.Count > 0)
                     {
                         ListChallengeArchive = new ObservableCollection<Challenge>(ListChallengeArchiveResponse);
                         HasChallengeArchive = true;
                     }                   
+                    else
+                    {
+                        ListChallengeArchive = new ObservableCollection<Challenge>();
+                        HasChallengeArchive = false;
+                    }
 
                 }
             }

@@ -30,10 +30,6 @@ namespace DalroTia.ViewModels
             IconMenuLeft = "hamburgerMenu.png";
         }
 
-        /// <summary>
-        /// All exceptions are swallowed, including FeatureNotSupportedException on devices that
-        /// cannot compose email, so the user gets no feedback.
-        /// </summary>
         private async void SendEmail(object obj)
         {
             try
@@ -48,10 +44,12 @@ namespace DalroTia.ViewModels
             catch (FeatureNotSupportedException fbsEx)
             {
                 // Email is not supported on this device
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
             }
             catch (Exception ex)
             {
                 // Some other exception occurred
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
             }
         }
 

@@ -63,7 +63,7 @@ namespace DalroTia.ViewModels
             }
             catch (Exception ex)
             {
-
+                App.ShowCustomToast("Un problème est survenu, merci de réessayer", Color.White, Color.Red);
             }
         }
         public ICommand PremiumCommand => new Command(OpenPremiumAsync);

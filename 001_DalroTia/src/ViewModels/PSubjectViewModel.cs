@@ -81,12 +81,14 @@ namespace DalroTia.ViewModels
                 var _GetListSubject = response.MyObject as List<Program>;
 
                 ListProgramSubject = new ObservableCollection<Program>(_GetListSubject);
-
-                IsBusy = false;
             }
             catch (Exception ex)
             {
                 ExceptionsMsgs.DisplayMsg(ex.Message, GetType().Name);
+            }
+            finally
+            {
+                IsBusy = false;
             }
         }
 

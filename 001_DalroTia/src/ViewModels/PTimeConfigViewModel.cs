@@ -23,9 +23,9 @@ namespace DalroTia.ViewModels
     {
 
         int _SelectedViewModelIndex;
-        public ObservableCollection<DayConfig> _ListDayWorkConfig;
-        public ObservableCollection<DayConfig> _ListDayFunConfig;
-        public ObservableCollection<DayConfig> _ListDayBedConfig;
+        public ObservableCollection<DayConfig> _ListDayWorkConfig = new ObservableCollection<DayConfig>();
+        public ObservableCollection<DayConfig> _ListDayFunConfig = new ObservableCollection<DayConfig>();
+        public ObservableCollection<DayConfig> _ListDayBedConfig = new ObservableCollection<DayConfig>();
         private readonly ITimeConfigServices timeConfigServices;
 
         public ICommand LeftMenuCommand => new Command(ReturnAsync);
@@ -97,7 +97,7 @@ namespace DalroTia.ViewModels
             this.IsVisibleIconMenuLeft = true;
             this.IconMenuLeft = "returnArrow.png";
             // Loading runs off the UI thread so the constructor returns at once; the lists stay
-            // null until the server replies.
+            // empty until the server replies.
             Task.Run(() =>
             {
                 GetInfo();

@@ -31,12 +31,13 @@ namespace DalroTia.Views.PopUpAnimation
 
         protected override bool OnBackButtonPressed()
         {
-            Task.Run(async () =>
+            Device.BeginInvokeOnMainThread(async () =>
            {
                await PopupNavigation.Instance.PopAsync(true);
 
            });
-            return base.OnBackButtonPressed();
+            // The popup closes itself, so the back press is marked as handled.
+            return true;
         }
     }
 }
