@@ -10,7 +10,7 @@ namespace DalroTia.Views
         {
             // Named elements from the markup stay null until this runs.
             InitializeComponent();
-            // The item layouts of the three lists are built in code (PEditChildPage.3).
+            // The item layouts of the three lists are built in code (PEditChildPage.ItemTemplates.cs).
             AvatarsList.ItemTemplate = CreateImageItemTemplate();
             CursusList.ItemTemplate = CreateFirstTagItemTemplate();
             SchoolYearsList.ItemTemplate = CreateSecondTagItemTemplate();
