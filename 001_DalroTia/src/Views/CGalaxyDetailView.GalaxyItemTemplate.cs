@@ -29,123 +29,123 @@ namespace DalroTia.Views
                 photoImage.HeightRequest = 150;
                 grid.Children.Add(photoImage);
 
-                var svgCachedImage = new SvgCachedImage();
-                Grid.SetRow(svgCachedImage, 0);
-                svgCachedImage.Source = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("couba.svg");
-                svgCachedImage.HeightRequest = 66;
-                svgCachedImage.WidthRequest = 46;
-                svgCachedImage.HorizontalOptions = LayoutOptions.Center;
-                svgCachedImage.VerticalOptions = LayoutOptions.Center;
+                var overlayImage = new SvgCachedImage();
+                Grid.SetRow(overlayImage, 0);
+                overlayImage.Source = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("couba.svg");
+                overlayImage.HeightRequest = 66;
+                overlayImage.WidthRequest = 46;
+                overlayImage.HorizontalOptions = LayoutOptions.Center;
+                overlayImage.VerticalOptions = LayoutOptions.Center;
                 // Visible only when IsLocked is false, through the "inverter" converter. The
                 // overlay is added after the photo in the same row, so it draws on top of it.
-                svgCachedImage.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsLocked", converter: FindConverter("inverter")));
-                grid.Children.Add(svgCachedImage);
+                overlayImage.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsLocked", converter: FindConverter("inverter")));
+                grid.Children.Add(overlayImage);
 
-                var frame2 = new Frame();
-                Grid.SetRow(frame2, 1);
-                frame2.Padding = new Thickness(2);
-                frame2.HeightRequest = 25;
-                frame2.CornerRadius = 10f;
-                frame2.VerticalOptions = LayoutOptions.Center;
-                frame2.HorizontalOptions = LayoutOptions.Center;
-                frame2.HasShadow = false;
-                // Gold badge, shown when IsLocked is true. frame4 below binds the same flag
+                var lockedBadge = new Frame();
+                Grid.SetRow(lockedBadge, 1);
+                lockedBadge.Padding = new Thickness(2);
+                lockedBadge.HeightRequest = 25;
+                lockedBadge.CornerRadius = 10f;
+                lockedBadge.VerticalOptions = LayoutOptions.Center;
+                lockedBadge.HorizontalOptions = LayoutOptions.Center;
+                lockedBadge.HasShadow = false;
+                // Gold badge, shown when IsLocked is true. unlockedBadge below binds the same flag
                 // through "inverter", so at most one badge shows for each item as long as that
                 // converter inverts.
-                frame2.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsLocked"));
+                lockedBadge.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsLocked"));
 
-                var linearGradientBrush = new LinearGradientBrush();
-                linearGradientBrush.StartPoint = new Point(0, 0);
-                linearGradientBrush.EndPoint = new Point(1, 0);
-                var gradientStop = new GradientStop();
+                var goldBrush = new LinearGradientBrush();
+                goldBrush.StartPoint = new Point(0, 0);
+                goldBrush.EndPoint = new Point(1, 0);
+                var goldStartStop = new GradientStop();
                 // Gold gradient running left to right. The first stop at 0.1 keeps the leftmost
                 // tenth in the lighter colour.
-                gradientStop.Color = new Color(1, 0.8941176533699036, 0.48627451062202454, 1);
-                gradientStop.Offset = 0.1f;
-                linearGradientBrush.GradientStops.Add(gradientStop);
-                var gradientStop2 = new GradientStop();
-                gradientStop2.Color = new Color(0.8980392217636108, 0.7098039388656616, 0, 1);
-                gradientStop2.Offset = 1f;
-                linearGradientBrush.GradientStops.Add(gradientStop2);
-                frame2.Background = linearGradientBrush;
+                goldStartStop.Color = new Color(1, 0.8941176533699036, 0.48627451062202454, 1);
+                goldStartStop.Offset = 0.1f;
+                goldBrush.GradientStops.Add(goldStartStop);
+                var goldEndStop = new GradientStop();
+                goldEndStop.Color = new Color(0.8980392217636108, 0.7098039388656616, 0, 1);
+                goldEndStop.Offset = 1f;
+                goldBrush.GradientStops.Add(goldEndStop);
+                lockedBadge.Background = goldBrush;
 
-                var grid2 = new Grid();
-                grid2.ColumnDefinitions = (ColumnDefinitionCollection)new ColumnDefinitionCollectionTypeConverter().ConvertFromInvariantString("Auto,Auto");
-                grid2.Padding = new Thickness(2, 0, 2, 0);
+                var lockedBadgeGrid = new Grid();
+                lockedBadgeGrid.ColumnDefinitions = (ColumnDefinitionCollection)new ColumnDefinitionCollectionTypeConverter().ConvertFromInvariantString("Auto,Auto");
+                lockedBadgeGrid.Padding = new Thickness(2, 0, 2, 0);
 
-                var cachedImage2 = new CachedImage();
-                Grid.SetColumn(cachedImage2, 0);
-                cachedImage2.Source = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("sackdollar");
-                cachedImage2.HeightRequest = 18;
-                cachedImage2.WidthRequest = 18;
-                grid2.Children.Add(cachedImage2);
+                var lockedCostIcon = new CachedImage();
+                Grid.SetColumn(lockedCostIcon, 0);
+                lockedCostIcon.Source = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("sackdollar");
+                lockedCostIcon.HeightRequest = 18;
+                lockedCostIcon.WidthRequest = 18;
+                lockedBadgeGrid.Children.Add(lockedCostIcon);
 
-                var label2 = new Label();
-                Grid.SetColumn(label2, 1);
-                label2.SetBinding(Label.TextProperty, new Binding("Cost"));
-                label2.VerticalTextAlignment = TextAlignment.Center;
-                label2.HorizontalTextAlignment = TextAlignment.Center;
-                label2.FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label));
-                label2.FontFamily = "RobotoM";
-                // Same text colour as label3, so the price reads the same on the gold and grey
+                var lockedCostLabel = new Label();
+                Grid.SetColumn(lockedCostLabel, 1);
+                lockedCostLabel.SetBinding(Label.TextProperty, new Binding("Cost"));
+                lockedCostLabel.VerticalTextAlignment = TextAlignment.Center;
+                lockedCostLabel.HorizontalTextAlignment = TextAlignment.Center;
+                lockedCostLabel.FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label));
+                lockedCostLabel.FontFamily = "RobotoM";
+                // Same text colour as unlockedCostLabel, so the price reads the same on the gold and grey
                 // badges.
-                label2.TextColor = new Color(0.0313725508749485, 0.08235294371843338, 0.1568627506494522, 1);
-                grid2.Children.Add(label2);
+                lockedCostLabel.TextColor = new Color(0.0313725508749485, 0.08235294371843338, 0.1568627506494522, 1);
+                lockedBadgeGrid.Children.Add(lockedCostLabel);
 
-                frame2.Content = grid2;
-                grid.Children.Add(frame2);
+                lockedBadge.Content = lockedBadgeGrid;
+                grid.Children.Add(lockedBadge);
 
-                var frame4 = new Frame();
-                Grid.SetRow(frame4, 1);
-                frame4.Padding = new Thickness(2);
-                frame4.HeightRequest = 25;
-                frame4.CornerRadius = 10f;
-                frame4.VerticalOptions = LayoutOptions.Center;
-                frame4.HorizontalOptions = LayoutOptions.Center;
-                frame4.HasShadow = false;
-                // Grey badge for items that are not locked. It shares row 1 with frame2 and relies
+                var unlockedBadge = new Frame();
+                Grid.SetRow(unlockedBadge, 1);
+                unlockedBadge.Padding = new Thickness(2);
+                unlockedBadge.HeightRequest = 25;
+                unlockedBadge.CornerRadius = 10f;
+                unlockedBadge.VerticalOptions = LayoutOptions.Center;
+                unlockedBadge.HorizontalOptions = LayoutOptions.Center;
+                unlockedBadge.HasShadow = false;
+                // Grey badge for items that are not locked. It shares row 1 with lockedBadge and relies
                 // on the two opposite visibility bindings to avoid overlapping.
-                frame4.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsLocked", converter: FindConverter("inverter")));
+                unlockedBadge.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsLocked", converter: FindConverter("inverter")));
 
-                var linearGradientBrush2 = new LinearGradientBrush();
-                linearGradientBrush2.StartPoint = new Point(0, 0);
-                linearGradientBrush2.EndPoint = new Point(1, 0);
-                var gradientStop3 = new GradientStop();
+                var greyBrush = new LinearGradientBrush();
+                greyBrush.StartPoint = new Point(0, 0);
+                greyBrush.EndPoint = new Point(1, 0);
+                var greyStartStop = new GradientStop();
                 // Grey counterpart of the gold gradient, with the same direction and stop offsets.
-                gradientStop3.Color = new Color(0.929411768913269, 0.929411768913269, 0.929411768913269, 1);
-                gradientStop3.Offset = 0.1f;
-                linearGradientBrush2.GradientStops.Add(gradientStop3);
-                var gradientStop4 = new GradientStop();
-                gradientStop4.Color = new Color(0.48627451062202454, 0.48627451062202454, 0.48627451062202454, 1);
-                gradientStop4.Offset = 1f;
-                linearGradientBrush2.GradientStops.Add(gradientStop4);
-                frame4.Background = linearGradientBrush2;
+                greyStartStop.Color = new Color(0.929411768913269, 0.929411768913269, 0.929411768913269, 1);
+                greyStartStop.Offset = 0.1f;
+                greyBrush.GradientStops.Add(greyStartStop);
+                var greyEndStop = new GradientStop();
+                greyEndStop.Color = new Color(0.48627451062202454, 0.48627451062202454, 0.48627451062202454, 1);
+                greyEndStop.Offset = 1f;
+                greyBrush.GradientStops.Add(greyEndStop);
+                unlockedBadge.Background = greyBrush;
 
-                var grid4 = new Grid();
-                grid4.ColumnDefinitions = (ColumnDefinitionCollection)new ColumnDefinitionCollectionTypeConverter().ConvertFromInvariantString("Auto,Auto");
-                grid4.Padding = new Thickness(2, 0, 2, 0);
+                var unlockedBadgeGrid = new Grid();
+                unlockedBadgeGrid.ColumnDefinitions = (ColumnDefinitionCollection)new ColumnDefinitionCollectionTypeConverter().ConvertFromInvariantString("Auto,Auto");
+                unlockedBadgeGrid.Padding = new Thickness(2, 0, 2, 0);
 
-                // Duplicates the icon and cost label of frame2, so a change to one badge's layout
+                // Duplicates the icon and cost label of lockedBadge, so a change to one badge's layout
                 // or font has to be repeated in the other.
-                var cachedImage3 = new CachedImage();
-                Grid.SetColumn(cachedImage3, 0);
-                cachedImage3.Source = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("sackdollar");
-                cachedImage3.HeightRequest = 18;
-                cachedImage3.WidthRequest = 18;
-                grid4.Children.Add(cachedImage3);
+                var unlockedCostIcon = new CachedImage();
+                Grid.SetColumn(unlockedCostIcon, 0);
+                unlockedCostIcon.Source = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("sackdollar");
+                unlockedCostIcon.HeightRequest = 18;
+                unlockedCostIcon.WidthRequest = 18;
+                unlockedBadgeGrid.Children.Add(unlockedCostIcon);
 
-                var label3 = new Label();
-                Grid.SetColumn(label3, 1);
-                label3.SetBinding(Label.TextProperty, new Binding("Cost"));
-                label3.VerticalTextAlignment = TextAlignment.Center;
-                label3.HorizontalTextAlignment = TextAlignment.Center;
-                label3.FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label));
-                label3.FontFamily = "RobotoM";
-                label3.TextColor = new Color(0.0313725508749485, 0.08235294371843338, 0.1568627506494522, 1);
-                grid4.Children.Add(label3);
+                var unlockedCostLabel = new Label();
+                Grid.SetColumn(unlockedCostLabel, 1);
+                unlockedCostLabel.SetBinding(Label.TextProperty, new Binding("Cost"));
+                unlockedCostLabel.VerticalTextAlignment = TextAlignment.Center;
+                unlockedCostLabel.HorizontalTextAlignment = TextAlignment.Center;
+                unlockedCostLabel.FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label));
+                unlockedCostLabel.FontFamily = "RobotoM";
+                unlockedCostLabel.TextColor = new Color(0.0313725508749485, 0.08235294371843338, 0.1568627506494522, 1);
+                unlockedBadgeGrid.Children.Add(unlockedCostLabel);
 
-                frame4.Content = grid4;
-                grid.Children.Add(frame4);
+                unlockedBadge.Content = unlockedBadgeGrid;
+                grid.Children.Add(unlockedBadge);
 
                 return grid;
             }

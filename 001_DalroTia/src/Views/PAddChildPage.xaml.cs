@@ -179,7 +179,7 @@ namespace DalroTia.Views
             Grid.SetRow(cursusView, 1);
             cursusView.SetBinding(ItemsView.ItemsSourceProperty, "CursusList");
             cursusView.SetBinding(SelectableItemsView.SelectedItemProperty, "CursusSelected");
-            cursusView.ItemTemplate = PEditChildPage.CreateFirstTagItemTemplate();
+            cursusView.ItemTemplate = PEditChildPage.CreateCursusItemTemplate();
             cursusGrid.Children.Add(cursusView);
 
             cursusGrid.Children.Add(CreateErrorLabel("Merci de sélectionner le cursus", "IsValidCursus", inverter));
@@ -211,7 +211,7 @@ namespace DalroTia.Views
             schoolYearsView.SetBinding(ItemsView.ItemsSourceProperty, "SchoolYearsList");
             schoolYearsView.SetBinding(VisualElement.IsVisibleProperty, "SchoolYearListVisisbility");
             schoolYearsView.SetBinding(SelectableItemsView.SelectedItemProperty, "SchoolYearSelected");
-            schoolYearsView.ItemTemplate = PEditChildPage.CreateSecondTagItemTemplate();
+            schoolYearsView.ItemTemplate = PEditChildPage.CreateSchoolYearItemTemplate();
             schoolYearGrid.Children.Add(schoolYearsView);
 
             schoolYearGrid.Children.Add(CreateErrorLabel("Merci de choisir l'année scolaire", "IsValidSchoolYear", inverter));

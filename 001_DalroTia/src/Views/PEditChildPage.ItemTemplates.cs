@@ -83,7 +83,7 @@ namespace DalroTia.Views
             });
         }
 
-        internal static DataTemplate CreateFirstTagItemTemplate()
+        internal static DataTemplate CreateCursusItemTemplate()
         {
             return CreateTagItemTemplate();
         }
@@ -91,7 +91,7 @@ namespace DalroTia.Views
         /// <summary>
         /// Each tag list gets its own template instance with the same layout.
         /// </summary>
-        internal static DataTemplate CreateSecondTagItemTemplate()
+        internal static DataTemplate CreateSchoolYearItemTemplate()
         {
             return CreateTagItemTemplate();
         }

@@ -12,8 +12,8 @@ namespace DalroTia.Views
             InitializeComponent();
             // The item layouts of the three lists are built in code (PEditChildPage.ItemTemplates.cs).
             AvatarsList.ItemTemplate = CreateImageItemTemplate();
-            CursusList.ItemTemplate = CreateFirstTagItemTemplate();
-            SchoolYearsList.ItemTemplate = CreateSecondTagItemTemplate();
+            CursusList.ItemTemplate = CreateCursusItemTemplate();
+            SchoolYearsList.ItemTemplate = CreateSchoolYearItemTemplate();
         }
     }
 }
