@@ -19,13 +19,10 @@ namespace DalroTia.Services
             return await parentRestClient.GetTimeConfigByIdChild(idchild, timetype);
         }
 
-        /// <summary>
-        /// Uses the child client although the local is named parentRestClient.
-        /// </summary>
         public async Task<RestClients.ResponseMessageObject> PostLoockScreenWonCredit(OfflineCredit screenOffCredit)
         {
-            var parentRestClient = new ChildRestClient();
-            return await parentRestClient.PostLoockScreenWonCredit(screenOffCredit);
+            var childRestClient = new ChildRestClient();
+            return await childRestClient.PostLoockScreenWonCredit(screenOffCredit);
         }
 
         public async Task<RestClients.ResponseMessageObject> UpdateTimeConfig(List<DayConfigUpdate> daysConfigUpdate)
@@ -36,8 +33,8 @@ namespace DalroTia.Services
 
         public async Task<ResponseMessageObject> UpdateTimeWon(TimeWonChild timeWonChild)
         {
-            var parentRestClient = new ChildRestClient();
-            return await parentRestClient.PostTimeWonhildasync(timeWonChild);
+            var childRestClient = new ChildRestClient();
+            return await childRestClient.PostTimeWonhildasync(timeWonChild);
         }
     }
 }

@@ -208,9 +208,8 @@ namespace DalroTia.ViewModels
                 foreach (var item in AllConfigActivatedConfigOfDay)
                 {
                     TimeModel timeModel = DoesNotOverlap(item);
-                    // An IsOverLap value of false means an overlap or an inverted slot was found;
-                    // the name is inverted.
-                    if (!timeModel.IsOverLap)
+                    // A NoOverlap value of false means an overlap or an inverted slot was found.
+                    if (!timeModel.NoOverlap)
                     {
                         string dayName = item.First().DayReference.Name;               
                         App.ShowCustomToast($"{dayName} : certaines plages se chevauchent, vérifier la plage {timeModel.NameTimeConfig}", Color.White, Color.Red);
@@ -332,16 +331,16 @@ namespace DalroTia.ViewModels
             foreach (var item in dayConfigs.OrderBy(x=>x.StartTime))
             {
                 if (item.StartTime > item.EndTime)                
-                    return new TimeModel { IsOverLap = false, NameTimeConfig = item.Timeconfig.Name };
+                    return new TimeModel { NoOverlap = false, NameTimeConfig = item.Timeconfig.Name };
                 
                 if (item.StartTime < EndTime)
                 {
-                    return new TimeModel { IsOverLap = false,NameTimeConfig=item.Timeconfig.Name };
+                    return new TimeModel { NoOverlap = false,NameTimeConfig=item.Timeconfig.Name };
                 }
 
                 EndTime = item.EndTime;
             }
-            return new TimeModel { IsOverLap = true,NameTimeConfig=string.Empty};
+            return new TimeModel { NoOverlap = true,NameTimeConfig=string.Empty};
         }
         private async void ReturnHomeasync(object obj)
         {
@@ -357,7 +356,7 @@ namespace DalroTia.ViewModels
 
     public class TimeModel
     {
-        public bool IsOverLap { get; set; }
+        public bool NoOverlap { get; set; }
         public string NameTimeConfig { get; set; }
     }
 }
