@@ -21,8 +21,7 @@ namespace DalroTia.Utils
 			{
 				BonusPoints = Math.Max((correctresponses - averagepoints) * StaticList.Beta, 0);
 			}			
-			var finalval = creditresponses+BonusPoints;
-			return finalval;
+			return creditresponses+BonusPoints;
 		}
     }
 }

@@ -51,8 +51,7 @@ namespace DalroTia.Utils
 
             if (soldec > Step * (c1 + c2 + c3))
             {
-                var calcul = (soldec - (c1 + c2 + c3) * Step) / (c4) + Step * 3; ;
-                timefinale = calcul;
+                timefinale = (soldec - (c1 + c2 + c3) * Step) / (c4) + Step * 3;
             }
             // Stays a non-null empty object unless no slot is active, so the next-slot branch
             // below is reached only when actueltime is null.
@@ -183,7 +182,6 @@ namespace DalroTia.Utils
         {
             double timecoef = 0.0;
             double ModeCoef = 0.0;
-            var actueltime = new DayConfig();
             var actueltimeandlimit = await GetTimeConfigCoef();
             if (actueltimeandlimit == null)
             {
@@ -216,9 +214,8 @@ namespace DalroTia.Utils
             {
                 // A zero timecoef makes this division yield infinity or NaN before the tier
                 // lookup.
-                var minutes1 = await InversFunction(timeaccessApp / timecoef);
-                var minutesFinal = Convert.ToInt32(Math.Truncate(minutes1));
-                return minutesFinal;
+                var credits = await InversFunction(timeaccessApp / timecoef);
+                return Convert.ToInt32(Math.Truncate(credits));
             }
             else
             {
@@ -231,9 +228,8 @@ namespace DalroTia.Utils
                         ModeCoef = Settings._CoffHoliday;
                         break;
                 }
-                var minutes1 = await InversFunction(timeaccessApp / ModeCoef );
-                var minutesFinal = Convert.ToInt32(Math.Truncate(minutes1));
-                return minutesFinal;
+                var credits = await InversFunction(timeaccessApp / ModeCoef );
+                return Convert.ToInt32(Math.Truncate(credits));
             }
         }
         /// <summary>
