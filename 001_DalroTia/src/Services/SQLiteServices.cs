@@ -56,8 +56,7 @@ namespace DalroTia.Services
         /// <returns></returns>
         public async Task<ChildHome> GetChild(int idChild)
         {
-            var child = await childSQLiteRepository.Get(idChild);
-            return child;
+            return await childSQLiteRepository.Get(idChild);
         }
 
         /// <summary>
@@ -66,8 +65,7 @@ namespace DalroTia.Services
         /// <returns></returns>
         public async Task<List<AveragePrograms>> GetChildAverages()
         {
-            var averages = await averageSQLiteRepository.Get();
-            return averages;
+            return await averageSQLiteRepository.Get();
         }
 
 
@@ -86,8 +84,7 @@ namespace DalroTia.Services
 
             // The last matching row is taken when a subject has several averages; returns null
             // when none match.
-            var result = averages.LastOrDefault();
-            return result;
+            return averages.LastOrDefault();
         }
 
         /// <summary>
@@ -116,8 +113,7 @@ namespace DalroTia.Services
         /// <returns></returns>
         public async Task<List<TimeWonChild>> GetChildTimeWon()
         {
-            var timeWonChild = await timeWonSQLiteRepository.Get();
-            return timeWonChild;
+            return await timeWonSQLiteRepository.Get();
         }
 
 
@@ -127,8 +123,7 @@ namespace DalroTia.Services
         /// <returns></returns>
         public async Task<List<OfflineCredit>> GetChildScreenLock()
         {
-            var childScreenLock = await screenLockSQLiteRepository.Get();
-            return childScreenLock;
+            return await screenLockSQLiteRepository.Get();
         }
 
 
@@ -240,8 +235,7 @@ namespace DalroTia.Services
         /// <returns></returns>
         public async Task<List<SessionResponseChild>> GetChildResponsesSession()
         {
-            var responses = await responseSQLiteRepository.GetWithChildren<SessionResponseChild>();
-            return responses;
+            return await responseSQLiteRepository.GetWithChildren<SessionResponseChild>();
         }
 
         /// <summary>
@@ -272,8 +266,7 @@ namespace DalroTia.Services
 
         public async Task<int> InsertOrUpdateChild(ChildHome child)
         {
-            var nbre = await childSQLiteRepository.InsertOrReplace(child);
-            return nbre;
+            return await childSQLiteRepository.InsertOrReplace(child);
         }
 
 
@@ -288,9 +281,9 @@ namespace DalroTia.Services
             {
                 // Time and day reference rows are written before the day config that points to
                 // them by id.
-                var retour = await timeConfigSQLiteRepository.InsertOrReplace(dayconfig.Timeconfig);
-                var retourDayRef = await dayReferenceSQLiteRepository.InsertOrReplace(dayconfig.DayReference);
-                var retourDayConfig = await dayConfigSQLiteRepository.InsertOrReplace(dayconfig);
+                await timeConfigSQLiteRepository.InsertOrReplace(dayconfig.Timeconfig);
+                await dayReferenceSQLiteRepository.InsertOrReplace(dayconfig.DayReference);
+                await dayConfigSQLiteRepository.InsertOrReplace(dayconfig);
             }
         }
 
@@ -384,8 +377,7 @@ namespace DalroTia.Services
 
             }
 
-            var nbre = await childSQLiteRepository.Update(childHomeinfo);
-            return nbre;
+            return await childSQLiteRepository.Update(childHomeinfo);
         }
 
 
@@ -400,8 +392,7 @@ namespace DalroTia.Services
             // Assumes the session exists; a missing id throws when IsSuccess is set.
             var sessioninfo = await sessionSQLiteRepository.Get(idSession);
             sessioninfo.IsSuccess = true;
-            var nbre = await sessionSQLiteRepository.Update(sessioninfo);
-            return nbre;
+            return await sessionSQLiteRepository.Update(sessioninfo);
         }
 
         /// <summary>
@@ -411,8 +402,7 @@ namespace DalroTia.Services
         /// <returns></returns>
         public async Task<int> InsertChildTimeWon(TimeWonChild timeWonChild)
         {
-            var ret = await timeWonSQLiteRepository.Insert(timeWonChild);
-            return ret;
+            return await timeWonSQLiteRepository.Insert(timeWonChild);
         }
 
         /// <summary>
@@ -422,8 +412,7 @@ namespace DalroTia.Services
         /// <returns></returns>
         public async Task<int> InsertChildScreenLock(OfflineCredit offlineCredit)
         {
-            var ret = await screenLockSQLiteRepository.Insert(offlineCredit);
-            return ret;
+            return await screenLockSQLiteRepository.Insert(offlineCredit);
         }
 
        
@@ -433,8 +422,7 @@ namespace DalroTia.Services
         /// <returns></returns>
         public async Task<int> DeleteChildTimeWon(TimeWonChild timeWon)
         {
-            var ret = await timeWonSQLiteRepository.Delete(timeWon);
-            return ret;
+            return await timeWonSQLiteRepository.Delete(timeWon);
         }
 
         /// <summary>
@@ -443,8 +431,7 @@ namespace DalroTia.Services
         /// <returns></returns> 
         public async Task<int> DeleteChildScreenLock(OfflineCredit screenOff)
         {
-            var ret = await screenLockSQLiteRepository.Delete(screenOff);
-            return ret;
+            return await screenLockSQLiteRepository.Delete(screenOff);
         }
 
         /// <summary>
@@ -453,8 +440,7 @@ namespace DalroTia.Services
         /// <returns></returns>
         public async Task<int> DeleteChildResponsesSession(SessionResponseChild sessionResponse)
         {
-            var ret = await responseSQLiteRepository.Delete(sessionResponse);
-            return ret;
+            return await responseSQLiteRepository.Delete(sessionResponse);
         }
 
         /// <summary>
@@ -492,8 +478,7 @@ namespace DalroTia.Services
             var session = await sessionSQLiteRepository.Get(idSession);
             if (session != null)
             {
-                var ret = await sessionSQLiteRepository.Delete(session);
-                return ret;
+                return await sessionSQLiteRepository.Delete(session);
             }
 
             return 0;
@@ -505,8 +490,7 @@ namespace DalroTia.Services
         /// <returns></returns>
         public async Task<int> DropTableAverage()
         {
-            var retour = await averageSQLiteRepository.DeleteAll(new TableMapping(typeof(AveragePrograms)));
-            return retour;
+            return await averageSQLiteRepository.DeleteAll(new TableMapping(typeof(AveragePrograms)));
         }
 
         /// <summary>
@@ -523,8 +507,7 @@ namespace DalroTia.Services
         /// </summary>
         public async Task<int> DropTableResponsesSession()
         {
-            var retour = await responseSQLiteRepository.DeleteAll(new TableMapping(typeof(SessionResponseChild)));
-            return retour;
+            return await responseSQLiteRepository.DeleteAll(new TableMapping(typeof(SessionResponseChild)));
         }
 
         /// <summary>
