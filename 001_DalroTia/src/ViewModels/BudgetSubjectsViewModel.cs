@@ -87,10 +87,10 @@ namespace DalroTia.ViewModels
                     // values 1, 3 and 2 give the one with 3. OrderBy is stable, so among equal
                     // values the last in list order wins. Last requires at least one locked
                     // subject and throws InvalidOperationException otherwise.
-                    SubjectPlanetInfo SPIvery = ListSubjectPlanetInfo.Where(x => x.IsLocked == true).OrderBy(x=>x.MaxDificulty).Last();
-                    // SPIvery is an item taken from this same collection, so IndexOf returns its
+                    SubjectPlanetInfo SubjectLockedInLast = ListSubjectPlanetInfo.Where(x => x.IsLocked == true).OrderBy(x=>x.MaxDificulty).Last();
+                    // SubjectLockedInLast is an item taken from this same collection, so IndexOf returns its
                     // position in list order.
-                    IndexCurrennItem = ListSubjectPlanetInfo.IndexOf(SPIvery);
+                    IndexCurrennItem = ListSubjectPlanetInfo.IndexOf(SubjectLockedInLast);
                 }
             }
         }
