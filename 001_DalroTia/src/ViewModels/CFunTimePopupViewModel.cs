@@ -30,7 +30,7 @@ namespace DalroTia.ViewModels
         {
             // The end time is now plus TimeMinutes, e.g. 30 minutes at 14:00 gives 14:30; both
             // dates are stored as strings in the current culture format.
-            DateTime dateTime =  DateTime.Now.AddMinutes((double)FunTimeConvert.TimeMinutes);
+            DateTime dateTime =  DateTime.Now.AddMinutes(FunTimeConvert.TimeMinutes);
             Settings._DateStartUseApps = DateTime.Now.ToString();
             Settings._DateEndUseApps = dateTime.ToString();
             Settings._IsUpdatedTimeWon = false;

@@ -162,7 +162,7 @@ namespace DalroTia.ViewModels
             // The value only goes up by 5 while it stays within both the child balance and the
             // gift's remaining amount. For example, with a balance of 12 and 40 remaining, it
             // stops at 10.
-            if ((obj.NegociateValue + 5) <= StaticList.ChildBalance && (obj.NegociateValue + 5) <= Convert.ToInt32(obj.RestGiftSolde))
+            if ((obj.NegociateValue + 5) <= StaticList.ChildBalance && (obj.NegociateValue + 5) <= obj.RestGiftSolde)
             {
                 obj.NegociateValue += 5;
 

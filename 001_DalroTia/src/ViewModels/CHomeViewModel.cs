@@ -336,10 +336,9 @@ namespace DalroTia.ViewModels
                 {
                     // Keeps the three best programs by average, highest first. With averages 80,
                     // 65, 90 and 70, the list becomes 90, 80, 70.
-                    ObservableCollection<AveragePrograms> Col = new ObservableCollection<AveragePrograms>((averagePrograms
+                    ListBestAverageProgram = new ObservableCollection<AveragePrograms>(averagePrograms
                                                                     .OrderByDescending(x => x.Average)
-                                                                    .Take(3)));
-                    ListBestAverageProgram = Col;
+                                                                    .Take(3));
                 }
                 // The total average is a percentage. ProgressValue maps it to 0..1 for the
                 // progress bar, and the text uses the whole number. For example, 73.6 gives a
@@ -347,7 +346,7 @@ namespace DalroTia.ViewModels
                 double avgTotal = Settings._AverageTotal;
                 if (avgTotal != 0)
                 {
-                    ProgressValue = Convert.ToDouble(avgTotal) / 100;
+                    ProgressValue = avgTotal / 100;
                     ProgressValueText = (Convert.ToInt16(avgTotal)).ToString();
                     StackData = false;
                 }
@@ -406,11 +405,10 @@ namespace DalroTia.ViewModels
                     List<Challenge> challenges = response.MyObject as List<Challenge>;
                     if (challenges.Count != 0)
                     {
-                        ObservableCollection<Challenge> Col = new ObservableCollection<Challenge>(challenges
+                        ListChallengeKid = new ObservableCollection<Challenge>(challenges
                                                                         .Where(x => (x.Taken == false) && (x.EndDate > DateTime.Now))
                                                                         .OrderBy(x => x.EndDate)
                                                                         .Take(3));
-                        ListChallengeKid = Col;
                     }
                 }
             }
@@ -435,8 +433,7 @@ namespace DalroTia.ViewModels
                                                                 .OrderBy(x => x.EndDate).ToList();
                     if (GiftChild.Count > 0)
                     {
-                        ObservableCollection<GiftChild> Col = new ObservableCollection<GiftChild>(GiftChild);
-                        ListGiftKid = Col;
+                        ListGiftKid = new ObservableCollection<GiftChild>(GiftChild);
                         LastGift = GiftChild.FirstOrDefault();
                     }
                     else

@@ -353,7 +353,7 @@ namespace DalroTia.ViewModels
                     {
                         Name = NameChallange,
                         Photo = NamePhotoUpload,
-                        Value = Convert.ToInt32(SliderValue),
+                        Value = SliderValue,
                         StartDate = DateTime.SpecifyKind(Start, DateTimeKind.Utc),
                         EndDate = DateTime.SpecifyKind(End, DateTimeKind.Utc),
                         ChildId = StaticList.PChildClickedId,
@@ -384,8 +384,7 @@ namespace DalroTia.ViewModels
             // Keeps the amount from going below 0. A zero amount is rejected later in CheckInputs.
             if (SliderValue >= 1)
             {
-                var value = SliderValue - 1;
-                SliderValue = value;
+                SliderValue -= 1;
             }
         }
         private void AddChValueasync()
@@ -394,8 +393,7 @@ namespace DalroTia.ViewModels
             // value.
             if (SliderValue + 1 <= StaticList.ConfigMaxValue.MaxChallenge)
             {
-                var value = SliderValue + 1;
-                SliderValue = value;
+                SliderValue += 1;
             }
         }
         private void ResetListColor(int value)

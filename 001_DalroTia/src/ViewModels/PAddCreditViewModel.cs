@@ -103,7 +103,7 @@ namespace DalroTia.ViewModels
                 {
                     ChildId = StaticList.ChildItemClicked.Id,
                     FrequencyId = 1,
-                    Value = (int)(Convert.ToInt32(SliderValue))
+                    Value = Convert.ToInt32(SliderValue)
                 };
 
                 var output = await _IAddCreditServices.AddCredit(credit);

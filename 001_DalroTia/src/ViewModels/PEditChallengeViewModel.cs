@@ -139,7 +139,7 @@ namespace DalroTia.ViewModels
                 return;
             NameChallange = challenge.Name;
             ImagePath = challenge.Photo;
-            SliderValue = Convert.ToInt32(challenge.Value);
+            SliderValue = challenge.Value;
             Events = new EventCollection { { DateTime.Today, NewDayEvent() } };
             if (challenge.EndDate.Date > DateTime.Today)
                 Events.Add(challenge.EndDate.Date, NewDayEvent());

@@ -348,7 +348,7 @@ namespace DalroTia.ViewModels
                 var responseCursus = await addChildServices.GetListCursusYear();
                 var cursus = responseCursus.MyObject as List<CursusYear>;
                 CursusList = new ObservableCollection<CursusYear>(cursus);
-                ImagePath = (ImageSource)child.Photo;
+                ImagePath = child.Photo;
                 FullNameChild = child.FullName;
                 SchoolYearLabelVisisbility = true;
                 SchoolYearListVisisbility = false;
@@ -429,7 +429,7 @@ namespace DalroTia.ViewModels
 
         void AvatarClicked()
         {
-            ImagePath = (ImageSource)AvatarSelected.UriImage;
+            ImagePath = AvatarSelected.UriImage;
         }
 
         #region Add child 

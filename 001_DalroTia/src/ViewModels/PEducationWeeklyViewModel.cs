@@ -127,9 +127,7 @@ namespace DalroTia.ViewModels
 
                 if (reponseTestAchieved.StatusCode == HttpStatusCode.OK)
                 {
-                    int testAchieved = Convert.ToInt32(reponseTestAchieved.MyObject);
-
-                    TestAchievedCount = testAchieved;
+                    TestAchievedCount = Convert.ToInt32(reponseTestAchieved.MyObject);
                 }
 
                 var reponseAverageBySchoolYear = await _IReportServices.GetAverageBySchoolYear(StaticList.LabelChoice, idChid);

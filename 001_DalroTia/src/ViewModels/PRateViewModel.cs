@@ -32,8 +32,7 @@ namespace DalroTia.ViewModels
 
         void DragSlider(object obj)
         {
-            double value = RateValue;
-            switch (value)
+            switch (RateValue)
             {
                 case 1:
                     RateLabel = "Horrible";

@@ -260,10 +260,9 @@ namespace DalroTia.ViewModels
         {
             if (googleUser != null)
             {
-                Plugin.GoogleClient.Shared.GoogleUser c = googleUser;
-                PName = c.GivenName;
-                PEmail = c.Email;
-                PPassword = c.Id;
+                PName = googleUser.GivenName;
+                PEmail = googleUser.Email;
+                PPassword = googleUser.Id;
 
                 CreateParentProfile();
             }
@@ -285,10 +284,9 @@ namespace DalroTia.ViewModels
         {
             if (facebookUser != null)
             {
-                FacebookUser c = facebookUser;
-                PName = c.FirstName;
-                PEmail = c.Email;
-                PPassword = c.Id;
+                PName = facebookUser.FirstName;
+                PEmail = facebookUser.Email;
+                PPassword = facebookUser.Id;
 
                 CreateParentProfile();
             }

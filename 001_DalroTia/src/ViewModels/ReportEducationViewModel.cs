@@ -175,7 +175,7 @@ namespace DalroTia.ViewModels
             // Any "ReportEducationView" message reloads the report for the daily period on a
             // worker thread, so the property changes it raises do not come from the UI thread.
             MessagingCenter.Subscribe<string>(this, "ReportEducationView", (sender) => {
-                var t = System.Threading.Tasks.Task.Run(() => { DailyClickedAsync(); });
+                _ = System.Threading.Tasks.Task.Run(() => { DailyClickedAsync(); });
             });
 
         }
@@ -192,11 +192,11 @@ namespace DalroTia.ViewModels
 
             try
             {
-                var TaskAveragePrograms = await _IReportServices.GetAvaragePrograms(period, idChid);
+                var responseAveragePrograms = await _IReportServices.GetAvaragePrograms(period, idChid);
                 // On any status other than OK the previous list stays on screen unchanged.
-                if (TaskAveragePrograms.StatusCode == HttpStatusCode.OK)
+                if (responseAveragePrograms.StatusCode == HttpStatusCode.OK)
                 {
-                    List<AveragePrograms> MyList = TaskAveragePrograms.MyObject as List<AveragePrograms>;
+                    List<AveragePrograms> MyList = responseAveragePrograms.MyObject as List<AveragePrograms>;
                     // The as-cast gives null if MyObject is not a List<AveragePrograms>, and Count
                     // then throws into the catch below.
                     if (MyList.Count == 0)
@@ -209,10 +209,10 @@ namespace DalroTia.ViewModels
                     }
                 }
 
-                var TaskAvarageTotal = await _IReportServices.GetAvarageTotal(period, idChid);
-                if (TaskAvarageTotal.StatusCode == HttpStatusCode.OK)
+                var responseAverageTotal = await _IReportServices.GetAvarageTotal(period, idChid);
+                if (responseAverageTotal.StatusCode == HttpStatusCode.OK)
                 {
-                    AverageTotal total = TaskAvarageTotal.MyObject as AverageTotal;
+                    AverageTotal total = responseAverageTotal.MyObject as AverageTotal;
                     // A null total is shown as zero.
                     if (total == null)
                     {
@@ -225,20 +225,19 @@ namespace DalroTia.ViewModels
                 }
 
                 // Test Achieved
-                var TaskTestAchieved = await _IReportServices.GetTestAchieved(period, idChid);
-                if (TaskTestAchieved.StatusCode == System.Net.HttpStatusCode.OK)
+                var responseTestAchieved = await _IReportServices.GetTestAchieved(period, idChid);
+                if (responseTestAchieved.StatusCode == System.Net.HttpStatusCode.OK)
                 {
                     // Convert.ToInt32 gives 0 for a null MyObject and throws for text that is not
                     // a number.
-                    int cont = Convert.ToInt32(TaskTestAchieved.MyObject);
-                    TestAchievedCount = cont;
+                    TestAchievedCount = Convert.ToInt32(responseTestAchieved.MyObject);
                 }
 
                 // Average By School Year Comparison
-                var TaskAvarageBySchoolYear = await _IReportServices.GetAverageBySchoolYear(period, idChid);
-                if (TaskAvarageBySchoolYear.StatusCode == HttpStatusCode.OK)
+                var responseAverageBySchoolYear = await _IReportServices.GetAverageBySchoolYear(period, idChid);
+                if (responseAverageBySchoolYear.StatusCode == HttpStatusCode.OK)
                 {
-                    List<AverageComparison> MyList = TaskAvarageBySchoolYear.MyObject as List<AverageComparison>;
+                    List<AverageComparison> MyList = responseAverageBySchoolYear.MyObject as List<AverageComparison>;
                     if (MyList.Count == 0)
                     {
                         ListComparison = new ObservableCollection<AverageComparison>();
