@@ -12,7 +12,7 @@ namespace DalroTia.RestClients
         /// Holds the same host as serverUrl unless DALROTIA_API_URL is set; every endpoint below
         /// uses only this one.
         /// </summary>
-        private static readonly string serverApiUrl = System.Environment.GetEnvironmentVariable("DALROTIA_API_URL") ?? "https://api.backend.example";
+        private static readonly string serverApiUrl = System.Environment.GetEnvironmentVariable("DALROTIA_API_URL") ?? serverUrl;
 
         //Endpoints
         public static readonly string posttimewon = serverApiUrl + "/TimesWon/AddTimeWon";
