@@ -192,7 +192,7 @@ namespace DalroTia.Droid
                                     if (Settings._StopBlockPlayStore && e.PackageName != null && e.PackageName.Equals("com.android.vending")) { return; }
 
 
-                                    ComponentName cn = new ComponentName(e.PackageName.ToString(), e.ClassName.ToString());
+                                    ComponentName cn = new ComponentName(e.PackageName, e.ClassName);
                                     ActivityInfo activityInfo = tryGetActivity(cn);
                                     bool isActivity = activityInfo != null;
                                     // Only a real activity of the package triggers the block, so
@@ -395,7 +395,7 @@ namespace DalroTia.Droid
                 {
                     Settings._StatusInitSwitch = false;
                     Settings._IsUpdatedTimeWon = true;
-                    Settings._CoinsSpend = Convert.ToInt32(coinsfinal);
+                    Settings._CoinsSpend = coinsfinal;
                     Settings._TimeSpend = Convert.ToInt32(totaltimeuseapp.TotalMinutes);
                     await ServiceLocator.Current.GetInstance<ISQLiteServices>().UpdateChildCredit(Settings._childIdKey, coinsfinal, false, true);
                     MessagingCenter.Send<string>("FromBlockApps", "CHomePage");
@@ -430,8 +430,7 @@ namespace DalroTia.Droid
             // in case the user has selected "Always use this action to perform this action"
             // and the matching activity package is set as the default launcher.
             ResolveInfo resolveInfo = PackageManager.ResolveActivity(intent, PackageInfoFlags.MatchDefaultOnly);
-            var launcherPackageName = resolveInfo.ActivityInfo.PackageName;
-            return launcherPackageName;
+            return resolveInfo.ActivityInfo.PackageName;
 
         }
         // This returns null when the package or class has no such activity, for example when
@@ -440,9 +439,7 @@ namespace DalroTia.Droid
         {
             try
             {
-                var activityInfo = PackageManager.GetActivityInfo(componentName, PackageInfoFlags.GetActivities | PackageInfoFlags.GetMetaData);
-
-                return activityInfo;
+                return PackageManager.GetActivityInfo(componentName, PackageInfoFlags.GetActivities | PackageInfoFlags.GetMetaData);
             }
             catch (PackageManager.NameNotFoundException)
             {

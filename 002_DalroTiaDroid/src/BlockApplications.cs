@@ -42,7 +42,7 @@ namespace DalroTia.Droid
             try
             {
                 Intent intent = new Intent(Android.Provider.Settings.ActionManageOverlayPermission, Android.Net.Uri.Parse("package:" + Android.App.Application.Context.PackageName));
-                ((Android.App.Activity)MainActivity.CurrentActivity).StartActivityForResult(intent, REQUEST_CODE_OVERLAY);
+                MainActivity.CurrentActivity.StartActivityForResult(intent, REQUEST_CODE_OVERLAY);
 
                 // Polls every 500 ms until the overlay permission is granted, then brings
                 // MainActivity back to the front. The field keeps only the most recent poll, so a
@@ -87,7 +87,7 @@ namespace DalroTia.Droid
             try
             {
                 Intent intent = new Intent(Android.Provider.Settings.ActionUsageAccessSettings);
-                ((Android.App.Activity)MainActivity.CurrentActivity).StartActivityForResult(intent, REQUEST_CODE_USAGEDATA);
+                MainActivity.CurrentActivity.StartActivityForResult(intent, REQUEST_CODE_USAGEDATA);
 
                 // Same polling loop as for the overlay permission, but waiting for usage-data
                 // access.
@@ -135,7 +135,7 @@ namespace DalroTia.Droid
                 intent.PutExtra(Android.App.Admin.DevicePolicyManager.ExtraDeviceAdmin, adminActivity);
                 intent.PutExtra(Android.App.Admin.DevicePolicyManager.ExtraAddExplanation, "Device administrator");
 
-                ((Android.App.Activity)MainActivity.CurrentActivity).StartActivityForResult(intent, REQUEST_CODE_DEVICEADMIN);
+                MainActivity.CurrentActivity.StartActivityForResult(intent, REQUEST_CODE_DEVICEADMIN);
 
                 // Same polling loop, waiting until DeviceAdmin is an active device administrator.
                 handler.RemoveCallbacks(runnable);
@@ -190,7 +190,7 @@ namespace DalroTia.Droid
             try
             {
                 Intent intent = new Intent(Android.Provider.Settings.ActionAccessibilitySettings);
-                ((Android.App.Activity)MainActivity.CurrentActivity).StartActivityForResult(intent, REQUEST_CODE_ACCESSIBILITY);
+                MainActivity.CurrentActivity.StartActivityForResult(intent, REQUEST_CODE_ACCESSIBILITY);
 
                 // Same polling loop, waiting until AccessibilityUninstallService appears in the
                 // enabled accessibility services.
@@ -233,7 +233,7 @@ namespace DalroTia.Droid
                     Intent intent = new Intent("miui.intent.action.APP_PERM_EDITOR");
                     intent.SetClassName("com.miui.securitycenter", "com.miui.permcenter.permissions.PermissionsEditorActivity");
                     intent.PutExtra("extra_pkgname", context.PackageName);
-                    ((Android.App.Activity)MainActivity.CurrentActivity).StartActivityForResult(intent, REQUEST_CODE_RUNNINGBACKGROUND);
+                    MainActivity.CurrentActivity.StartActivityForResult(intent, REQUEST_CODE_RUNNINGBACKGROUND);
 
                 }
 
@@ -278,7 +278,7 @@ namespace DalroTia.Droid
                 {
                     try
                     {
-                        ((Android.App.Activity)MainActivity.CurrentActivity).StartActivityForResult(intent, REQUEST_CODE_BATTERYOPTIMIZATION);
+                        MainActivity.CurrentActivity.StartActivityForResult(intent, REQUEST_CODE_BATTERYOPTIMIZATION);
                     }
                     catch (Exception x)
                     {
@@ -647,11 +647,10 @@ namespace DalroTia.Droid
                 this.FinishAffinity();
 
                 var handler = new Android.OS.Handler();
-                Action Mtd = () =>
+                handler.PostDelayed(() =>
                 {
                     Utils.Settings._CanAccessSetting = false;
-                };
-                handler.PostDelayed(Mtd, 60000);
+                }, 60000);
 
             }
             else

@@ -12,9 +12,7 @@ namespace DalroTia.Droid
     {
         public static bool checkOverlayPermission()
         {
-            bool status = Settings.CanDrawOverlays(Android.App.Application.Context);
-
-            return status;
+            return Settings.CanDrawOverlays(Android.App.Application.Context);
         }
 
         public static bool checkUsageDataPermission()
@@ -89,9 +87,7 @@ namespace DalroTia.Droid
             var mDPM = (Android.App.Admin.DevicePolicyManager)context.GetSystemService(Context.DevicePolicyService);
             var adminActivity = new ComponentName(context, Java.Lang.Class.FromType(typeof(DeviceAdmin)));
 
-            bool isAdmin = mDPM.IsAdminActive(adminActivity);
-
-            return isAdmin;
+            return mDPM.IsAdminActive(adminActivity);
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace DalroTia.Droid
                 }
 
                 // Adds 12 dp of horizontal padding and keeps the vertical padding as it is.
-                Control.SetPadding((int)DpToPixels(this.Context, Convert.ToSingle(12)), Control.PaddingTop, (int)DpToPixels(this.Context, Convert.ToSingle(12)), Control.PaddingBottom);
+                Control.SetPadding((int)DpToPixels(this.Context, 12), Control.PaddingTop, (int)DpToPixels(this.Context, 12), Control.PaddingBottom);
             }
 
 
