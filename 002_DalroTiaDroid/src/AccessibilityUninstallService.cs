@@ -66,12 +66,12 @@ namespace DalroTia.Droid
 
             blockUninstallView = inflater.Inflate(Resource.Layout.block_uninstall_layout, null);
             var btnReturnUninstall = (Button)blockUninstallView.FindViewById(Resource.Id.returnBtnUninstall);
-            var btnGotoGalletecUninstall = (Button)blockUninstallView.FindViewById(Resource.Id.buttonDonerUnistall);
+            var btnDoneUninstall = (Button)blockUninstallView.FindViewById(Resource.Id.buttonDonerUnistall);
             var btnGoGalletec = (TextView)blockUninstallView.FindViewById(Resource.Id.buttonGoGalletecUninstall);
 
             btnReturnUninstall.Click += (e, p) => { ReturnClick(windowManager, blockUninstallView); };
             btnGoGalletec.Click += (e, p) => { GoGalletec_Click(windowManager, blockUninstallView); };
-            btnGotoGalletecUninstall.Click += (e, p) => { DoneUninstallClick(windowManager); };
+            btnDoneUninstall.Click += (e, p) => { DoneUninstallClick(windowManager); };
 
             EditText ed1 = (EditText)blockUninstallView.FindViewById(Resource.Id.edittext1);
             EditText ed2 = (EditText)blockUninstallView.FindViewById(Resource.Id.edittext2);
