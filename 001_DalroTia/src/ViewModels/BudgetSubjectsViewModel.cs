@@ -88,8 +88,8 @@ namespace DalroTia.ViewModels
                     // values the last in list order wins. Last requires at least one locked
                     // subject and throws InvalidOperationException otherwise.
                     SubjectPlanetInfo SubjectLockedInLast = ListSubjectPlanetInfo.Where(x => x.IsLocked == true).OrderBy(x=>x.MaxDificulty).Last();
-                    // SubjectLockedInLast is an item taken from this same collection, so IndexOf returns its
-                    // position in list order.
+                    // SubjectLockedInLast is an item taken from this same collection, so IndexOf
+                    // returns its position in list order.
                     IndexCurrennItem = ListSubjectPlanetInfo.IndexOf(SubjectLockedInLast);
                 }
             }

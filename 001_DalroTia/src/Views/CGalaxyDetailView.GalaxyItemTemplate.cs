@@ -87,8 +87,8 @@ namespace DalroTia.Views
                 lockedCostLabel.HorizontalTextAlignment = TextAlignment.Center;
                 lockedCostLabel.FontSize = Device.GetNamedSize(NamedSize.Caption, typeof(Label));
                 lockedCostLabel.FontFamily = "RobotoM";
-                // Same text colour as unlockedCostLabel, so the price reads the same on the gold and grey
-                // badges.
+                // Same text colour as unlockedCostLabel, so the price reads the same on the gold
+                // and grey badges.
                 lockedCostLabel.TextColor = new Color(0.0313725508749485, 0.08235294371843338, 0.1568627506494522, 1);
                 lockedBadgeGrid.Children.Add(lockedCostLabel);
 
@@ -103,8 +103,8 @@ namespace DalroTia.Views
                 unlockedBadge.VerticalOptions = LayoutOptions.Center;
                 unlockedBadge.HorizontalOptions = LayoutOptions.Center;
                 unlockedBadge.HasShadow = false;
-                // Grey badge for items that are not locked. It shares row 1 with lockedBadge and relies
-                // on the two opposite visibility bindings to avoid overlapping.
+                // Grey badge for items that are not locked. It shares row 1 with lockedBadge and
+                // relies on the two opposite visibility bindings to avoid overlapping.
                 unlockedBadge.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsLocked", converter: FindConverter("inverter")));
 
                 var greyBrush = new LinearGradientBrush();
